@@ -1,0 +1,47 @@
+namespace YTranslator.YTextTranslator {
+	using YGlobalDefinitions;
+	using System;
+	using System.Collections;
+	using System.Text.RegularExpressions;
+
+	/// <summary>
+	/// replaces %text, %pre and %post in a phrase by the texts of a control.
+	/// </summary>
+	public class ContextPlaceholderFormatter {
+		/// the ArrayList passed as arguments to the Replace's MatchEvaluator delegate.
+		private ArrayList ParagraphList;
+		private string LastText;
+		private string BeforeText;
+		private string AfterText;
+
+		public StringData Format(string MyText, string LastText, string BeforeText, string AfterText) {
+			this.LastText = LastText; this.BeforeText = BeforeText; this.AfterText = AfterText;
+			this.ParagraphList = new ArrayList();
+			RegexOptions ro = RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace;
+			// With IgnorePatternWhitespace the tab, the trailing space and the (?#...) note are
+			// ignored, so the pattern is '%' optionally followed by text, pre or post.
+			string pattern = "\\%(?:text|pre|post)?\t(?# '%' followed by 1 of the args or none..) ";
+			string MyResultText = Regex.Replace(MyText, pattern, new MatchEvaluator(this.Paragraph), ro);
+			// The list holds one entry for each named placeholder, in the order they appear in the
+			// phrase.
+			string[] convertArray = (string[]) this.ParagraphList.ToArray(typeof(string));
+			StringData ret = new StringData(MyResultText, convertArray);
+			StringData_Helper.SanityCheck(ret);
+			return ret;
+		}
+		private string Paragraph(Match match) {
+			// A bare '%' with no name collapses to StringData.empty and adds nothing to the list,
+			// which keeps the list in step with the remaining markers.
+			if (match.Value.Length <= 1) return StringData.empty;
+			switch (match.Value.Substring(1)) {
+				case "text": this.ParagraphList.Add(this.LastText); break;
+				case "pre": this.ParagraphList.Add(this.BeforeText); break;
+				case "post": this.ParagraphList.Add(this.AfterText); break;
+			}
+			// Each named placeholder becomes a single '%' marker; for example "In the %pre field
+			// (followed by %post)" becomes "In the % field (followed by %)" with the list
+			// [BeforeText, AfterText].
+			return '%'.ToString();
+		}
+	}
+}

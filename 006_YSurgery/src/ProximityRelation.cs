@@ -1,0 +1,577 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using YSurgery;
+using YSurgery.YWindows;
+using YGlobalDefinitions;
+using YCGlobalDefinitions;
+
+using YSurgery.Proximity;
+
+namespace YSurgery
+{
+    #region Proximity Control-Text couple 
+
+    // one found sorrounder (text or control)
+    public class  ProximityRelation
+    {
+        #region Variables
+
+        // CurrentProbability: in fact rank. Value bigger -> is better connected
+        // zero means failed - not to be taken at all
+        public int Score;            // CurrentProbability
+
+        public YWinBase Control;              // MyControl
+        public YWinBase Text;              // MyText
+        public enumProximity RelationType;      // MyRelationType
+
+        public enumDistance HorizontalDistance;
+        public enumDistance VerticalDistance;
+
+        // SepX, SepY: zero means overlapping.
+        // negative values mean control is shifted 'before' text, and positive
+        // means control is shifted 'after' text 
+        private int sepX;             // SepX
+        private int sepY;             // SepY
+
+        private enumProbability textProbability;  // ProximityRank
+
+        #endregion
+
+        /// <summary>
+        /// Pairs one control with one text and fixes everything at construction: separations,
+        /// distance classes, text probability and Score. Score 0 means the pair is rejected.
+        /// </summary>
+        public ProximityRelation( YWinBase MyControl, YWinBase MyText, enumProximity MyRelationType )
+        {
+            Control = MyControl;
+            Text = MyText;
+            RelationType = MyRelationType;
+
+            Score = 0; 
+            HorizontalDistance = enumDistance.verynear;
+            VerticalDistance = enumDistance.verynear; 
+
+            // sepX is taken from the hg and hd of both windows. It is zero when the two ranges
+            // overlap, negative when the text starts at or after the control, and positive when
+            // the text starts before it.
+            int MyTextTop = MyText.hg;
+            int MyTextBottom = MyTextTop + MyText.hd;
+
+            int MyControlTop = MyControl.hg;
+            int MyControlBottom = MyControlTop + MyControl.hd;
+
+            int SepXStart = MyTextTop;
+            int SepXEnd = MyControlTop;
+            // Text starts at or after the control. Clamping the control's end to the text's start
+            // makes sepX at most zero. Example: text hg 100, control hg 80 hd 10 gives end 90 and
+            // sepX -10. With control hd 30 the end 110 is clamped to 100, so sepX is 0.
+            if( MyTextTop >= MyControlTop )
+            {
+                SepXEnd = MyControlBottom;
+                if( SepXEnd >= MyTextTop )
+                    SepXEnd = MyTextTop;
+            }
+            else
+            {
+                // Text starts before the control. Clamping the text's end to the control's start
+                // makes sepX at least zero. Example: text hg 10 hd 20 gives end 30, and control hg
+                // 50 gives sepX 20.
+                SepXStart = MyTextBottom;
+                if( SepXStart >= MyControlTop )
+                    SepXStart = MyControlTop;
+            }
+            sepX = SepXEnd - SepXStart;
+            
+            ////////
+
+            bool IsControlFirstOne = MyText.IsRTL ^ MyText.gz;
+
+            int MyTextLeft;
+            int MyControlLeft;
+            // The edges compared are swapped when exactly one of IsRTL and gz is set on the text.
+            // When both are set they cancel out.
+            if( !IsControlFirstOne )
+            {
+                MyTextLeft = MyText.e2b489b1da9fe2d3;
+                MyControlLeft = MyControl.e6955949759a1f5c;
+
+                // When the text lies beyond the control, each edge is moved by its own hc toward
+                // the other. If they cross, sepY becomes 0. Example: text 200, control 100, hc 50
+                // each gives 150 and 150, so sepY is 0. With text 300 it gives 250 against 150, so
+                // sepY is -100.
+                if( MyTextLeft > MyControlLeft )
+                {
+                    MyControlLeft += MyControl.hc;
+                    MyTextLeft -= MyText.hc;
+                    if( MyTextLeft <= MyControlLeft )
+                        MyControlLeft = MyTextLeft;
+                }
+            }
+            else
+            {
+                MyTextLeft = MyText.e6955949759a1f5c;
+                MyControlLeft = MyControl.e2b489b1da9fe2d3;
+
+                // This is the mirror of the branch above. Here the control may only move left and
+                // the text right, and sepY becomes 0 when they cross.
+                if( MyTextLeft < MyControlLeft )
+                {
+                    MyControlLeft -= MyControl.hc;
+                    MyTextLeft += MyText.hc;
+                    if( MyTextLeft >= MyControlLeft )
+                        MyControlLeft = MyTextLeft;
+                }
+            }
+
+            // The sign follows the convention in the field comments. ComputeScore and
+            // IsFartherThan use only the absolute value, while IsValidRelation and GapRectangle
+            // depend on the sign.
+            sepY = MyControlLeft - MyTextLeft;
+
+            ////////
+
+            textProbability = Proximity.RelationTextClassifier.GetProbability( MyText.Text, MyRelationType );
+   
+            // distance-depended
+            MakeDistanceDependent();
+
+            ComputeScore();
+        }
+
+        /// <summary>
+        /// The gap box runs from the facing edges of control and text. The sign of sepY and sepX
+        /// picks which window supplies the start edge.
+        /// </summary>
+        public Rectangle GapRectangle
+        {
+            get
+            {
+                int SepBoxX;
+                int SepBoxY;
+                if( sepY < 0 )
+                {
+                    SepBoxX = Control.e6955949759a1f5c;
+                    SepBoxY = Text.e2b489b1da9fe2d3 - SepBoxX;
+                }
+                else
+                {
+                    SepBoxX = Text.e6955949759a1f5c;
+                    SepBoxY = Control.e2b489b1da9fe2d3 - SepBoxX;
+                }
+
+                int SepBoxWidth;
+                int SepBoxHeight;
+                if( sepX < 0 )
+                {
+                    SepBoxWidth = Control.hg;
+                    SepBoxHeight = Text.hh - SepBoxWidth;
+                }
+                else
+                {
+                    SepBoxWidth = Text.hg;
+                    SepBoxHeight = Control.hh - SepBoxWidth;
+                }
+
+                // The argument order to the Rectangle constructor is X, Y, Width, Height.
+                return new Rectangle( SepBoxX, SepBoxWidth, SepBoxY, SepBoxHeight );
+            }
+        }
+
+        /// <summary>
+        /// Thresholds for sepX: 0 is verynear, below 50 is near, otherwise far. Thresholds for
+        /// sepY: below 50 is verynear, below 150 is near, otherwise far. Example: sepY -60 gives
+        /// near, since the sign is dropped.
+        /// </summary>
+        private void MakeDistanceDependent()
+        {
+            int AbsSepX = System.Math.Abs(sepX);
+            int AbsSepY = System.Math.Abs(sepY);
+
+            if( AbsSepX == 0 )
+                HorizontalDistance = enumDistance.verynear;
+            else if( AbsSepX < 50 )
+                HorizontalDistance = enumDistance.near;
+            else
+                HorizontalDistance = enumDistance.far;
+
+            if( AbsSepY < 50 )
+                VerticalDistance = enumDistance.verynear;
+            else if( AbsSepY < 150 )
+                VerticalDistance = enumDistance.near;
+            else
+                VerticalDistance = enumDistance.far;
+        }
+
+        /// <summary>
+        /// For right, both separations must be zero or negative, the horizontal class at most near
+        /// and the vertical class verynear. For left, both must be zero or positive. These checks
+        /// rely on enumDistance being ordered verynear &lt; near &lt; far.
+        /// </summary>
+        public bool IsValidRelation() //WasSucceeded
+        {
+            bool IsControlReallyStandAlone = false;
+            if( Text is YSpecializedWindow )
+            {
+                IsControlReallyStandAlone = 
+                    ( (YSpecializedWindow)Text ).IsDescriptiveControlStandAlone;
+            }
+
+            if( RelationType == enumProximity.right )
+            {
+
+                if( IsControlReallyStandAlone )
+                    return false;
+
+                if( sepX > 0 )
+                    return false;
+
+                if( sepY > 0 )
+                    return false;
+
+                if( HorizontalDistance > enumDistance.near )
+                    return false;
+
+                if( VerticalDistance > enumDistance.verynear )
+                    return false;
+            }
+            else if( RelationType == enumProximity.left )
+            {
+                // A stand-alone descriptive text may still pair on the left, but only when sepX is
+                // zero.
+                if( ( IsControlReallyStandAlone && HorizontalDistance != enumDistance.verynear ) || 
+                    VerticalDistance == enumDistance.far )
+                    return false;
+
+                if( sepX < 0 )
+                    return false;
+
+                if( sepY < 0 )
+                    return false;
+            }
+
+            if( textProbability == enumProbability.muststop )
+                return false;
+
+            // Full overlap on both axes. Direction is then decided by which window begins and ends
+            // first, on either edge pair. Any other nesting is rejected.
+            if( sepY == 0 && sepX == 0 )
+            {
+                if( Text.e360b1885d8d4a41 < Control.e360b1885d8d4a41 &&
+                    Text.hf < Control.hf )
+                {
+                    return ( RelationType == enumProximity.left );
+                }
+                else if( Text.e360b1885d8d4a41 > Control.e360b1885d8d4a41 &&
+                    Text.hf > Control.hf ) 
+                {
+                    return ( RelationType == enumProximity.right );
+                }
+                else if( Text.ff4828ae19f159ad < Control.ff4828ae19f159ad &&
+                    Text.he < Control.he )
+                {
+                    return ( RelationType == enumProximity.left );
+                }
+                else if( Text.ff4828ae19f159ad > Control.ff4828ae19f159ad &&
+                    Text.he > Control.he ) 
+                {
+                    return ( RelationType == enumProximity.right );
+                }
+
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Invalid pairs keep Score 0. A muststop probability never reaches the table because
+        /// IsValidRelation rejects it first.
+        /// </summary>
+        private void ComputeScore()
+        {
+            if( ! IsValidRelation() )
+            {
+                Score = 0;
+                return;
+            }
+
+            // The table favours horizontally near with vertically verynear (95 for good) over
+            // horizontally verynear with vertically near (88). Any unlisted combination leaves
+            // Score at 0.
+            switch( HorizontalDistance ) {
+
+                case enumDistance.verynear:
+
+                    switch( VerticalDistance ) {
+                        
+                        case enumDistance.verynear:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 100;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 90;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 80;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        case enumDistance.near:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 88;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 75;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 72;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        case enumDistance.far:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 85;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 70;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 45;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        default:
+                            break;
+                    }
+                    break;
+
+                case enumDistance.near:
+
+                    switch( VerticalDistance ) {
+                        
+                        case enumDistance.verynear:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 95;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 82;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 55;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        case enumDistance.near:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 68;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 60;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 42;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        case enumDistance.far:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 65;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 40;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 25;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        default:
+                            break;
+                    }
+                    break;
+
+                case enumDistance.far:
+
+                    switch( VerticalDistance ) {
+                        
+                        case enumDistance.verynear:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 77;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 58;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 20;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        case enumDistance.near:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 50;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 35;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 15;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        case enumDistance.far:
+
+                            switch( textProbability ) {
+                                case enumProbability.good:
+                                    Score = 48;
+                                    break;
+                                case enumProbability.maybe:
+                                    Score = 30;
+                                    break;
+                                case enumProbability.bad:
+                                    Score = 10;
+                                    break;
+                                default:
+                                    break;
+                            }
+                            break;
+
+                        default:
+                            break;
+                    }
+                    break;
+
+                default:
+                    break;
+            }
+        }
+            
+        // one is better then other
+        public enumIsBetter CompareWith( ProximityRelation other )    //IsBetterThen
+        {
+            if( Score != other.Score )
+            {
+                if( Score > other.Score )
+                    return enumIsBetter.yes;
+                else
+                    return enumIsBetter.noatall;
+            }
+
+            if( RelationType != other.RelationType )
+                return enumIsBetter.no;
+
+            if( IsFartherThan( other ) )
+                return enumIsBetter.noatall;
+            else
+                return enumIsBetter.yes;
+        }
+
+        /// <summary>
+        /// Gaps are compared in steps: sepX within 6 and sepY within 12 count as equal, then the
+        /// gap area, then hl, then sibling order. Example: sepX 10 against 14 differ by 4, so sepY
+        /// decides.
+        /// </summary>
+        private bool IsFartherThan( ProximityRelation other ) //IsCurCtrlFarAsOtherTextFromITsText
+        {
+            if( Control == other.Control && Text == other.Text )
+                return false;
+
+            int myAbsSepX = System.Math.Abs( sepX );
+            int myAbsSepY = System.Math.Abs( sepY );
+            int hisAbsSepX = System.Math.Abs( other.sepX );
+            int hisAbsSepY = System.Math.Abs( other.sepY );
+
+            int DiffSepX = System.Math.Abs( myAbsSepX - hisAbsSepX );
+            if( DiffSepX >= 6 )     //estimate that less then 6 is 'same'
+                return ( myAbsSepX > hisAbsSepX );
+
+            int DiffSepY = System.Math.Abs( myAbsSepY - hisAbsSepY );
+            if( DiffSepY >= 12 )     //estimate that less then 12 is 'same'
+                return ( myAbsSepY > hisAbsSepY );
+
+            int myArea = myAbsSepX * myAbsSepY;
+            int hisArea = hisAbsSepX * hisAbsSepY;
+
+            if( myArea != hisArea )
+                return ( myArea > hisArea );
+
+            YWinBase MyOtherText; 
+            YWinBase HisOtherText;
+            // Only the side that differs between the two pairs is compared.
+            if( Control == other.Control )  //texts are different, decide by the text
+            {
+                MyOtherText = Text;
+                HisOtherText = other.Text;
+            }
+            else 
+            {
+                MyOtherText = Control;
+                HisOtherText = other.Control;
+            }
+
+            if( MyOtherText == HisOtherText )
+            {
+                new __n9cbaca3b67fc5a35b06ec5c0();
+            }
+
+            if( MyOtherText.hl != HisOtherText.hl )
+                return ( MyOtherText.hl < HisOtherText.hl );
+
+            // The walk starts at fn and moves back through PreviousWindow. The window met first is
+            // treated as not farther.
+            var Siblings = MyOtherText.Parent.YWindows;
+            for( YWinBase cur = Siblings.fn; cur != null; cur = cur.PreviousWindow )
+            {
+                if( cur == MyOtherText )
+                    return false;
+                if( cur == HisOtherText )
+                    return true;
+            }
+
+            new __n9cbaca3b67fc5a35b06ec5c0();
+            return false;
+        }
+    }
+#endregion
+}
