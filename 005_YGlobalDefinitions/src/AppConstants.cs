@@ -130,12 +130,12 @@ namespace YGlobalDefinitions
             /// </summary>
             public const string ExecutableFileFilter = "Programs|*.exe;*.bat;*.cmd;*.vbs;*.com|All files (*.*)|*.*";
             /// <summary>
-            /// These fields have no initializer here. DrawTextImageOffset reads MenuFont.Name, so
-            /// MenuFont must hold a font before that method is called.
+            /// MenuFont is the system menu font, which DrawTextImageOffset reads by name;
+            /// CaptionFont is its bold form.
             /// </summary>
             public readonly static string DefaultTitle;
-            public readonly static Font CaptionFont;
-            public readonly static Font MenuFont;
+            public readonly static Font CaptionFont = new Font(SystemFonts.MenuFont, FontStyle.Bold);
+            public readonly static Font MenuFont = SystemFonts.MenuFont;
             /// <summary>
             /// This is the design-time auto-scale base size. ScaleControlToForm scales by the
             /// form's base size divided by this one; for example, 6x15 gives factors of 1.2 and

@@ -114,11 +114,11 @@ namespace YGlobalDefinitions
         /// </summary>
         public static void NormalizeCase(ref StringData str)
         {
-            if (str.m_str==null || str.m_str=="")
+            if (str.Text==null || str.Text=="")
                 return;
     	
-            StringBuilder strb=new StringBuilder(str.m_str.Length);
-            strb.Append(str.m_str);
+            StringBuilder strb=new StringBuilder(str.Text.Length);
+            strb.Append(str.Text);
             strb[0] = Char.ToUpper(strb[0]);
 
             bool inQuotes=false;
@@ -134,7 +134,7 @@ namespace YGlobalDefinitions
                     strb[i]=Char.ToLower(c);
             }
 
-            str.m_str=strb.ToString();
+            str.Text=strb.ToString();
         }
         public static void LogWarning(string message)
         {
@@ -317,11 +317,11 @@ namespace YGlobalDefinitions
             if (maxStatusLen <= 0)
                 return;
 
-            for (int i=0; i<pStrd.m_params.Length; i++) {
-                if ( !(pStrd.m_params[i] is string))
+            for (int i=0; i<pStrd.Arguments.Length; i++) {
+                if ( !(pStrd.Arguments[i] is string))
                     continue;
 
-                string szImgCaption = (string)pStrd.m_params[i];
+                string szImgCaption = (string)pStrd.Arguments[i];
                 if ( szImgCaption.Length > maxStatusLen) {
 
                     int halfLen=maxStatusLen / 2;
@@ -329,7 +329,7 @@ namespace YGlobalDefinitions
                     string finalCaption=captionFirstHalf;
                     finalCaption+=AppConstants.EllipsisText;
                     finalCaption+=szImgCaption.Substring(szImgCaption.Length - halfLen);
-                    pStrd.m_params[i]=finalCaption;
+                    pStrd.Arguments[i]=finalCaption;
                 }
             }            
         }

@@ -70,7 +70,7 @@ namespace CComponents
             MessageBoxIcon icon;
             // Application errors get the stop icon and everything else the warning icon; both use
             // the same caption.
-            if (typeof(AppException).IsInstanceOfType(error))
+            if (typeof(YBaseException).IsInstanceOfType(error))
             {
                 icon = MessageBoxIcon.Hand;
             }

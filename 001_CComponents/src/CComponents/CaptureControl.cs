@@ -115,7 +115,7 @@ namespace CComponents
 
 			if( captureSet != null)
 			{
-				raise_CaptureSet(this, new CaptureSetEventArgs(area));
+				raise_CaptureSet(this, new CaptureEventArgs(area));
 			}
 		}
 		
@@ -126,15 +126,15 @@ namespace CComponents
 
 			// The window is invalidated, updated, then fully redrawn including its frame and all
 			// child windows.
-			NativeMethods.InvalidateRect( e, 0, 1);
+			NativeMethods.InvalidateRect( e, null, 1);
 
 			NativeMethods.UpdateWindow( e);
 
-			NativeMethods.RedrawWindow(e, 0, 0, RDW_INVALIDATE | RDW_ALLCHILDREN | RDW_UPDATENOW | RDW_FRAME);
+			NativeMethods.RedrawWindow(e, null, null, RDW_INVALIDATE | RDW_ALLCHILDREN | RDW_UPDATENOW | RDW_FRAME);
 		}
 
 		[method: MethodImpl(MethodImplOptions.Synchronized)]
-		protected void raise_CaptureSet(object i1, CaptureSetEventArgs i2)
+		protected void raise_CaptureSet(object i1, CaptureEventArgs i2)
 		{
 			if( captureSet != null)
 			captureSet(i1, i2);

@@ -170,11 +170,11 @@ namespace CComponents
 						// index taken from WParam.
 						if(m.Msg == LB_RESETCONTENT)
 						{
-							args.d1bdf42207dd3638 = -1;
+							args.ItemIndex = -1;
 						}
 						else if(m.Msg == LB_DELETESTRING)
 						{
-							args.d1bdf42207dd3638 = (int)m.WParam;
+							args.ItemIndex = (int)m.WParam;
 						}
 						
 						raise_ItemRemoved(this, args);

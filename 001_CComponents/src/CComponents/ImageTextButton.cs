@@ -15,7 +15,7 @@ namespace CComponents
 		#region Constructors
 		public ImageTextButton()
 		{                        
-			disabledImageAttributes = YGlobalDefinitions.__n7d8dacc8cf3e141ea92cf1dd.__n77e388657bc0a14afefe344f();
+			disabledImageAttributes = YGlobalDefinitions.Utilities.CreateGrayscaleAttributes();
 			textFormat = System.Drawing.StringFormat.GenericTypographic;
 			// NoWrap keeps the caption on one line, and MeasureTrailingSpaces makes the measured
 			// width include trailing spaces.
@@ -141,7 +141,7 @@ namespace CComponents
 				left = this.Width / 2 - ImageOnButton.Width / 2;
 
 				
-				if (base.Enabled || YGlobalDefinitions.__n2681c8f6b1dfa1b812d50afd.__nef03b4cd1f694a92dd6e6004())
+				if (base.Enabled || YGlobalDefinitions.WindowHelper.IsReady())
 				{
 					e.DrawImage(ImageOnButton, left, top);
 				}

@@ -28,8 +28,8 @@ namespace CComponents
 		#region Constructors
 		public SingleLineRichTextBox()
 		{
-			SelectionFont = YGlobalDefinitions.__n6a5ae24cb158ae611290d401.__n9efb05b4d620e96035a1c1be.c96764571aa31bb1;
-			Font = YGlobalDefinitions.__n6a5ae24cb158ae611290d401.__n9efb05b4d620e96035a1c1be.c96764571aa31bb1;
+			SelectionFont = YGlobalDefinitions.AppConstants.UiDefaults.MenuFont;
+			Font = YGlobalDefinitions.AppConstants.UiDefaults.MenuFont;
 			Multiline = false;
 		}
 
@@ -61,11 +61,11 @@ namespace CComponents
 
 				if(value == bold)
 				{
-					SelectionFont = YGlobalDefinitions.__n6a5ae24cb158ae611290d401.__n9efb05b4d620e96035a1c1be.__nf30684201052157c03332b9c;
+					SelectionFont = YGlobalDefinitions.AppConstants.UiDefaults.CaptionFont;
 				}
 				else
 				{
-					SelectionFont = YGlobalDefinitions.__n6a5ae24cb158ae611290d401.__n9efb05b4d620e96035a1c1be.c96764571aa31bb1;
+					SelectionFont = YGlobalDefinitions.AppConstants.UiDefaults.MenuFont;
 				}
 			}
 		}
@@ -170,7 +170,7 @@ namespace CComponents
 		{
 			// The message is sent with SendMessage, so the parent handles it before this call
 			// returns.
-			NativeMethods.SendMessageW((WindowHandle*)Parent.Handle.ToPointer(), (uint)e.Msg, e.WParam.ToPointer(), e.LParam.ToPointer());
+			NativeMethods.SendMessageW((WindowHandle*)Parent.Handle.ToPointer(), (uint)e.Msg, (uint)e.WParam.ToInt64(), (int)e.LParam.ToInt64());
 		}
 
 		

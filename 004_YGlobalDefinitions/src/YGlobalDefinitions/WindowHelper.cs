@@ -38,6 +38,15 @@ namespace YGlobalDefinitions
         }
 
         /// <summary>
+        /// The window is ready for themed drawing when visual styles are on for this program and
+        /// active on the desktop.
+        /// </summary>
+        private static void Initialize()
+        {
+            isReady = NativeMethods.IsAppThemed() && NativeMethods.IsThemeActive();
+        }
+
+        /// <summary>
         /// Sends one message per line, so zero lines sends nothing. Negative counts scroll one way
         /// and positive the other. For example, -3 sends three messages. Reading control.Handle
         /// creates the window handle if it does not exist yet.

@@ -1,0 +1,477 @@
+/*
+ * Stand-in for the Windows desktop (user32, gdi32, shell32, kernel32, UxTheme) under Mono on
+ * Linux. It is not the Windows API: it holds only the entry points Tut Player calls, and answers
+ * them from a table of windows.
+ *
+ * The table is read from the file TUT_DESKTOP names, one window per line, as key=value pairs
+ * (values with spaces in double quotes; '#' starts a comment line):
+ *
+ *   hwnd=0x7f001 parent=0 class=Button id=1 rect=10,10,90,30 style=0x50010000 pid=4242 text="OK"
+ *
+ * Keys: hwnd, parent (0 = top level), class, id, rect (left,top,right,bottom on the screen),
+ * style, pid, text, check (button check state). A line "dpi=N" sets the screen's dots per inch
+ * (96 when unset). Any other handle the program uses (its own Mono controls) gets an entry on
+ * first use, owned by this process.
+ *
+ * Every message and action the program sends changes the entry's state and is written as one
+ * line to the log TUT_DESKTOP_LOG names (stderr when unset).
+ */
+#include <stdarg.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <unistd.h>
+
+typedef struct { int32_t left, top, right, bottom; } RECT;
+typedef struct { int32_t x, y; } POINT;
+
+#define MAX_ITEMS 64
+
+typedef struct Win {
+    intptr_t hwnd, parent;
+    char cls[64];
+    char text[256];
+    int id;
+    RECT rc;
+    uint32_t style;
+    uint32_t pid;
+    int check;
+    int item_height[MAX_ITEMS];
+    int scroll;
+    struct Win *next;
+} Win;
+
+static Win *windows;
+static int loaded;
+static int screen_dpi = 96;
+static FILE *logfile;
+
+static void log_line(const char *fmt, ...)
+{
+    va_list ap;
+    if (!logfile) {
+        const char *path = getenv("TUT_DESKTOP_LOG");
+        logfile = path && *path ? fopen(path, "a") : NULL;
+        if (!logfile)
+            logfile = stderr;
+    }
+    va_start(ap, fmt);
+    vfprintf(logfile, fmt, ap);
+    va_end(ap);
+    fputc('\n', logfile);
+    fflush(logfile);
+}
+
+/* Reads the next key=value pair of a desktop line; returns the position after it or NULL. */
+static char *next_pair(char *p, char **key, char **value)
+{
+    while (*p == ' ' || *p == '\t')
+        p++;
+    if (!*p || *p == '\n' || *p == '#')
+        return NULL;
+    *key = p;
+    while (*p && *p != '=' && *p != ' ' && *p != '\n')
+        p++;
+    if (*p != '=')
+        return NULL;
+    *p++ = 0;
+    if (*p == '"') {
+        *value = ++p;
+        while (*p && *p != '"')
+            p++;
+    } else {
+        *value = p;
+        while (*p && *p != ' ' && *p != '\t' && *p != '\n')
+            p++;
+    }
+    if (*p)
+        *p++ = 0;
+    return p;
+}
+
+static Win *new_window(intptr_t hwnd)
+{
+    Win *w = calloc(1, sizeof(Win));
+    w->hwnd = hwnd;
+    w->pid = (uint32_t)getpid();
+    w->next = windows;
+    windows = w;
+    return w;
+}
+
+static void load_desktop(void)
+{
+    char line[1024];
+    const char *path = getenv("TUT_DESKTOP");
+    FILE *f;
+    loaded = 1;
+    if (!path || !(f = fopen(path, "r")))
+        return;
+    while (fgets(line, sizeof line, f)) {
+        char *p = line, *key, *value;
+        Win *w = NULL;
+        while ((p = next_pair(p, &key, &value))) {
+            if (!strcmp(key, "dpi"))
+                screen_dpi = atoi(value);
+            else if (!strcmp(key, "hwnd"))
+                w = new_window((intptr_t)strtoll(value, NULL, 0));
+            else if (!w)
+                continue;
+            else if (!strcmp(key, "parent"))
+                w->parent = (intptr_t)strtoll(value, NULL, 0);
+            else if (!strcmp(key, "class"))
+                snprintf(w->cls, sizeof w->cls, "%s", value);
+            else if (!strcmp(key, "text"))
+                snprintf(w->text, sizeof w->text, "%s", value);
+            else if (!strcmp(key, "id"))
+                w->id = (int)strtol(value, NULL, 0);
+            else if (!strcmp(key, "style"))
+                w->style = (uint32_t)strtoul(value, NULL, 0);
+            else if (!strcmp(key, "pid"))
+                w->pid = (uint32_t)strtoul(value, NULL, 0);
+            else if (!strcmp(key, "check"))
+                w->check = atoi(value);
+            else if (!strcmp(key, "rect"))
+                sscanf(value, "%d,%d,%d,%d", &w->rc.left, &w->rc.top, &w->rc.right, &w->rc.bottom);
+        }
+    }
+    fclose(f);
+}
+
+/* The entry of a handle; a handle the table does not hold gets one on first use. */
+static Win *find(void *hwnd)
+{
+    Win *w;
+    if (!loaded)
+        load_desktop();
+    if (!hwnd)
+        return NULL;
+    for (w = windows; w; w = w->next)
+        if (w->hwnd == (intptr_t)hwnd)
+            return w;
+    return new_window((intptr_t)hwnd);
+}
+
+/* ---- user32: messages ---- */
+
+#define WM_VSCROLL 0x0115
+#define EM_GETLINECOUNT 0x00BA
+#define BM_GETCHECK 0x00F0
+#define BM_SETCHECK 0x00F1
+#define LB_SETITEMHEIGHT 0x01A0
+#define LB_GETITEMHEIGHT 0x01A1
+#define SB_LINEUP 0
+#define SB_LINEDOWN 1
+#define SB_BOTTOM 7
+#define SB_TOP 6
+
+int32_t SendMessageW(void *hwnd, uint32_t msg, uint32_t wparam, int32_t lparam)
+{
+    Win *w = find(hwnd);
+    int32_t result = 0;
+    if (!w)
+        return 0;
+    switch (msg) {
+    case BM_GETCHECK:
+        result = w->check;
+        break;
+    case BM_SETCHECK:
+        w->check = (int)wparam;
+        break;
+    case LB_SETITEMHEIGHT:
+        if (wparam < MAX_ITEMS)
+            w->item_height[wparam] = lparam & 0xFF;
+        break;
+    case LB_GETITEMHEIGHT:
+        result = wparam < MAX_ITEMS ? w->item_height[wparam] : 0;
+        break;
+    case EM_GETLINECOUNT: {
+        const char *c;
+        result = 1;
+        for (c = w->text; *c; c++)
+            result += *c == '\n';
+        break;
+    }
+    case WM_VSCROLL:
+        if ((wparam & 0xFFFF) == SB_LINEDOWN)
+            w->scroll++;
+        else if ((wparam & 0xFFFF) == SB_LINEUP && w->scroll > 0)
+            w->scroll--;
+        else if ((wparam & 0xFFFF) == SB_TOP)
+            w->scroll = 0;
+        break;
+    }
+    log_line("SendMessage hwnd=0x%lx id=%d class=%s msg=0x%x wparam=%u lparam=%d result=%d",
+             (long)w->hwnd, w->id, w->cls, msg, wparam, lparam, result);
+    return result;
+}
+
+static uint32_t registered_next = 0xC000;
+static struct { char name[128]; uint32_t id; } registered[64];
+static int registered_count;
+
+uint32_t RegisterWindowMessageW(const uint16_t *name)
+{
+    char ascii[128];
+    int i;
+    for (i = 0; name[i] && i < 127; i++)
+        ascii[i] = (char)name[i];
+    ascii[i] = 0;
+    for (i = 0; i < registered_count; i++)
+        if (!strcmp(registered[i].name, ascii))
+            return registered[i].id;
+    if (registered_count == 64)
+        return 0;
+    snprintf(registered[registered_count].name, 128, "%s", ascii);
+    registered[registered_count].id = registered_next++;
+    log_line("RegisterWindowMessage %s id=0x%x", ascii, registered[registered_count].id);
+    return registered[registered_count++].id;
+}
+
+/* ---- user32: input, capture, painting ---- */
+
+static unsigned char key_down[256];
+static POINT cursor;
+static intptr_t capture;
+
+int16_t GetAsyncKeyState(int32_t key)
+{
+    return key_down[key & 0xFF] ? (int16_t)0x8000 : 0;
+}
+
+int32_t GetCursorPos(POINT *p)
+{
+    *p = cursor;
+    return 1;
+}
+
+void *SetCapture(void *hwnd)
+{
+    intptr_t previous = capture;
+    capture = (intptr_t)hwnd;
+    log_line("SetCapture hwnd=0x%lx", (long)capture);
+    return (void *)previous;
+}
+
+int32_t ReleaseCapture(void)
+{
+    log_line("ReleaseCapture hwnd=0x%lx", (long)capture);
+    capture = 0;
+    return 1;
+}
+
+int32_t InvalidateRect(void *hwnd, RECT *r, int32_t erase)
+{
+    log_line("InvalidateRect hwnd=0x%lx", (long)(intptr_t)hwnd);
+    return 1;
+}
+
+int32_t UpdateWindow(void *hwnd)
+{
+    log_line("UpdateWindow hwnd=0x%lx", (long)(intptr_t)hwnd);
+    return 1;
+}
+
+int32_t RedrawWindow(void *hwnd, RECT *r, void *region, uint32_t flags)
+{
+    log_line("RedrawWindow hwnd=0x%lx flags=0x%x", (long)(intptr_t)hwnd, flags);
+    return 1;
+}
+
+/* ---- user32: window queries ---- */
+
+int32_t GetDlgCtrlID(void *hwnd)
+{
+    Win *w = find(hwnd);
+    return w ? w->id : 0;
+}
+
+int32_t GetWindowRect(void *hwnd, RECT *r)
+{
+    Win *w = find(hwnd);
+    if (!w)
+        return 0;
+    *r = w->rc;
+    return 1;
+}
+
+uint32_t GetWindowThreadProcessId(void *hwnd, uint32_t *pid)
+{
+    Win *w = find(hwnd);
+    if (pid)
+        *pid = w ? w->pid : 0;
+    return w ? 1 : 0;
+}
+
+/* The deepest window of the table whose rectangle holds the point. */
+void *WindowFromPoint(POINT p)
+{
+    Win *w, *best = NULL;
+    if (!loaded)
+        load_desktop();
+    for (w = windows; w; w = w->next) {
+        if (p.x < w->rc.left || p.x >= w->rc.right || p.y < w->rc.top || p.y >= w->rc.bottom)
+            continue;
+        if (!best || w->parent == best->hwnd)
+            best = w;
+    }
+    return best ? (void *)best->hwnd : NULL;
+}
+
+int32_t OffsetRect(RECT *r, int32_t dx, int32_t dy)
+{
+    r->left += dx;
+    r->right += dx;
+    r->top += dy;
+    r->bottom += dy;
+    return 1;
+}
+
+/* ---- gdi32: device contexts are records of the window they draw on ---- */
+
+typedef struct { intptr_t hwnd; void *selected; } DC;
+
+static DC *new_dc(void *hwnd)
+{
+    DC *dc = calloc(1, sizeof(DC));
+    dc->hwnd = (intptr_t)hwnd;
+    return dc;
+}
+
+void *GetDC(void *hwnd) { return new_dc(hwnd); }
+void *GetWindowDC(void *hwnd) { return new_dc(hwnd); }
+void *CreateCompatibleDC(void *dc) { return new_dc(dc ? (void *)((DC *)dc)->hwnd : NULL); }
+
+int32_t ReleaseDC(void *hwnd, void *dc)
+{
+    free(dc);
+    return 1;
+}
+
+int32_t DeleteDC(void *dc)
+{
+    free(dc);
+    return 1;
+}
+
+int32_t GetDeviceCaps(void *dc, int32_t index)
+{
+    if (!loaded)
+        load_desktop();
+    return index == 88 || index == 90 ? screen_dpi : 0;
+}
+
+void *CreateCompatibleBitmap(void *dc, int32_t width, int32_t height)
+{
+    int32_t *bitmap = calloc(2, sizeof(int32_t));
+    bitmap[0] = width;
+    bitmap[1] = height;
+    return bitmap;
+}
+
+void *SelectObject(void *dc, void *object)
+{
+    void *previous;
+    if (!dc)
+        return NULL;
+    previous = ((DC *)dc)->selected;
+    ((DC *)dc)->selected = object;
+    return previous;
+}
+
+int32_t DeleteObject(void *object)
+{
+    free(object);
+    return 1;
+}
+
+int32_t InvertRect(void *dc, RECT *r)
+{
+    log_line("InvertRect hwnd=0x%lx rect=%d,%d,%d,%d", dc ? (long)((DC *)dc)->hwnd : 0L,
+             r->left, r->top, r->right, r->bottom);
+    return 1;
+}
+
+/* ---- shell32: application bars, kept in registration order ---- */
+
+typedef struct {
+    uint32_t size, hwnd, callback, edge;
+    RECT rc;
+    int32_t param;
+} APPBARDATA32;
+
+#define MAX_BARS 8
+static struct { uint32_t hwnd; RECT rc; } bars[MAX_BARS];
+static int bar_count;
+
+static int bar_index(uint32_t hwnd)
+{
+    int i;
+    for (i = 0; i < bar_count; i++)
+        if (bars[i].hwnd == hwnd)
+            return i;
+    return -1;
+}
+
+uint32_t SHAppBarMessage(uint32_t msg, APPBARDATA32 *data)
+{
+    int i = bar_index(data->hwnd), j;
+    uint32_t result = 1;
+    switch (msg) {
+    case 0: /* ABM_NEW */
+        if (i >= 0 || bar_count == MAX_BARS)
+            result = 0;
+        else
+            bars[bar_count++].hwnd = data->hwnd;
+        break;
+    case 1: /* ABM_REMOVE */
+        if (i >= 0) {
+            for (j = i; j < bar_count - 1; j++)
+                bars[j] = bars[j + 1];
+            bar_count--;
+        }
+        break;
+    case 2: /* ABM_QUERYPOS: a top bar goes below the bars registered before it */
+        for (j = 0; j < bar_count && j != i; j++)
+            if (bars[j].rc.bottom > data->rc.top) {
+                data->rc.bottom += bars[j].rc.bottom - data->rc.top;
+                data->rc.top = bars[j].rc.bottom;
+            }
+        break;
+    case 3: /* ABM_SETPOS */
+        if (i < 0)
+            result = 0;
+        else
+            bars[i].rc = data->rc;
+        break;
+    }
+    log_line("SHAppBarMessage msg=%u hwnd=0x%x edge=%u rect=%d,%d,%d,%d result=%u", msg, data->hwnd,
+             data->edge, data->rc.left, data->rc.top, data->rc.right, data->rc.bottom, result);
+    return result;
+}
+
+/* ---- kernel32 ---- */
+
+uint32_t GetCurrentProcessId(void)
+{
+    return (uint32_t)getpid();
+}
+
+/* FORMAT_MESSAGE_ALLOCATE_BUFFER: the text is allocated with malloc, which FreeHGlobal frees. */
+uint32_t FormatMessageW(uint32_t flags, void *source, uint32_t id, uint32_t language, void *buffer,
+                        uint32_t size, void *args)
+{
+    char text[64];
+    int n = snprintf(text, sizeof text, "System error %u.", id), i;
+    uint16_t *wide = malloc((n + 1) * sizeof(uint16_t));
+    for (i = 0; i <= n; i++)
+        wide[i] = (uint16_t)(unsigned char)text[i];
+    *(uint16_t **)buffer = wide;
+    return (uint32_t)n;
+}
+
+/* ---- UxTheme: the stand-in desktop draws no visual styles ---- */
+
+int32_t IsAppThemed(void) { return 0; }
+int32_t IsThemeActive(void) { return 0; }
