@@ -18,9 +18,9 @@ namespace YTranslator {
 		public TextHistory History;
 
 		public void Initialize() {
-			YOperationCollection.NewOperation			+= new YOperationAddEventHandler(this.OnOperationAdded);
-			YOperationCollection.NewOperationCollection	+= new YOperationColAddEventHandler(this.OnOperationCollectionAdded);
-			YOperationCollection.DeleteOperation		+= new YOperationRemoveEventHandler(this.OnOperationRemoved);
+			YOperationCollection.OperationAdded			+= new YOperationAddEventHandler(this.OnOperationAdded);
+			YOperationCollection.CollectionAdded	+= new YOperationColAddEventHandler(this.OnOperationCollectionAdded);
+			YOperationCollection.OperationRemoved		+= new YOperationRemoveEventHandler(this.OnOperationRemoved);
         
 			this.History = new TextHistory();
 		}
@@ -30,21 +30,21 @@ namespace YTranslator {
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="oper"></param>
-		public void OnOperationAdded(object sender, NewOperationEventArgs oper) {
+		public void OnOperationAdded(object sender, OperationEventArgs oper) {
 			// The operation level doubles as the index into the history list.
-			int OpLevel = ((YSurgery.YOperationBase) oper.NewOp).OpLevel;
-			StringData StringData = this.GetText(oper.NewOp, (object[]) oper.Args);
+			int OpLevel = ((YSurgery.YOperationBase) oper.Operation).Depth;
+			StringData StringData = this.GetText(oper.Operation, (object[]) oper.Args);
 
 			TextAddEventHandler eventvar;
 			// A pre operation replaces the current text with TextUpdated; any other operation may
 			// first push existing levels deeper and then reports TextAdded.
-			if (!oper.isPre) {this.FixParentLevels(OpLevel); eventvar = this.TextAdded;} else {
+			if (!oper.ReplaceLastOperation) {this.FixParentLevels(OpLevel); eventvar = this.TextAdded;} else {
 				eventvar = this.TextUpdated;
 			}
 			// we add it to the queue,
-			this.AddTextToQueue(OpLevel, StringData, (oper.isPre == false));
+			this.AddTextToQueue(OpLevel, StringData, (oper.ReplaceLastOperation == false));
 			// remember the operation being handled
-			this.History.CurrentOperation = oper.NewOp;
+			this.History.CurrentOperation = oper.Operation;
 			// stick it in the sentence and send it off
 			eventvar(this, new TextAddedEventArgs(this.History.GetFormattedLevel(OpLevel), StringData, this.History.CurrentOperation));
 			// the first of its level: send the text of its level again
@@ -56,12 +56,12 @@ namespace YTranslator {
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="oper"></param>
-		public void OnOperationCollectionAdded(object sender, NewOperationCollectionEventArgs oper) {
-			FixParentLevels(oper.OpLevel);
-			this.AddTextToQueue(oper.OpLevel, this.getOperationCollectionText(oper.Text, oper.OpLevel, oper.OpType, oper.BeforeText, oper.AfterText), false);
+		public void OnOperationCollectionAdded(object sender, CollectionAddEventArgs oper) {
+			FixParentLevels(oper.Level);
+			this.AddTextToQueue(oper.Level, this.getOperationCollectionText(oper.Text, oper.Level, oper.DestType, oper.PreText, oper.PostText), false);
 		}
 
-		public void OnOperationRemoved(object sender, DeleteOperationEventArgs oper) {
+		public void OnOperationRemoved(object sender, RemoveEventArgs oper) {
 			// The last entry is the one removed; its formatted level is read before removal
 			// because the entry is gone afterwards.
 			int Level = this.History.LastIndex;
@@ -155,15 +155,15 @@ namespace YTranslator {
 				string MyString = MyStringData.Text;
 				// Blank texts are skipped, and the non-blank ones are joined with ", ", for
 				// example "In the Name field" and "type %" become "In the Name field, type %".
-				if (StringData_Helper.TrimString(MyString) != "") {
+				if (Utilities.TrimOrEmpty(MyString) != "") {
 					if (foundString) {
-						ret.AddString(MyStringData, ", ");
+						ret.Merge(MyStringData, ", ");
 					} else {
 						ret = MyStringData; foundString = true;
 					}
 				}
 			}
-			StringData_Helper.SanityCheck(ref ret);
+			Utilities.NormalizeCase(ref ret);
 			return ret;
 		}
 
@@ -203,14 +203,14 @@ namespace YTranslator {
 			string text = PhraseCatalog.GetOperationPhrase(Op.OpType.GetType()); // use the type to determine the text to use.
 			IndexedPlaceholderFormatter y = new IndexedPlaceholderFormatter();
 			ret = y.Format(text, Args);
-			StringData_Helper.SanityCheck(ref ret);
+			Utilities.NormalizeCase(ref ret);
 			return ret;
 		}
 
 		private StringData getOperationCollectionText(string MyText, int OpLevel, string OpType, string BeforeText, string AfterText) {
-			MyText = StringData_Helper.TrimString(MyText);
-			BeforeText = StringData_Helper.TrimString(BeforeText);
-			AfterText = StringData_Helper.TrimString(AfterText);
+			MyText = Utilities.TrimOrEmpty(MyText);
+			BeforeText = Utilities.TrimOrEmpty(BeforeText);
+			AfterText = Utilities.TrimOrEmpty(AfterText);
 			string text = PhraseCatalog.GetLocationPhrase(OpLevel, OpType, MyText, BeforeText, AfterText); // use the type to determine the text to use.
 			StringData ret;
 			// If the phrase needs a text that is empty after trimming, the whole location phrase
@@ -223,7 +223,7 @@ namespace YTranslator {
 				ContextPlaceholderFormatter y2 = new ContextPlaceholderFormatter();
 				ret = y2.Format(text, MyText, BeforeText, AfterText);
 			}
-			StringData_Helper.SanityCheck(ref ret);
+			Utilities.NormalizeCase(ref ret);
 			return ret;
 		}
 

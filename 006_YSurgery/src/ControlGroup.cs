@@ -6,7 +6,6 @@ using Microsoft.Win32;
 using YSurgery;
 using YSurgery.YWindows;
 using YGlobalDefinitions;
-using YCGlobalDefinitions;
 
 using YSurgery.Proximity;
 
@@ -51,7 +50,7 @@ namespace YSurgery
             {
                 Anchor = CurrentControl;
                 SeparationType = CtrlType;
-                Bounds = CurrentControl.hp;
+                Bounds = CurrentControl.Bounds;
 
                 Texts = new ArrayList( 4 );
                 Controls = new ArrayList( 4 );
@@ -74,21 +73,21 @@ namespace YSurgery
             /// </summary>
             public void AddMember( YWinBase window, enumProximitySeperationType separationType ) //AddToEnumSeperationtype
             {
-                if( separationType == enumProximitySeperationType.ctrl )
+                if( separationType == enumProximitySeperationType.Control )
                 {
                     Controls.Add( window );
                 }
-                else if( separationType == enumProximitySeperationType.descriptive )
+                else if( separationType == enumProximitySeperationType.Text )
                 {
                     Texts.Add( window );
                 }
-                else if( separationType == enumProximitySeperationType.undefined )
+                else if( separationType == enumProximitySeperationType.Other )
                 {
                     Others.Add( window );
                 }
                 else
                 {
-                    new __n9cbaca3b67fc5a35b06ec5c0();
+                    new DebugAssert();
                 }
             }
 
@@ -98,21 +97,21 @@ namespace YSurgery
             /// </summary>
             public void RemoveMember( YWinBase window, enumProximitySeperationType separationType ) //RemoveFromEnumSeperationtype
             {
-                if( separationType == enumProximitySeperationType.ctrl )
+                if( separationType == enumProximitySeperationType.Control )
                 {
                     Controls.Remove( window );
                 }
-                else if( separationType == enumProximitySeperationType.descriptive )
+                else if( separationType == enumProximitySeperationType.Text )
                 {
                     Texts.Remove( window );
                 }
-                else if( separationType == enumProximitySeperationType.undefined )
+                else if( separationType == enumProximitySeperationType.Other )
                 {
                     Others.Remove( window );
                 }
                 else
                 {
-                    new __n9cbaca3b67fc5a35b06ec5c0();
+                    new DebugAssert();
                 }
             }
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using YGlobalDefinitions;
 using YGlobalDefinitions.YOpTypes;
-using YGlobalDefinitions.YPlayTypes;
 using YGlobalDefinitions.YResources;
 
 namespace YSurgery

@@ -32,7 +32,7 @@ namespace YSurgery {
 				// go and dispose
 				DisposeObject(fields, this);
 			} catch (Exception ex) {
-				YQ.Assert(false, "error disposing play, uses reflection... " + ex.ToString());
+				Utilities.AssertCondition(false, "error disposing play, uses reflection... " + ex.ToString());
 			}
 		}
 		

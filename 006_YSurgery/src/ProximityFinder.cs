@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using YSurgery;
 using YSurgery.YWindows;
 using YGlobalDefinitions;
-using YCGlobalDefinitions;
 
 
 namespace YSurgery
@@ -22,7 +21,7 @@ namespace YSurgery
         public ProximityFinder( YWinBase CurWin )  
         {
             // Associations are built for the whole tree under ho, not only under the given window.
-            YWinBase topWindow = CurWin.ho; //MyTopWin
+            YWinBase topWindow = CurWin.TopLevelParent; //MyTopWin
 
             BuildAssociations( topWindow );
         }
@@ -51,7 +50,7 @@ namespace YSurgery
         private void BuildAssociations( YWinBase topWindow ) 
 		{
             // iz is used only as a capacity hint for the registry and lists.
-            int windowCount = topWindow.YWindows.iz;
+            int windowCount = topWindow.YWindows.TotalCount;
             
             //initialize the proximity table (this is fine tuning...)
             proximities = new YSurgery.Proximity.ProximityRegistry( windowCount );
@@ -73,14 +72,14 @@ namespace YSurgery
                     foreach( YWinBase text in texts )
                     {
                         // Pairs for which cu holds are never scored against each other.
-                        if( ! control.cu( text ) )
+                        if( ! control.IsRelatedTo( text ) )
                         {
                             CheckControlAgainstText( control, 
                                 text, 
-                                enumProximity.left ); //decides abut left ones
+                                enumProximity.PreField ); //decides abut left ones
                             CheckControlAgainstText( control, 
                                 text, 
-                                enumProximity.right ); //decides abut right ones
+                                enumProximity.PostField ); //decides abut right ones
                         }
                     }
                     //add to the proximities table, thus unless the sub control 
@@ -104,8 +103,8 @@ namespace YSurgery
                 //overlaping control elimination
                 foreach( YWinBase overlappingControl in controls )
                 {
-                    TryToAssociateIndividually( overlappingControl, enumProximity.left ); //decides abut left ones
-                    TryToAssociateIndividually( overlappingControl, enumProximity.right ); //decides abut right ones
+                    TryToAssociateIndividually( overlappingControl, enumProximity.PreField ); //decides abut left ones
+                    TryToAssociateIndividually( overlappingControl, enumProximity.PostField ); //decides abut right ones
                 }
             }
 
@@ -145,11 +144,11 @@ namespace YSurgery
                 // noatall means the candidate outranks the text's current first link, so it
                 // replaces that link. no means equal score with another relation type, so it is
                 // added alongside.
-                if( comparedToText == enumIsBetter.noatall ) //is better and is last one
+                if( comparedToText == enumIsBetter.No ) //is better and is last one
                 {
                     proximities.MoveLink( candidate, currentAnchor );
                 }
-                else if( comparedToText == enumIsBetter.no ) //equally ranked, but of another relation type
+                else if( comparedToText == enumIsBetter.Equal ) //equally ranked, but of another relation type
                 {
                     proximities.AddLink( candidate, currentAnchor );
                 }
@@ -168,24 +167,24 @@ namespace YSurgery
 
             enumIsBetter comparison = current.CompareWith( candidate );
 
-            if( comparison == enumIsBetter.yes )
+            if( comparison == enumIsBetter.Yes )
                 return false;
 
-            if( comparison == enumIsBetter.noatall )
+            if( comparison == enumIsBetter.No )
                 return true;
                 
             // A result of no (equal score, other type) is not counted as better.
-            new __n9cbaca3b67fc5a35b06ec5c0();
+            new DebugAssert();
             return false;
         }
 
         private enumIsBetter CompareCandidates( ProximityRelation current, ProximityRelation candidate )  //GetComparationEnumbertter
         {
             if( candidate.Score == 0 )
-                return enumIsBetter.yes;
+                return enumIsBetter.Yes;
 
             if( current == null )
-                return enumIsBetter.noatall;
+                return enumIsBetter.No;
 
             return current.CompareWith( candidate );
         }
@@ -197,19 +196,19 @@ namespace YSurgery
         private bool HasConflict( ProximityRelation relation ) //IsControlUnsual
         {
             System.Drawing.Rectangle gap = relation.GapRectangle;
-            __n7d8dacc8cf3e141ea92cf1dd.__n0ae9042ddf2cb5f39d7994e3( ref gap ); //enlarge rect cuz the purepose is to check conflicts
+            Utilities.ShrinkRectangleInPlace( ref gap ); //enlarge rect cuz the purepose is to check conflicts
 
             //check conflicts with texts, i.e. texts that are not - i.e. with other texts
             foreach( YWinBase otherText in texts )
             {
                 if( otherText != relation.Text )
                 {
-                    System.Drawing.Rectangle textBounds = otherText.hp;
+                    System.Drawing.Rectangle textBounds = otherText.Bounds;
                     if( textBounds.IntersectsWith( gap ) )
                     {
                         // if the partner text shares the same parents, no problem
                         // this also enables to check intersections between main text and child text
-                        if( ! otherText.cu( relation.Control ) )
+                        if( ! otherText.IsRelatedTo( relation.Control ) )
                         {
                             ProximityRelation textAlternative = new ProximityRelation( relation.Control,
                                 otherText,
@@ -229,12 +228,12 @@ namespace YSurgery
             {
                 if( otherControl != relation.Control )
                 {
-                    System.Drawing.Rectangle controlBounds = otherControl.hp;
+                    System.Drawing.Rectangle controlBounds = otherControl.Bounds;
 
                     if( controlBounds.IntersectsWith( gap ) )
                     {
                         // if the partner text shares the same parents, no problem
-                        if( ! otherControl.cu( relation.Text ) )
+                        if( ! otherControl.IsRelatedTo( relation.Text ) )
                         {
                             ProximityRelation controlAlternative = new ProximityRelation( otherControl,
                                 relation.Text,
@@ -242,7 +241,7 @@ namespace YSurgery
 
                             // Here the alternative control must strictly outrank the pair, and a
                             // zero-scored alternative gives yes.
-                            if( enumIsBetter.noatall == CompareCandidates( relation, controlAlternative ) )
+                            if( enumIsBetter.No == CompareCandidates( relation, controlAlternative ) )
                             {
                                 return true; //there is a couple with better rankning
                             }
@@ -285,9 +284,9 @@ namespace YSurgery
                         //the controls must be really close, must not be any checkig of: SepX = 0 
                         //because it depends on directions...
 
-                        if( controlsRelation.VerticalDistance == enumDistance.verynear ) //check also direction problem here
+                        if( controlsRelation.VerticalDistance == enumDistance.Close ) //check also direction problem here
                         {
-                            if( controlsRelation.HorizontalDistance == enumDistance.verynear || controlsRelation.HorizontalDistance == enumDistance.near )
+                            if( controlsRelation.HorizontalDistance == enumDistance.Close || controlsRelation.HorizontalDistance == enumDistance.Medium )
                             {
                                 // if the control doesnt interfer with another one, do the association
                                 if( ! HasConflict( controlsRelation ) )

@@ -7,7 +7,6 @@ using Microsoft.Win32;
 using YSurgery;
 using YSurgery.YWindows;
 using YGlobalDefinitions;
-using YCGlobalDefinitions;
 
 using YSurgery.Proximity;
 
@@ -79,7 +78,7 @@ namespace YSurgery
             private static void CollectWindows( YWinBase parent )
             {
                 // When this is false or IgnoreInnerControls is set, the whole subtree is skipped.
-                if( ! parent.a853df7acdb217c8 ) //AllowToBeSearchInner
+                if( ! parent.AllowToBeSearchInner ) //AllowToBeSearchInner
                     return;
 
                 if( parent is YSpecializedWindow && ((YSpecializedWindow)parent).IgnoreInnerControls )
@@ -104,12 +103,12 @@ namespace YSurgery
                                 currentGroup.Texts.Add( child ); //texts
                                 // Add throws on a duplicate key. Each window is visited once
                                 // because the walk follows the tree.
-                                groupsByWindow.Add( child, new ControlGroup( child, enumProximitySeperationType.descriptive ) ); 
+                                groupsByWindow.Add( child, new ControlGroup( child, enumProximitySeperationType.Text ) ); 
                             }
                             else if( ((YSpecializedWindow)child).CanBeDescribedOrContain )
                             {
                                 currentGroup.Controls.Add( child ); //controls
-                                groupsByWindow.Add( child, new ControlGroup( child, enumProximitySeperationType.ctrl ) ); 
+                                groupsByWindow.Add( child, new ControlGroup( child, enumProximitySeperationType.Control ) ); 
                             }
                             else
                             {
@@ -127,7 +126,7 @@ namespace YSurgery
                     if( isUndefined )
                     {
                         currentGroup.Others.Add( child ); //nulls
-                        groupsByWindow.Add( child, new ControlGroup( child, enumProximitySeperationType.undefined ) ); 
+                        groupsByWindow.Add( child, new ControlGroup( child, enumProximitySeperationType.Other ) ); 
                     }
 
                     // Recursion happens after the window itself is added, so a parent is always
@@ -159,7 +158,7 @@ namespace YSurgery
 
                     YWinBase owner = null;
 
-                    System.Drawing.Rectangle currentBounds = current.hp;
+                    System.Drawing.Rectangle currentBounds = current.Bounds;
 
                     for( int otherIndex = 0; otherIndex < windows.Length; otherIndex++ )
                     { 
@@ -167,7 +166,7 @@ namespace YSurgery
                         YWinBase sibling = windows[ otherIndex ]; //mtctlsibling
 
                         // The window itself is skipped, and so is any window that cv excludes.
-                        if( sibling == current || sibling.cv( current ) )
+                        if( sibling == current || sibling.IsDescendantOf( current ) )
                             continue;
 
                         ControlGroup siblingGroup = (ControlGroup)groupsByWindow[ sibling ];
@@ -199,7 +198,7 @@ namespace YSurgery
                         {
                             // means: one of 'me' is .overlaping or one of 'him' is overlaping
 
-                            System.Drawing.Rectangle ownerBounds = owner.hp;
+                            System.Drawing.Rectangle ownerBounds = owner.Bounds;
 
                             // Another owner was found. If it does not contain the current owner,
                             // or has equal bounds, the old owner gives the window up. The new one

@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using YSurgery;
 using YSurgery.YWindows;
 using YGlobalDefinitions;
-using YCGlobalDefinitions;
 
 using YSurgery.Proximity;
 
@@ -50,17 +49,17 @@ namespace YSurgery
             RelationType = MyRelationType;
 
             Score = 0; 
-            HorizontalDistance = enumDistance.verynear;
-            VerticalDistance = enumDistance.verynear; 
+            HorizontalDistance = enumDistance.Close;
+            VerticalDistance = enumDistance.Close; 
 
             // sepX is taken from the hg and hd of both windows. It is zero when the two ranges
             // overlap, negative when the text starts at or after the control, and positive when
             // the text starts before it.
-            int MyTextTop = MyText.hg;
-            int MyTextBottom = MyTextTop + MyText.hd;
+            int MyTextTop = MyText.Top;
+            int MyTextBottom = MyTextTop + MyText.Height;
 
-            int MyControlTop = MyControl.hg;
-            int MyControlBottom = MyControlTop + MyControl.hd;
+            int MyControlTop = MyControl.Top;
+            int MyControlBottom = MyControlTop + MyControl.Height;
 
             int SepXStart = MyTextTop;
             int SepXEnd = MyControlTop;
@@ -86,16 +85,16 @@ namespace YSurgery
             
             ////////
 
-            bool IsControlFirstOne = MyText.IsRTL ^ MyText.gz;
+            bool IsControlFirstOne = MyText.IsRightToLeft ^ MyText.IsRightAligned;
 
             int MyTextLeft;
             int MyControlLeft;
-            // The edges compared are swapped when exactly one of IsRTL and gz is set on the text.
+            // The edges compared are swapped when exactly one of IsRightToLeft and gz is set on the text.
             // When both are set they cancel out.
             if( !IsControlFirstOne )
             {
-                MyTextLeft = MyText.e2b489b1da9fe2d3;
-                MyControlLeft = MyControl.e6955949759a1f5c;
+                MyTextLeft = MyText.Right;
+                MyControlLeft = MyControl.Left;
 
                 // When the text lies beyond the control, each edge is moved by its own hc toward
                 // the other. If they cross, sepY becomes 0. Example: text 200, control 100, hc 50
@@ -103,23 +102,23 @@ namespace YSurgery
                 // sepY is -100.
                 if( MyTextLeft > MyControlLeft )
                 {
-                    MyControlLeft += MyControl.hc;
-                    MyTextLeft -= MyText.hc;
+                    MyControlLeft += MyControl.Width;
+                    MyTextLeft -= MyText.Width;
                     if( MyTextLeft <= MyControlLeft )
                         MyControlLeft = MyTextLeft;
                 }
             }
             else
             {
-                MyTextLeft = MyText.e6955949759a1f5c;
-                MyControlLeft = MyControl.e2b489b1da9fe2d3;
+                MyTextLeft = MyText.Left;
+                MyControlLeft = MyControl.Right;
 
                 // This is the mirror of the branch above. Here the control may only move left and
                 // the text right, and sepY becomes 0 when they cross.
                 if( MyTextLeft < MyControlLeft )
                 {
-                    MyControlLeft -= MyControl.hc;
-                    MyTextLeft += MyText.hc;
+                    MyControlLeft -= MyControl.Width;
+                    MyTextLeft += MyText.Width;
                     if( MyTextLeft >= MyControlLeft )
                         MyControlLeft = MyTextLeft;
                 }
@@ -152,26 +151,26 @@ namespace YSurgery
                 int SepBoxY;
                 if( sepY < 0 )
                 {
-                    SepBoxX = Control.e6955949759a1f5c;
-                    SepBoxY = Text.e2b489b1da9fe2d3 - SepBoxX;
+                    SepBoxX = Control.Left;
+                    SepBoxY = Text.Right - SepBoxX;
                 }
                 else
                 {
-                    SepBoxX = Text.e6955949759a1f5c;
-                    SepBoxY = Control.e2b489b1da9fe2d3 - SepBoxX;
+                    SepBoxX = Text.Left;
+                    SepBoxY = Control.Right - SepBoxX;
                 }
 
                 int SepBoxWidth;
                 int SepBoxHeight;
                 if( sepX < 0 )
                 {
-                    SepBoxWidth = Control.hg;
-                    SepBoxHeight = Text.hh - SepBoxWidth;
+                    SepBoxWidth = Control.Top;
+                    SepBoxHeight = Text.Bottom - SepBoxWidth;
                 }
                 else
                 {
-                    SepBoxWidth = Text.hg;
-                    SepBoxHeight = Control.hh - SepBoxWidth;
+                    SepBoxWidth = Text.Top;
+                    SepBoxHeight = Control.Bottom - SepBoxWidth;
                 }
 
                 // The argument order to the Rectangle constructor is X, Y, Width, Height.
@@ -190,18 +189,18 @@ namespace YSurgery
             int AbsSepY = System.Math.Abs(sepY);
 
             if( AbsSepX == 0 )
-                HorizontalDistance = enumDistance.verynear;
+                HorizontalDistance = enumDistance.Close;
             else if( AbsSepX < 50 )
-                HorizontalDistance = enumDistance.near;
+                HorizontalDistance = enumDistance.Medium;
             else
-                HorizontalDistance = enumDistance.far;
+                HorizontalDistance = enumDistance.Far;
 
             if( AbsSepY < 50 )
-                VerticalDistance = enumDistance.verynear;
+                VerticalDistance = enumDistance.Close;
             else if( AbsSepY < 150 )
-                VerticalDistance = enumDistance.near;
+                VerticalDistance = enumDistance.Medium;
             else
-                VerticalDistance = enumDistance.far;
+                VerticalDistance = enumDistance.Far;
         }
 
         /// <summary>
@@ -218,7 +217,7 @@ namespace YSurgery
                     ( (YSpecializedWindow)Text ).IsDescriptiveControlStandAlone;
             }
 
-            if( RelationType == enumProximity.right )
+            if( RelationType == enumProximity.PostField )
             {
 
                 if( IsControlReallyStandAlone )
@@ -230,18 +229,18 @@ namespace YSurgery
                 if( sepY > 0 )
                     return false;
 
-                if( HorizontalDistance > enumDistance.near )
+                if( HorizontalDistance > enumDistance.Medium )
                     return false;
 
-                if( VerticalDistance > enumDistance.verynear )
+                if( VerticalDistance > enumDistance.Close )
                     return false;
             }
-            else if( RelationType == enumProximity.left )
+            else if( RelationType == enumProximity.PreField )
             {
                 // A stand-alone descriptive text may still pair on the left, but only when sepX is
                 // zero.
-                if( ( IsControlReallyStandAlone && HorizontalDistance != enumDistance.verynear ) || 
-                    VerticalDistance == enumDistance.far )
+                if( ( IsControlReallyStandAlone && HorizontalDistance != enumDistance.Close ) || 
+                    VerticalDistance == enumDistance.Far )
                     return false;
 
                 if( sepX < 0 )
@@ -251,32 +250,32 @@ namespace YSurgery
                     return false;
             }
 
-            if( textProbability == enumProbability.muststop )
+            if( textProbability == enumProbability.No )
                 return false;
 
             // Full overlap on both axes. Direction is then decided by which window begins and ends
             // first, on either edge pair. Any other nesting is rejected.
             if( sepY == 0 && sepX == 0 )
             {
-                if( Text.e360b1885d8d4a41 < Control.e360b1885d8d4a41 &&
-                    Text.hf < Control.hf )
+                if( Text.Left < Control.Left &&
+                    Text.Right < Control.Right )
                 {
-                    return ( RelationType == enumProximity.left );
+                    return ( RelationType == enumProximity.PreField );
                 }
-                else if( Text.e360b1885d8d4a41 > Control.e360b1885d8d4a41 &&
-                    Text.hf > Control.hf ) 
+                else if( Text.Left > Control.Left &&
+                    Text.Right > Control.Right ) 
                 {
-                    return ( RelationType == enumProximity.right );
+                    return ( RelationType == enumProximity.PostField );
                 }
-                else if( Text.ff4828ae19f159ad < Control.ff4828ae19f159ad &&
-                    Text.he < Control.he )
+                else if( Text.Top < Control.Top &&
+                    Text.Bottom < Control.Bottom )
                 {
-                    return ( RelationType == enumProximity.left );
+                    return ( RelationType == enumProximity.PreField );
                 }
-                else if( Text.ff4828ae19f159ad > Control.ff4828ae19f159ad &&
-                    Text.he > Control.he ) 
+                else if( Text.Top > Control.Top &&
+                    Text.Bottom > Control.Bottom ) 
                 {
-                    return ( RelationType == enumProximity.right );
+                    return ( RelationType == enumProximity.PostField );
                 }
 
                 return false;
@@ -302,20 +301,20 @@ namespace YSurgery
             // Score at 0.
             switch( HorizontalDistance ) {
 
-                case enumDistance.verynear:
+                case enumDistance.Close:
 
                     switch( VerticalDistance ) {
                         
-                        case enumDistance.verynear:
+                        case enumDistance.Close:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 100;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 90;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 80;
                                     break;
                                 default:
@@ -323,16 +322,16 @@ namespace YSurgery
                             }
                             break;
 
-                        case enumDistance.near:
+                        case enumDistance.Medium:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 88;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 75;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 72;
                                     break;
                                 default:
@@ -340,16 +339,16 @@ namespace YSurgery
                             }
                             break;
 
-                        case enumDistance.far:
+                        case enumDistance.Far:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 85;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 70;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 45;
                                     break;
                                 default:
@@ -362,20 +361,20 @@ namespace YSurgery
                     }
                     break;
 
-                case enumDistance.near:
+                case enumDistance.Medium:
 
                     switch( VerticalDistance ) {
                         
-                        case enumDistance.verynear:
+                        case enumDistance.Close:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 95;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 82;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 55;
                                     break;
                                 default:
@@ -383,16 +382,16 @@ namespace YSurgery
                             }
                             break;
 
-                        case enumDistance.near:
+                        case enumDistance.Medium:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 68;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 60;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 42;
                                     break;
                                 default:
@@ -400,16 +399,16 @@ namespace YSurgery
                             }
                             break;
 
-                        case enumDistance.far:
+                        case enumDistance.Far:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 65;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 40;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 25;
                                     break;
                                 default:
@@ -422,20 +421,20 @@ namespace YSurgery
                     }
                     break;
 
-                case enumDistance.far:
+                case enumDistance.Far:
 
                     switch( VerticalDistance ) {
                         
-                        case enumDistance.verynear:
+                        case enumDistance.Close:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 77;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 58;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 20;
                                     break;
                                 default:
@@ -443,16 +442,16 @@ namespace YSurgery
                             }
                             break;
 
-                        case enumDistance.near:
+                        case enumDistance.Medium:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 50;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 35;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 15;
                                     break;
                                 default:
@@ -460,16 +459,16 @@ namespace YSurgery
                             }
                             break;
 
-                        case enumDistance.far:
+                        case enumDistance.Far:
 
                             switch( textProbability ) {
-                                case enumProbability.good:
+                                case enumProbability.Probably:
                                     Score = 48;
                                     break;
-                                case enumProbability.maybe:
+                                case enumProbability.Possible:
                                     Score = 30;
                                     break;
-                                case enumProbability.bad:
+                                case enumProbability.ProbablyNot:
                                     Score = 10;
                                     break;
                                 default:
@@ -493,18 +492,18 @@ namespace YSurgery
             if( Score != other.Score )
             {
                 if( Score > other.Score )
-                    return enumIsBetter.yes;
+                    return enumIsBetter.Yes;
                 else
-                    return enumIsBetter.noatall;
+                    return enumIsBetter.No;
             }
 
             if( RelationType != other.RelationType )
-                return enumIsBetter.no;
+                return enumIsBetter.Equal;
 
             if( IsFartherThan( other ) )
-                return enumIsBetter.noatall;
+                return enumIsBetter.No;
             else
-                return enumIsBetter.yes;
+                return enumIsBetter.Yes;
         }
 
         /// <summary>
@@ -552,16 +551,16 @@ namespace YSurgery
 
             if( MyOtherText == HisOtherText )
             {
-                new __n9cbaca3b67fc5a35b06ec5c0();
+                new DebugAssert();
             }
 
-            if( MyOtherText.hl != HisOtherText.hl )
-                return ( MyOtherText.hl < HisOtherText.hl );
+            if( MyOtherText.Level != HisOtherText.Level )
+                return ( MyOtherText.Level < HisOtherText.Level );
 
             // The walk starts at fn and moves back through PreviousWindow. The window met first is
             // treated as not farther.
             var Siblings = MyOtherText.Parent.YWindows;
-            for( YWinBase cur = Siblings.fn; cur != null; cur = cur.PreviousWindow )
+            for( YWinBase cur = Siblings.FirstWindow; cur != null; cur = cur.PreviousWindow )
             {
                 if( cur == MyOtherText )
                     return false;
@@ -569,7 +568,7 @@ namespace YSurgery
                     return true;
             }
 
-            new __n9cbaca3b67fc5a35b06ec5c0();
+            new DebugAssert();
             return false;
         }
     }

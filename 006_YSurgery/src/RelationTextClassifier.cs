@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using YSurgery;
 using YSurgery.YWindows;
 using YGlobalDefinitions;
-using YCGlobalDefinitions;
 
 using YSurgery.Proximity;
 
@@ -27,35 +26,35 @@ namespace YSurgery
                 // Null, empty and whitespace-only text all give muststop, which IsValidRelation
                 // turns into a rejected pair.
                 if( text == null )
-                    return enumProbability.muststop;
+                    return enumProbability.No;
 
                 text = text.Trim();
                 
                 if( text == "" )
-                    return enumProbability.muststop;
+                    return enumProbability.No;
 
                 // Only the last non-blank character is classified. Left and right relations use
                 // separate good and bad sets, and any other relation type always gets maybe.
                 char lastChar = text[ text.Length - 1 ];
 
-                if( relationType == enumProximity.left )
+                if( relationType == enumProximity.PreField )
                 {
                     // The good set is checked first, so a character in both sets counts as good.
-                    if( ContainsChar( lastChar, __n6a5ae24cb158ae611290d401.__n113ba269020eca16d0fa32e2 ) ) //is it chars that probably good
-                        return enumProbability.good;
+                    if( ContainsChar( lastChar, AppConstants.ColonDashQuestionChars ) ) //is it chars that probably good
+                        return enumProbability.Probably;
 
-                    if( ContainsChar( lastChar, __n6a5ae24cb158ae611290d401.__n7b3b9ae22ffd3d2d7c241f0b ) ) //is it chars that probably not good
-                        return enumProbability.bad;
+                    if( ContainsChar( lastChar, AppConstants.QuoteChars ) ) //is it chars that probably not good
+                        return enumProbability.ProbablyNot;
                 }
-                else if( relationType == enumProximity.right )
+                else if( relationType == enumProximity.PostField )
                 {
-                    if( ContainsChar( lastChar, __n6a5ae24cb158ae611290d401.__nd348ce3b0f534c015c5c251f ) ) //is it chars that probably good
-                        return enumProbability.good;
+                    if( ContainsChar( lastChar, AppConstants.DotChars ) ) //is it chars that probably good
+                        return enumProbability.Probably;
 
-                    if( ContainsChar( lastChar, __n6a5ae24cb158ae611290d401.__n8f3a9677cd8d0af302110851 ) ) //is it chars that probably not good
-                        return enumProbability.bad;
+                    if( ContainsChar( lastChar, AppConstants.FallbackSpecialChars ) ) //is it chars that probably not good
+                        return enumProbability.ProbablyNot;
                 }
-                return enumProbability.maybe;
+                return enumProbability.Possible;
             }
 
             // checks whether the character is inside the characters array

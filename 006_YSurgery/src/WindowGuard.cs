@@ -9,7 +9,7 @@ namespace YSurgery
         public long ActivatedTick = 0;
         private long lockTick = 0;
         public long LockTick { get { return lockTick; } }
-        private YGlobalDefinitions.WindowID windowId = 0;
+        private YGlobalDefinitions.WindowID windowId = YGlobalDefinitions.WindowID.FromHandle(IntPtr.Zero);
         private bool hold = false;
         public bool IsLocked
         { 
@@ -19,7 +19,7 @@ namespace YSurgery
                 // Locking stamps LockTick; unlocking leaves the previous stamp in place.
                 if (value)
                 {
-                    lockTick = YGlobalDefinitions.Helpers.TickCount;
+                    lockTick = YGlobalDefinitions.Utilities.CurrentTimeMillis();
                 }
                 isLocked = value;
             }
@@ -46,12 +46,12 @@ namespace YSurgery
         {
             get
             {
-                return YWinBase.df(windowId);
+                return YWinBase.GetYWindow(windowId);
             }
 
             set
             {
-                windowId = YWinBase.b3e9e60b2cddeed3(value);
+                windowId = YWinBase.GetWinID(value);
             }
         }
 
@@ -63,21 +63,21 @@ namespace YSurgery
             {
                 // With no resolvable target, the outcome depends on the stored id; otherwise the
                 // clicked window's ho stands in as the target.
-                if (windowId.__n107349f35a273d4ee9c716a2())
+                if (windowId.IsEmpty())
                 {
                     return false;
                 }
 
-                target = window.ho;
+                target = window.TopLevelParent;
             }
 
             // A click counts as a repeat only while armed, on the same gu as the target, and for a
             // window created before arming; windows created after arming are never treated as
             // repeats.
-            bool matches = !this.IsLocked && target.gu == window.gu && window.CreateTickTime < this.ActivatedTick;
+            bool matches = !this.IsLocked && target.OwnerProcess == window.OwnerProcess && window.CreateTickTime < this.ActivatedTick;
             if (matches)
             {
-                if (target.hs && window.IsIgnoredControlRelated(target)
+                if (target.HasIgnoredControls && window.IsIgnoredControlRelated(target)
                     || (target == window || window.IsChild(target)))
                 {
                     return true;
@@ -96,7 +96,7 @@ namespace YSurgery
         {
             // ActivatedTick is set before unlocking so the creation-time check compares against
             // this arming.
-            this.ActivatedTick = YGlobalDefinitions.Helpers.TickCount;
+            this.ActivatedTick = YGlobalDefinitions.Utilities.CurrentTimeMillis();
             this.IsLocked = false;
             this.Window = window;
             this.hold = hold;

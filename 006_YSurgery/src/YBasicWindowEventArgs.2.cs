@@ -66,7 +66,7 @@ namespace YSurgery
 		{
 			OpType = Op;
 			EventData = MyEventData;
-			CreateTickTime = __n7d8dacc8cf3e141ea92cf1dd.__n892d326992dba3934ca20057();
+			CreateTickTime = Utilities.CurrentTimeMillis();
 			SetSimulated(Win);
 			if (!IsSimulated)
 			{
@@ -80,7 +80,7 @@ namespace YSurgery
 
 		public static bool AreSameOperation(YOperation first, YOperation second)
 		{
-			if (first.OpType == second.OpType && first.WinClone.e423f530b92aa05c == second.WinClone.e423f530b92aa05c)
+			if (first.OpType == second.OpType && first.WinClone.ID == second.WinClone.ID)
 			{
 				return true;
 			}
@@ -97,7 +97,7 @@ namespace YSurgery
 			if (m_SimulatedActions.Count > 0)
 			{
 				YOperation yOperation = (YOperation)m_SimulatedActions[m_SimulatedActions.Count - 1];
-				if (operation.OpType.ee5425f002de21fd(yOperation.OpType) && yOperation.WinClone.e423f530b92aa05c == operation.WinClone.e423f530b92aa05c)
+				if (operation.OpType.CanReplaceOp(yOperation.OpType) && yOperation.WinClone.ID == operation.WinClone.ID)
 				{
 					m_SimulatedActions[m_SimulatedActions.Count - 1] = operation;
 					result = true;
@@ -226,7 +226,7 @@ namespace YSurgery
 					m_ArrayList[m_ArrayList.Count - 1] = value;
 					return;
 				}
-				new __n9cbaca3b67fc5a35b06ec5c0();
+				new DebugAssert();
 			}
 		}
 
@@ -275,22 +275,22 @@ namespace YSurgery
 				YWinBase parent = win.Parent;
 				if (parent != null)
 				{
-					while (yOperationCollection.WinClone.e423f530b92aa05c != parent.e423f530b92aa05c)
+					while (yOperationCollection.WinClone.ID != parent.ID)
 					{
 						yOperationCollection = yOperationCollection.Parent;
 						// Reaching the root (depth -1) or running past it without a match is
 						// reported as a failure.
 						bool isValid = yOperationCollection == null || yOperationCollection.Depth >= 0;
-                        __n7d8dacc8cf3e141ea92cf1dd.__ne5b000a8049d7e1ecb75bca6(isValid, "Preserve win - " + win.e423f530b92aa05c.hWnd + "\n typename - " + win.TypeName + ", FAILED!");
+                        Utilities.AssertCondition(isValid, "Preserve win - " + win.ID.Handle + "\n typename - " + win.TypeName + ", FAILED!");
 						
 					}
-					if (yOperationCollection.WinClone.e423f530b92aa05c == parent.e423f530b92aa05c)
+					if (yOperationCollection.WinClone.ID == parent.ID)
 					{
 						yWinPreserved = yOperationCollection.WinClone;
 					}
 				}
 			}
-			return win.de(yWinPreserved, parentClone);
+			return win.TransformSelf(yWinPreserved, parentClone);
 		}
 
 		public YOperationCollection FindByProcess(ProcessData process)
@@ -302,13 +302,13 @@ namespace YSurgery
 				{
 					// Matches on the same ProcessData instance; a different instance with the same
 					// process ID is treated as an error case.
-					if (ReferenceEquals(process, yOperationCollection.WinClone.gu))
+					if (ReferenceEquals(process, yOperationCollection.WinClone.OwnerProcess))
 					{
 						return yOperationCollection;
 					}
-					if (yOperationCollection.WinClone.gu.ProcessID == process.ProcessID)
+					if (yOperationCollection.WinClone.OwnerProcess.ProcessID == process.ProcessID)
 					{
-						new __n9cbaca3b67fc5a35b06ec5c0();
+						new DebugAssert();
 					}
 				}
 			}
@@ -319,7 +319,7 @@ namespace YSurgery
 		{
 			if (Depth != -1)
 			{
-				new __n9cbaca3b67fc5a35b06ec5c0();
+				new DebugAssert();
 			}
 			// Dropped actions still own their event data and disposable arguments, so these are
 			// disposed here.
@@ -344,7 +344,7 @@ namespace YSurgery
 			}
 			else
 			{
-				YWinBase.d3abe6796660da19 = true;
+				YWinBase.WasOperationRecorded = true;
 				if (BeforeOperationAdd != null)
 				{
 					BeforeOperationAdd(this, new BeforeOpAddEventArgs(win, opType));
@@ -388,7 +388,7 @@ namespace YSurgery
 			YOperationBase lastItem = target.LastItem;
 			// A repeat action on the same window with a compatible op type overwrites the last
 			// entry, so listeners get flag=true and can replace rather than add.
-			if (lastItem != null && lastItem is YOperation operation && operation.WinClone.e423f530b92aa05c == yOperation.WinClone.e423f530b92aa05c && yOperation.OpType.ee5425f002de21fd(operation.OpType))
+			if (lastItem != null && lastItem is YOperation operation && operation.WinClone.ID == yOperation.WinClone.ID && yOperation.OpType.CanReplaceOp(operation.OpType))
 			{
 				target.LastItem = yOperation;
 				flag = true;
@@ -425,7 +425,7 @@ namespace YSurgery
 				// Guards against a cycle in the UIContainer chain.
 				if (num > 100000)
 				{
-					__n7d8dacc8cf3e141ea92cf1dd.__ne5b000a8049d7e1ecb75bca6(false, "UI Containers loop - stuck!");
+					Utilities.AssertCondition(false, "UI Containers loop - stuck!");
 					return null;
 				}
 				num++;
@@ -437,7 +437,7 @@ namespace YSurgery
 			while (stack.Count > 0 && yOperationCollection != null)
 			{
 				yWinBase = (YWinBase)stack.Pop();
-				if (yOperationCollection.Depth >= 0 && yWinBase.e423f530b92aa05c == yOperationCollection.WinClone.e423f530b92aa05c)
+				if (yOperationCollection.Depth >= 0 && yWinBase.ID == yOperationCollection.WinClone.ID)
 				{
 					result = yOperationCollection;
 				}

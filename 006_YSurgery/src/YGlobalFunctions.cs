@@ -2,9 +2,8 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using YCGlobalDefinitions;
+using YGlobalDefinitions;
 using YGlobalDefinitions.YResources;
-using YSurgery.YDataRecording;
 
 namespace YSurgery
 {
@@ -59,13 +58,13 @@ namespace YSurgery
             {
                 cloneMain = FindWinAndClone_AndAdjustPtAlongWay(ref win, ref A);
 
-                B = YCGlobalDefinitions.PointExt.Translate(YWinBase.Win_ScreenToClient(topWin, win, B, false), win.ClientPosition);
+                B = Utilities.AddPoints(YWinBase.Win_ScreenToClient(topWin, win, B, false), win.ClientPosition);
             }
             else
             {
                 cloneMain = FindWinAndClone_AndAdjustPtAlongWay(ref win, ref B);
 
-                A = YCGlobalDefinitions.PointExt.Translate(YWinBase.Win_ScreenToClient(topWin, win, A, false), win.ClientPosition);
+                A = Utilities.AddPoints(YWinBase.Win_ScreenToClient(topWin, win, A, false), win.ClientPosition);
             }
 
 
@@ -102,8 +101,8 @@ namespace YSurgery
         static Bitmap FindWinAndClone_AndAdjustPtAlongWay(ref YWinBase win, ref Point pt)
         {
             win = FindWinInHierarchy(win, ref pt);
-            pt = YCGlobalDefinitions.PointExt.Translate(pt, win.ClientPosition);
-            return win.PrintedImage;
+            pt = Utilities.AddPoints(pt, win.ClientPosition);
+            return win.WindowScreenShot;
         }
         /// <summary>
         /// Walks up through the parents, converting pt at each step, until a window contains it.

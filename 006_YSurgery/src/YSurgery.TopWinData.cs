@@ -1,5 +1,4 @@
 using System;
-using YCGlobalDefinitions;
 using YSurgery;
 
 namespace YSurgery

@@ -53,7 +53,7 @@ namespace YSurgery {
 			string ClassNameLower = ClassName.ToLower();
 
 			// checkign destroy function of old window (if active...)
-			YWinBase info = YWinBase.GetTopLevelWindow(wID);
+			YWinBase info = YWinBase.GetYWindow(wID);
 			WindowCollection YWindowsPreserve = null;
 			if (info != null) {
 				// destroying..
@@ -146,14 +146,14 @@ namespace YSurgery {
 				}
 			}
 
-			oRes = YWinBase.GetTopLevelWindow( wID );
+			oRes = YWinBase.GetYWindow( wID );
 			// A null here means no constructor registered this handle, for example when the handle
 			// is zero.
-			YQ.Assert( oRes != null, "created YWin is null - chk id==0!!!");
+			Utilities.AssertCondition( oRes != null, "created YWin is null - chk id==0!!!");
 
 			// change the new win's name...
 			oRes.ClassName = ClassName;
-			oRes.MyProcData = MyProcData;
+			oRes.OwnerProcess = MyProcData;
 
 			// change the placement of it's accessor - which contains it.
 			oRes.ChangePlace(wPlacement, null);
@@ -166,7 +166,7 @@ namespace YSurgery {
 					oRes.YWindows = YWindowsPreserve;
 				} else {
 					foreach (YWinBase element in YWindowsPreserve) {
-						oRes.YWindows.Add(element, enumWinPlacement.FirstLast, null);
+						oRes.YWindows.Add(element, enumWinPlacement.Top, null);
 					}
 				}
 			}
@@ -228,7 +228,7 @@ namespace YSurgery {
 		/// </summary>
 		public YWinBase Owner {
 			get {
-				return YWinBase.GetTopLevelWindow( MyOwner );
+				return YWinBase.GetYWindow( MyOwner );
 			}
 		}
 	
@@ -318,11 +318,11 @@ namespace YSurgery {
 		/// </summary>
 		public void Reposition(YWinBase Wnew, enumWinPlacement WinPlacement, YWinBase OpenerWinB) {
 			// this header is changed - the handle has changed owner = owner is presenting a new window!!!
-			if ((FirstWindow.WinHandle == Wnew.WinHandle) && (Wnew != FirstWindow)) {
+			if ((FirstWindow.ID == Wnew.ID) && (Wnew != FirstWindow)) {
 				FirstWindow = Wnew;
 			}
 			// check case it's the last window of it's kind...
-			if ((LastWindow.WinHandle == Wnew.WinHandle) && (Wnew != LastWindow)) {
+			if ((LastWindow.ID == Wnew.ID) && (Wnew != LastWindow)) {
 				LastWindow = Wnew;
 			}
       
@@ -333,7 +333,7 @@ namespace YSurgery {
 							
 				// none present, insert
 				switch (WinPlacement) {
-					case enumWinPlacement.LastFirst: //last
+					case enumWinPlacement.Bottom: //last
 						// With no opener, the window moves to the FirstWindow end; with an opener,
 						// it is placed directly on the LastWindow side of it.
 						if (OpenerWinB == null) {
@@ -363,7 +363,7 @@ namespace YSurgery {
 						}
 						break;
 
-					case enumWinPlacement.FirstLast: //first
+					case enumWinPlacement.Top: //first
 						// Moves the window to the LastWindow end.
 						if (LastWindow != Wnew) {
 							// concat links
@@ -377,7 +377,7 @@ namespace YSurgery {
 						break;
 
 					// Despite the name, this case behaves the same as LastFirst with no opener.
-					case enumWinPlacement.unchanged:	//leave be
+					case enumWinPlacement.Normal:	//leave be
 						if (FirstWindow != Wnew) {
 							// concat links
 							Cut(Wnew);
@@ -525,9 +525,8 @@ namespace YSurgery {
 			YWinBase.WinAdded += new YWinBase.YOwinAddEventHandler(Register);
 			YWinBase.WinRemoved += new YWinBase.YOwinRemoveEventHandler(Remove);
 			
-			// SyncRoot is kept as the table, not a synchronized wrapper; the comparer treats only
-			// equal handles as matches, and any other pair compares as 1.
-			Registry = (Hashtable)new Hashtable(5000, (IHashCodeProvider)null, new WindowIdComparer()).SyncRoot;
+			// The comparer treats only equal handles as matches, and any other pair compares as 1.
+			Registry = new Hashtable(5000, (IHashCodeProvider)null, new WindowIdComparer());
 		}
 		#endregion Constructors
 
@@ -549,12 +548,12 @@ namespace YSurgery {
 		#endregion
 
 		public void Register(YWinBase winB) {
-			Registry[winB.WinHandle] = winB;
+			Registry[winB.ID] = winB;
 		}
 		public YWinBase Find(WindowID wID) {
 			// A null handle always misses, so a zero handle can never be found even if it was
 			// registered.
-			if (wID.IsNull()) {
+			if (wID.IsEmpty()) {
 				return null;
 			}
 			return (YWinBase)Registry[wID];
@@ -565,7 +564,7 @@ namespace YSurgery {
 		}
 
 		public void Remove(YWinBase winB) {
-			Remove(winB.WinHandle);
+			Remove(winB.ID);
 		}
 	
 		//clears everything from it's variables...
@@ -648,7 +647,7 @@ namespace YSurgery {
 				// be null if it is not registered.
 				if ((m_NormalStyle != OldStyle) && (g__NormalStleChgCB != null)) {
 					// event on assignment.
-					YWinBase sender = YWinBase.GetTopLevelWindow(m_OwnerID);
+					YWinBase sender = YWinBase.GetYWindow(m_OwnerID);
 					g__NormalStleChgCB((YWinBase)sender, OldStyle);
 				}
 			}
@@ -661,7 +660,7 @@ namespace YSurgery {
 				m_ExtendedStyle = value;
 				if ((m_ExtendedStyle != OldStyle) && (g__ExtStyleChgCB != null)) {
 					// event on assignment.
-					YWinBase sender = YWinBase.GetTopLevelWindow(m_OwnerID);
+					YWinBase sender = YWinBase.GetYWindow(m_OwnerID);
 					g__ExtStyleChgCB((YWinBase)sender, OldStyle);
 				}
 			}

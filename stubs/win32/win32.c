@@ -8,8 +8,8 @@
  *
  *   hwnd=0x7f001 parent=0 class=Button id=1 rect=10,10,90,30 style=0x50010000 pid=4242 text="OK"
  *
- * Keys: hwnd, parent (0 = top level), class, id, rect (left,top,right,bottom on the screen),
- * style, pid, text, check (button check state). A line "dpi=N" sets the screen's dots per inch
+ * Keys: hwnd, parent (0 = top level), class, id, rect (left,top,right,bottom on the screen; the
+ * client area is the whole window), style, exstyle, pid, text, check (button check state). A line "dpi=N" sets the screen's dots per inch
  * (96 when unset). Any other handle the program uses (its own Mono controls) gets an entry on
  * first use, owned by this process.
  *
@@ -34,7 +34,7 @@ typedef struct Win {
     char text[256];
     int id;
     RECT rc;
-    uint32_t style;
+    uint32_t style, exstyle;
     uint32_t pid;
     int check;
     int item_height[MAX_ITEMS];
@@ -128,6 +128,8 @@ static void load_desktop(void)
                 w->id = (int)strtol(value, NULL, 0);
             else if (!strcmp(key, "style"))
                 w->style = (uint32_t)strtoul(value, NULL, 0);
+            else if (!strcmp(key, "exstyle"))
+                w->exstyle = (uint32_t)strtoul(value, NULL, 0);
             else if (!strcmp(key, "pid"))
                 w->pid = (uint32_t)strtoul(value, NULL, 0);
             else if (!strcmp(key, "check"))
@@ -280,6 +282,103 @@ int32_t RedrawWindow(void *hwnd, RECT *r, void *region, uint32_t flags)
 }
 
 /* ---- user32: window queries ---- */
+
+/* Text is kept in UTF-8 and handed out in UTF-16 (the Basic Multilingual Plane). */
+static int to_utf16(const char *in, uint16_t *out, int max)
+{
+    int n = 0;
+    const unsigned char *c = (const unsigned char *)in;
+    while (*c && n < max - 1) {
+        uint16_t ch = *c++;
+        if (ch >= 0xE0 && c[0] && c[1]) {
+            ch = (uint16_t)(((ch & 0x0F) << 12) | ((c[0] & 0x3F) << 6) | (c[1] & 0x3F));
+            c += 2;
+        } else if (ch >= 0xC0 && c[0]) {
+            ch = (uint16_t)(((ch & 0x1F) << 6) | (c[0] & 0x3F));
+            c++;
+        }
+        out[n++] = ch;
+    }
+    if (max > 0)
+        out[n] = 0;
+    return n;
+}
+
+static void to_utf8(const uint16_t *in, char *out, int max)
+{
+    int n = 0;
+    for (; *in && n < max - 4; in++) {
+        if (*in < 0x80)
+            out[n++] = (char)*in;
+        else if (*in < 0x800) {
+            out[n++] = (char)(0xC0 | (*in >> 6));
+            out[n++] = (char)(0x80 | (*in & 0x3F));
+        } else {
+            out[n++] = (char)(0xE0 | (*in >> 12));
+            out[n++] = (char)(0x80 | ((*in >> 6) & 0x3F));
+            out[n++] = (char)(0x80 | (*in & 0x3F));
+        }
+    }
+    out[n] = 0;
+}
+
+int32_t GetWindowTextW(void *hwnd, uint16_t *text, int32_t max)
+{
+    Win *w = find(hwnd);
+    if (!w) {
+        if (max > 0)
+            text[0] = 0;
+        return 0;
+    }
+    return to_utf16(w->text, text, max);
+}
+
+int32_t SetWindowTextW(void *hwnd, const uint16_t *text)
+{
+    Win *w = find(hwnd);
+    if (!w)
+        return 0;
+    to_utf8(text, w->text, sizeof w->text);
+    log_line("SetWindowText hwnd=0x%lx id=%d text=\"%s\"", (long)w->hwnd, w->id, w->text);
+    return 1;
+}
+
+int32_t GetWindowLongW(void *hwnd, int32_t index)
+{
+    Win *w = find(hwnd);
+    if (!w)
+        return 0;
+    switch (index) {
+    case -16: /* GWL_STYLE */
+        return (int32_t)w->style;
+    case -20: /* GWL_EXSTYLE */
+        return (int32_t)w->exstyle;
+    case -12: /* GWL_ID */
+        return w->id;
+    }
+    return 0;
+}
+
+int32_t GetClientRect(void *hwnd, RECT *r)
+{
+    Win *w = find(hwnd);
+    if (!w)
+        return 0;
+    r->left = r->top = 0;
+    r->right = w->rc.right - w->rc.left;
+    r->bottom = w->rc.bottom - w->rc.top;
+    return 1;
+}
+
+int32_t ClientToScreen(void *hwnd, POINT *p)
+{
+    Win *w = find(hwnd);
+    if (!w)
+        return 0;
+    p->x += w->rc.left;
+    p->y += w->rc.top;
+    return 1;
+}
 
 int32_t GetDlgCtrlID(void *hwnd)
 {

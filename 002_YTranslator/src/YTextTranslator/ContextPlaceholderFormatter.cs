@@ -26,13 +26,13 @@ namespace YTranslator.YTextTranslator {
 			// phrase.
 			string[] convertArray = (string[]) this.ParagraphList.ToArray(typeof(string));
 			StringData ret = new StringData(MyResultText, convertArray);
-			StringData_Helper.SanityCheck(ret);
+			Utilities.TruncateLongStrings(ret);
 			return ret;
 		}
 		private string Paragraph(Match match) {
-			// A bare '%' with no name collapses to StringData.empty and adds nothing to the list,
+			// A bare '%' with no name collapses to an empty string and adds nothing to the list,
 			// which keeps the list in step with the remaining markers.
-			if (match.Value.Length <= 1) return StringData.empty;
+			if (match.Value.Length <= 1) return String.Empty;
 			switch (match.Value.Substring(1)) {
 				case "text": this.ParagraphList.Add(this.LastText); break;
 				case "pre": this.ParagraphList.Add(this.BeforeText); break;

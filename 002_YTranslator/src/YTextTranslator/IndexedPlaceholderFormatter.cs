@@ -22,11 +22,11 @@ namespace YTranslator.YTextTranslator {
 			string MyResultText = Regex.Replace(MyText, pattern, new MatchEvaluator(this.Paragraph), ro);
 			object[] convertArray = (object[]) this.ParagraphList.ToArray(typeof (object));
 			StringData ret = new StringData(MyResultText, convertArray);
-			StringData_Helper.SanityCheck(ret);
+			Utilities.TruncateLongStrings(ret);
 			return ret;
 		}
 		private string Paragraph(Match match) {
-			if (match.Value.Length <= 1) return StringData.empty;
+			if (match.Value.Length <= 1) return String.Empty;
 			string match2 = match.Value.Substring(1);
 			// Placeholders are 1-based: "%2" reads arguments[1]. A number beyond the array length
 			// throws.

@@ -1,6 +1,7 @@
 namespace YTranslator.YTextTranslator {
 	using YGlobalDefinitions;
 	using YGlobalDefinitions.YOpTypes;
+	using YOpType = YGlobalDefinitions.YOpType;
 	using YSurgery;
 	using System;
 

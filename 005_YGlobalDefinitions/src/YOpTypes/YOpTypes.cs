@@ -7,12 +7,13 @@ namespace YGlobalDefinitions.YOpTypes
 	/// <summary>
 	/// base class of all recorded operation types.
 	/// </summary>
-	public abstract class YOpType
+	[Serializable()]
+	public abstract class YOpType : YGlobalDefinitions.YOpType
 	{
 		/// <summary>
 		/// whether an operation with an identical ident may replace the last one.
 		/// </summary>
-		public virtual bool ReplaceLastIdent
+		public override bool ReplaceLastIdent
 		{
 			// By default, an operation never replaces an earlier operation with the same ident.
 			get {return false;}
@@ -20,7 +21,7 @@ namespace YGlobalDefinitions.YOpTypes
 		/// <summary>
 		/// whether the operation may need resizing after replacement.
 		/// </summary>
-		public virtual bool ResizeIfNeeded
+		public override bool ResizeIfNeeded
 		{
 			// Only mouse operations set this to true.
 			get {return false;}
@@ -42,6 +43,13 @@ namespace YGlobalDefinitions.YOpTypes
 			}
 			// Overrides only see a non-null LastOp.
 			return p_ReplaceLastDiffOp(LastOp);
+		}
+		/// <summary>
+		/// CanReplaceOp of the base operation type asks here for operations of another kind.
+		/// </summary>
+		protected override bool p_ReplaceLastDiffOp(YGlobalDefinitions.YOpType LastOp)
+		{
+			return ReplaceLastDiffOp(LastOp as YOpType);
 		}
 		/// <summary>
 		/// protected member for ReplaceLastDiffOp, allows datatype-matching between two

@@ -55,31 +55,31 @@ namespace YSurgery.Proximity
 
 		public void SetLink(ProximityRelation relation, enumProximity proximity)
 		{
-			if (proximity == enumProximity.Element)
+			if (proximity == enumProximity.PreField)
 			{
 				m_ElementLink = relation;
 			}
-			else if (proximity == enumProximity.Sibling)
+			else if (proximity == enumProximity.PostField)
 			{
 				m_SiblingLink = relation;
 			}
 			else
 			{
-				new __n9cbaca3b67fc5a35b06ec5c0();
+				new DebugAssert();
 			}
 		}
 
 		public ProximityRelation GetLink(enumProximity proximity)
 		{
-			if (proximity == enumProximity.Element)
+			if (proximity == enumProximity.PreField)
 			{
 				return m_ElementLink;
 			}
-			if (proximity == enumProximity.Sibling)
+			if (proximity == enumProximity.PostField)
 			{
 				return m_SiblingLink;
 			}
-			new __n9cbaca3b67fc5a35b06ec5c0();
+			new DebugAssert();
 			return null;
 		}
 	}

@@ -2,15 +2,10 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using YCClasses;
-using YCControls;
-using YCDebugger;
-using YCGlobalDefinitions;
 using YGlobalDefinitions;
 using YGlobalDefinitions.YOpTypes;
-using YGlobalDefinitions.YPlayTypes;
+using YOpType = YGlobalDefinitions.YOpType;
 using YGlobalDefinitions.YResources;
-using YSurgery.YDataRecording;
 
 
 namespace YSurgery.YWindows
@@ -42,7 +37,7 @@ namespace YSurgery.YWindows
         /// has SS_NOPREFIX or SS_SIMPLE. The recorded text then matches what the user sees.
         /// </summary>
         protected override bool IsTextAmpersandHidden
-            => !Style.Is(SS_NOPREFIX) && !Style.Is(SS_SIMPLE);
+            => !Style.HasNormalStyle(SS_NOPREFIX) && !Style.HasNormalStyle(SS_SIMPLE);
 
         public override bool IgnoreInnerControls => false;
 
@@ -51,15 +46,15 @@ namespace YSurgery.YWindows
         /// user-item statics display no readable caption.
         /// </summary>
         public override bool IsDescriptive
-            => !Style.Is(SS_ICON) && !Style.Is(SS_BITMAP)
-            && !Style.Is(SS_ENHMETAFILE) && !Style.Is(SS_OWNERDRAW)
-            && !Style.Is(SS_USERITEM);
+            => !Style.HasNormalStyle(SS_ICON) && !Style.HasNormalStyle(SS_BITMAP)
+            && !Style.HasNormalStyle(SS_ENHMETAFILE) && !Style.HasNormalStyle(SS_OWNERDRAW)
+            && !Style.HasNormalStyle(SS_USERITEM);
 
         public override bool IsDescriptiveControlStandAlone
             => false;
         public override bool CanBeDescribedOrContain => false;
 
-        public override bool IsCustomDrawn => Style.Is(SS_OWNERDRAW) || Style.Is(SS_USERITEM);
+        public override bool IsCustomDrawn => Style.HasNormalStyle(SS_OWNERDRAW) || Style.HasNormalStyle(SS_USERITEM);
 
         /// <summary>
         /// Text is shown exactly when the static is descriptive, so the two answers never disagree.
@@ -100,7 +95,7 @@ namespace YSurgery.YWindows
         public override bool IgnoreInnerControls => false;
         public override bool IsDescriptive => false;
         public override bool CanBeDescribedOrContain => true;
-        public override bool IsCustomDrawn => Style.Is(TCS_OWNERDRAWFIXED);
+        public override bool IsCustomDrawn => Style.HasNormalStyle(TCS_OWNERDRAWFIXED);
         protected override bool p_IsTextShown => true;
 
         /// <summary>
@@ -152,7 +147,7 @@ namespace YSurgery.YWindows
             Bitmap clone = this.ClientImage;
             Rectangle r = rect;
             this.ClientImageRectCoordinates(ref r);
-            Bitmap extraction = clone.ExtractAndCreate(r);
+            Bitmap extraction = Utilities.CropBitmap(clone, r);
             // The client image is disposed as soon as the crop exists. Only the extracted bitmap
             // is passed on.
             clone.Dispose();
@@ -190,7 +185,7 @@ namespace YSurgery.YWindows
 
                 // The operation goes to the parent window. When the tab control has no parent,
                 // nothing is recorded and only the debug assert fires.
-                Parent.OnCommand
+                Parent.ExecOperation
                 (
                     opType,
                     eventData,
@@ -199,13 +194,13 @@ namespace YSurgery.YWindows
             }
             else
             {
-                YDebug.Assert(false, "tab control is top parent ! - chk..");
+                Utilities.AssertCondition(false, "tab control is top parent ! - chk..");
             }
 
-            // The target window is filled in after OnCommand. At that point LastContainer reflects
+            // The target window is filled in after ExecOperation. At that point LastContainer reflects
             // the container the command was just added under.
             eventData.TargetWin
-                = YWinPreserved.FindOrCreate(this, Globals.Operations.LastContainer.WinClone);
+                = YWinPreserved.FindCommonContainer(this, Globals.Operations.LastContainer.WinClone);
         }
 
     }
@@ -250,7 +245,7 @@ namespace YSurgery.YWindows
         protected override bool p_IsTextShown => false;
 
         public bool HasToolBarStyle
-            => Style.Is(TBSTYLE_FLAT) || Style.Is(TBSTYLE_LIST);
+            => Style.HasNormalStyle(TBSTYLE_FLAT) || Style.HasNormalStyle(TBSTYLE_LIST);
 
         #endregion
 
@@ -444,17 +439,17 @@ namespace YSurgery.YWindows
 
             switch (useForced)
             {
-                case enumImageTextRecord.ForceText:
+                case enumImageTextRecord.Text:
                     // Even with text forced, a button that has an icon is still recorded by image.
                     return hasIcon;
-                case enumImageTextRecord.ForceIcon:
+                case enumImageTextRecord.Image:
                     // With the icon forced, a button that shows its own text falls back to text
                     // when it has no icon.
                     if (bShowText)
                         return hasIcon;
 
                     return true;
-                case enumImageTextRecord.NoForce:
+                case enumImageTextRecord.ImageThenText:
                 default:
                     return bUseImage;
             }
@@ -504,7 +499,7 @@ namespace YSurgery.YWindows
             else
                 evOrText = toolText;
 
-            OnCommand(opType, eventData, evOrText);
+            ExecOperation(opType, eventData, evOrText);
             return;
         }
 
@@ -531,7 +526,7 @@ namespace YSurgery.YWindows
 
             ClientImageRectCoordinates(ref copyRect);
 
-            itemImg = toolBarBmp.ExtractAndCreate(copyRect);
+            itemImg = Utilities.CropBitmap(toolBarBmp, copyRect);
             toolBarBmp.Dispose();
 
             return itemImg;
@@ -612,7 +607,7 @@ namespace YSurgery.YWindows
             else
                 opType = new TrackBar_HScroll();
 
-            OnCommand(opType, eventData, str);
+            ExecOperation(opType, eventData, str);
         }
     }
 
@@ -651,7 +646,7 @@ namespace YSurgery.YWindows
         protected override bool p_IsTextShown => false;
 
         public Boolean HasSingleSelectStyle
-            => Style.Is(TVS_CHECKBOXES);
+            => Style.HasNormalStyle(TVS_CHECKBOXES);
 
         #endregion
 
@@ -677,11 +672,11 @@ namespace YSurgery.YWindows
 
             switch (RecordOption)
             {
-                case enumImageTextRecord.ForceText:
+                case enumImageTextRecord.Text:
                     return false;
-                case enumImageTextRecord.ForceIcon:
+                case enumImageTextRecord.Image:
                     return true;
-                case enumImageTextRecord.NoForce:
+                case enumImageTextRecord.ImageThenText:
                 default:
                     return retVal;
             }
@@ -709,25 +704,25 @@ namespace YSurgery.YWindows
                 // recorded separately as the selected text.
                 if (selItems.Length == 1)
                 {
-                    path = YCGlobalDefinitions.ArrayExtScopes.ToString(selItems);
+                    path = Utilities.JoinArrayValues(selItems);
                     selText = "";
 
                     opType = new TreeView_Select_Single();
                 }
                 else
                 {
-                    path = YCGlobalDefinitions.ArrayExtScopes.ToString(selItems, 0, selItems.Length - 2);
+                    path = Utilities.JoinArrayValuesRange(selItems, 0, selItems.Length - 2);
                     selText = selItems[selItems.Length - 1].ToString();
 
                     opType = new TreeView_Select_Multi();
                 }
 
-                OnCommand(opType, eventData, path, selText);
+                ExecOperation(opType, eventData, path, selText);
             }
 
             else
             {
-                OnCommand(new TreeView_Select_Image(), eventData, this.ClientImage);
+                ExecOperation(new TreeView_Select_Image(), eventData, this.ClientImage);
             }
         }
 

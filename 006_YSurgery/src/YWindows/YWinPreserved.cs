@@ -21,7 +21,7 @@ namespace YSurgery.YWindows
       private YWinPreserved m_UIContainer;
       public readonly YExtraData ExtraData;
       private string m_TypeName;
-      private string m_PreText, m_PostText;
+      private string m_PreText, m_PostText, m_Text;
       private YWinBase m_Parent, m_Owner, m_NextWindow, m_PreviousWindow;
       private int m_YWindowsLocalCount;
       private int m_ContolID;
@@ -148,7 +148,7 @@ namespace YSurgery.YWindows
       {
          // A preserved window has no live object to clean, so reaching this is reported as an
          // error.
-         YGlobals.ThrowError(false, "clean() was called on YWinPreserved !");
+         Utilities.AssertCondition(false, "clean() was called on YWinPreserved !");
       }
 
       #region Public Methods
@@ -189,6 +189,21 @@ namespace YSurgery.YWindows
       }
       #endregion
       #region Properties
+
+      /// <summary>
+      /// The window's text when it was preserved; the live window may be gone.
+      /// </summary>
+      public override string Text
+      {
+         get
+         {
+            return m_Text;
+         }
+         set
+         {
+            m_Text = value;
+         }
+      }
 
       public int ChildrenLocalCount
       {
@@ -246,13 +261,13 @@ namespace YSurgery.YWindows
          // Walks up the UIContainer chain from win, stacking each window until one has the same
          // CtrlID as container or the chain ends. If win itself matches, nothing is stacked and
          // container is returned as is. A null container throws here.
-         while(CurOrig != null && container.CtrlID != CurOrig.CtrlID)
+         while(CurOrig != null && container.GetControlID != CurOrig.GetControlID)
          {
             SwitchOrigPreserved.Push(CurOrig);
             CurOrig = CurOrig.UIContainer;
          }
          // The stack pops outermost first, so each TransformSelf call receives the result of its
-         // own container. For win -> A -> B, where B.CtrlID equals container.CtrlID, A is
+         // own container. For win -> A -> B, where B.GetControlID equals container.GetControlID, A is
          // transformed into container, then win into A's result.
          while(SwitchOrigPreserved.Count > 0)
          {

@@ -1,10 +1,5 @@
 using System.Windows.Forms;
-using YSurgery.Cig;
-using YSurgery.YStrategies;
-using YSurgery.Util;
 using YGlobalDefinitions;
-using YCGlobalDefinitions;
-using YSurgery.YFSM;
 
 namespace YSurgery.YWindows
 {

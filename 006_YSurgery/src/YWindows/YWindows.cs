@@ -3,15 +3,9 @@ using System.Reflection;
 using System.Collections;
 using System.Drawing;
 using System.Timers;
-using YSurgery.Util;
 using YGlobalDefinitions;
-using YSurgery.YProcessFunctions;
-using YCGlobalDefinitions;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using YSurgery.Cig;
-using YSurgery.YFSM;
-using YSurgery.YPlayCommands;
 
 
 namespace YSurgery.YWindows
@@ -91,7 +85,7 @@ namespace YSurgery.YWindows
 			KeyTargetID = ID;
 			if(!Globals.IsDebugMode)
 			{
-				KeyDownTime = YGlobalDefinitions.YGlobalFunctions.GetTickCount();
+				KeyDownTime = YGlobalDefinitions.Utilities.CurrentTimeMillis();
 				return;
 			}
 			// In debug mode the key is recorded at once, and the time is set to zero so the later
@@ -190,7 +184,7 @@ namespace YSurgery.YWindows
 				YWinBase.FSM.RecordWindowState(HitWindow, false);
 			// The release point is converted into the coordinates of the press window, so Start
 			// and End are in the same coordinate space.
-			End = YWinBase.MousePos(this, HitWindow, MousePos, false);
+			End = YWinBase.Win_ScreenToClient(this, HitWindow, MousePos, false);
 			Start = YWindow.MouseDownPos;
 			if(Math.Abs(End.X - Start.X) > TOLERANCE ||
 				Math.Abs(End.Y - Start.Y) > TOLERANCE)
@@ -284,7 +278,7 @@ namespace YSurgery.YWindows
 			bool HasMenuImage = false;
 			foreach(YMenuItem m in SelectedItems)
 			{
-				if(YGlobalDefinitions.YGlobalFunctions.IsMenuOptionNotEmpty(m.Text) ||
+				if(YGlobalDefinitions.Utilities.IsMeaningfulText(m.Text) ||
 					m.i_ScreenShot != null)
 				{
 					HasMenuImage = true;
@@ -323,7 +317,7 @@ namespace YSurgery.YWindows
 
 			object[] Args = new object[]{GetDescrOnly(SelectedItems, 0)};
 			if(EventData.IsWindowMenu)
-				OpType = new YOpTypes.Window_Menu_Select();
+				OpType = new YGlobalDefinitions.YOpTypes.Window_Menu_Select();
 			else
 				OpType = new YGlobalDefinitions.YOpTypes.Context_Menu_Select();
 			this.ExecOperation(OpType, EventData, Args);
@@ -398,7 +392,7 @@ namespace YSurgery.YWindows
 				// Some controls hide the ampersand that marks a hotkey, so it is removed to match
 				// the text the user sees.
 				if(this.IsTextAmpersandHidden == true)
-					return YGlobalDefinitions.YGlobalFunctions.RemoveHotkeyMarkers(base.Text);
+					return YGlobalDefinitions.Utilities.StripAccelerators(base.Text);
 				else
 					return base.Text;
 			}
@@ -522,24 +516,24 @@ namespace YSurgery.YWindows
 		{
 			// The default is assigned before the try so the out parameter is set even when reading
 			// the setting throws.
-			RecordOption = (YGlobalDefinitions.enumImageTextRecord)YGlobalDefinitions.EnumHelpers.ImageTextRecordSetting.DefaultValue;
+			RecordOption = (YGlobalDefinitions.enumImageTextRecord)YGlobalDefinitions.AppSettingsStore.ImageTextRecordKey.DefaultValue;
 
-			try{ RecordOption = (YGlobalDefinitions.enumImageTextRecord)YGlobalDefinitions.EnumHelpers.GetEnumValue(YGlobalDefinitions.EnumHelpers.ImageTextRecordSetting, typeof(YGlobalDefinitions.enumImageTextRecord));}
+			try{ RecordOption = (YGlobalDefinitions.enumImageTextRecord)YGlobalDefinitions.AppSettingsStore.GetEnumValue(YGlobalDefinitions.AppSettingsStore.ImageTextRecordKey, typeof(YGlobalDefinitions.enumImageTextRecord));}
 			catch(System.Exception) {return false;}//Used when the values in the config file are out of range
 			// Empty text, or a custom-drawn control without usable text, always uses an image,
 			// whatever the setting says.
 			if(Text== null || Text=="" ||
-				(IsCustomDrawn == true && !YGlobalDefinitions.YGlobalFunctions.IsMenuOptionNotEmpty(Text)))
+				(IsCustomDrawn == true && !YGlobalDefinitions.Utilities.IsMeaningfulText(Text)))
 				return true;
 			switch(RecordOption)
 			{
-				case YGlobalDefinitions.enumImageTextRecord.Never:
+				case YGlobalDefinitions.enumImageTextRecord.Text:
 					return false;
-				case YGlobalDefinitions.enumImageTextRecord.NonLetterOrDigit:
+				case YGlobalDefinitions.enumImageTextRecord.TextThenImage:
 					return false;
-				case YGlobalDefinitions.enumImageTextRecord.NonLetterOrDigit_ForCustom:
+				case YGlobalDefinitions.enumImageTextRecord.ImageThenText:
 					return IsCustomDrawn;
-				case YGlobalDefinitions.enumImageTextRecord.AllOps:
+				case YGlobalDefinitions.enumImageTextRecord.Image:
 					return true;
 				default:
 					return false;
@@ -563,12 +557,12 @@ namespace YSurgery.YWindows
 		{
 			// Collects each subtype marked with YWinSubTypeAttribute, together with the styles
 			// that define it.
-			Type[] DefinedTypes = YGlobalDefinitions.YGlobalFunctions.GetTypesInSubNamespaces(typeof(YButton));
+			Type[] DefinedTypes = YGlobalDefinitions.Utilities.FindSubclassesInCallingAssembly(typeof(YButton));
 			System.Collections.ArrayList ar = new System.Collections.ArrayList();
 
 			foreach(Type x in DefinedTypes)
 			{
-				YWinSubTypeAttribute y = (YWinSubTypeAttribute)YGlobalDefinitions.YGlobalFunctions.GetSimpleCustomAttribute(x, typeof(YWinSubTypeAttribute));
+				YWinSubTypeAttribute y = (YWinSubTypeAttribute)YGlobalDefinitions.Utilities.GetCustomAttribute(x, typeof(YWinSubTypeAttribute));
 				if(y!=null)
 				{
 					YGlobalDefinitions.YWinTypeData a;
@@ -591,11 +585,11 @@ namespace YSurgery.YWindows
 		public override bool CanBeDescribedOrContain{get{return true;}}
 		public override bool IsCustomDrawn//IsOwnerDrawn
 		{
-			get{return Style.IsStyleType((uint)BS.BS_OWNERDRAW) || Style.IsStyleType((uint)BS.BS_USERBUTTON);}
+			get{return Style.MatchesLowBits((uint)BS.BS_OWNERDRAW) || Style.MatchesLowBits((uint)BS.BS_USERBUTTON);}
 		}
 		protected override bool p_IsTextShown
 		{
-			get{return IsCustomDrawn == false && Style.HasStyle((uint)BS.BS_TEXT);}
+			get{return IsCustomDrawn == false && Style.HasNormalStyle((uint)BS.BS_TEXT);}
 		}
 
 		public YGlobalDefinitions.enumHorizontalAlign HorizontalAlign
@@ -603,7 +597,7 @@ namespace YSurgery.YWindows
 			get
 			{
 				YGlobalDefinitions.enumHorizontalAlign x = YGlobalDefinitions.enumHorizontalAlign.Left;
-				if(Style.HasStyle((uint)BS.BS_LEFTTEXT)^IsRightToLeft == true)
+				if(Style.HasNormalStyle((uint)BS.BS_LEFTTEXT)^IsRightToLeft == true)
 					x = YGlobalDefinitions.enumHorizontalAlign.Right;
 				return x;
 			}
@@ -637,7 +631,7 @@ namespace YSurgery.YWindows
 			uint LocalMaxStyle = 0;
 			foreach(YGlobalDefinitions.YWinTypeData TypeData in ButtonTypes)
 				foreach(uint Style in TypeData.DefiningNormalStyles)
-					if(this.Style.HasStyle(Style) == true && LocalMaxStyle <= Style)
+					if(this.Style.HasNormalStyle(Style) == true && LocalMaxStyle <= Style)
 					{
 						SuitableType = TypeData.MyType;
 						LocalMaxStyle = Style;
@@ -677,10 +671,10 @@ namespace YSurgery.YWindows
 				case enumButtonCheckState.Checked:
 					this.ExecOperation(new YGlobalDefinitions.YOpTypes.Custom_Check(), PlayData, new object[]{Descr});
 					break;
-				case enumButtonCheckState.Unchecked:
+				case enumButtonCheckState.UnChecked:
 					this.ExecOperation(new YGlobalDefinitions.YOpTypes.Custom_UnCheck(), PlayData, new object[]{Descr});
 					break;
-				case enumButtonCheckState.Indeterminate:
+				case enumButtonCheckState.Middle:
 					this.ExecOperation(new YGlobalDefinitions.YOpTypes.Custom_MiddleCheck(), PlayData, new object[]{Descr});
 					break;
 			}
@@ -735,13 +729,13 @@ namespace YSurgery.YWindows
 					else
 						OpType = new YGlobalDefinitions.YOpTypes.CheckBox_Check_Image();
 					break;
-				case enumButtonCheckState.Unchecked:
+				case enumButtonCheckState.UnChecked:
 					if(b_UseImageForOp == false)
 						OpType = new YGlobalDefinitions.YOpTypes.CheckBox_UnCheck();
 					else
 						OpType = new YGlobalDefinitions.YOpTypes.CheckBox_UnCheck_Image();
 					break;
-				case enumButtonCheckState.Indeterminate:
+				case enumButtonCheckState.Middle:
 					if(b_UseImageForOp == false)
 						OpType = new YGlobalDefinitions.YOpTypes.CheckBox_MiddleCheck();
 					else
@@ -804,7 +798,7 @@ namespace YSurgery.YWindows
 		public override bool CanBeDescribedOrContain
 		{get{return false;}}
 		public bool IsAutoSelectStyle
-		{ get{return Style.HasStyle((uint)BS.BS_AUTORADIOBUTTON);}}
+		{ get{return Style.HasNormalStyle((uint)BS.BS_AUTORADIOBUTTON);}}
 		#endregion
 		#region Constructors
 		public YRadioButton(WindowID ID, YWinBase parent) : base(ID, parent)
