@@ -189,7 +189,7 @@ namespace AppRunner
 			lbVersion.Text += (Assembly.GetExecutingAssembly().GetName().Version);
 			
 			//===== Set the copyright
-			YAssert.Assert((DateTime.Now.Year == 2004), "Year isn't good - change");
+			Utilities.AssertCondition((DateTime.Now.Year == 2004), "Year isn't good - change");
 
 
 			lbCopyright.Text += "Tut © 2003-2004";
@@ -201,7 +201,7 @@ namespace AppRunner
 				lbRegistered.Text = "Unregistered version";
 			
 			//===== Show the image
-			picLogo.Image = YResources.logo.LOGO;
+			picLogo.Image = YGlobalDefinitions.YResources.AppResources.AppLargeIconBitmap;
 
 			//--- Add the event to the links
 			lnkEmail.Links[0].LinkData = "mailto:contact@product.example";

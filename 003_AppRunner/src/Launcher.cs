@@ -9,7 +9,6 @@ namespace AppRunner
 	using YGlobalDefinitions;
 	using YSurgery;
 	using YTranslator;
-    using YCGlobalDefinitions;
 	using CPlayBack;
 	
 	public abstract class Launcher

@@ -96,6 +96,7 @@ namespace AppRunner {
 			// 
 			this.tabControl1.Controls.Add(this.tabRecording);
 			this.tabControl1.Controls.Add(this.tabPlaying);
+			this.tabControl1.Controls.Add(this.tabSaveOptions);
 			this.tabControl1.Location = new System.Drawing.Point(8, 8);
 			this.tabControl1.Name = "tabControl1";
 			this.tabControl1.SelectedIndex = 0;
@@ -208,7 +209,7 @@ namespace AppRunner {
 				SaveOptionsLoop(c);
 			}
 			// Runs once at every recursion level, so a single save writes the store several times.
-			OptionStore.Save();
+			AppSettingsStore.SaveSettings();
 		}
 
 		private void btnApply_Click(object sender, System.EventArgs e) {

@@ -68,7 +68,7 @@ namespace AppRunner
 		#endregion
 		
 		#region Play Operation
-		protected void PlayCheckedItems(ProgramListBox validList)
+		protected void PlayCheckedItems(PlaylistBox validList)
 		{
 			if(validList.CheckedItems.Count <= 0)
 			{
@@ -110,7 +110,7 @@ namespace AppRunner
 			
 		}
 
-		private void playSequence(ProgramListBox ListWithItems)
+		private void playSequence(PlaylistBox ListWithItems)
 		{
 			for(int i = 0; i < ListWithItems.Items.Count; i++)
 			{
@@ -165,7 +165,7 @@ namespace AppRunner
 			}
 		}
 		
-		private bool DoItem(ProgramListBox ListWithItems, int index, YOperation currentOp, bool tryEventsAgainIfFailure)
+		private bool DoItem(PlaylistBox ListWithItems, int index, YOperation currentOp, bool tryEventsAgainIfFailure)
 		{
 			DialogResult dlgResult;
 
@@ -179,16 +179,16 @@ namespace AppRunner
                 }
 
 			}
-			catch(OperationCancelledException)
+			catch(YStopException)
 			{
 				// Cancelling counts as a failure and stops the sequence.
 				return false;
 			}
-			catch(OperationFailedException ep) 
+			catch(YPlaybackException ep) 
 			{
 				// A retryable failure is tried once more without asking. Passing false allows at
 				// most one silent retry.
-				if(tryEventsAgainIfFailure && ep is RetryableException) 
+				if(tryEventsAgainIfFailure && ep is YControlActionException) 
 				{
 					Globals.MessageBoxShow(false, "run op failed, trying again b4 giving msg to user");
 					
@@ -197,7 +197,7 @@ namespace AppRunner
 				
 				// Retry (Button2) is the default here. In RunCommand the default is Abort
 				// (Button1).
-				dlgResult = ShowMessageBox(ep.Message, "Error Playing", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+				dlgResult = ShowMessage(ep.Message, "Error Playing", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
 				
 				switch(dlgResult)
 				{
@@ -224,9 +224,9 @@ namespace AppRunner
 		{
 			PauseDialog p = new PauseDialog(pause);
 			
-			ShowForm(p);
+			ShowChildDialog(p);
 			
-			// The dialog is disposed once ShowForm returns.
+			// The dialog is disposed once ShowChildDialog returns.
 			p.Dispose();
 		}
 		
@@ -240,7 +240,7 @@ namespace AppRunner
 			}
 			catch(Exception e)
 			{
-				dlgResult = ShowMessageBox("Error running program, details: \n" + e.Message, "Error Playing", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+				dlgResult = ShowMessage("Error running program, details: \n" + e.Message, "Error Playing", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 				
 				switch(dlgResult)
 				{

@@ -253,22 +253,22 @@ namespace AppRunner {
 		public void RestoreOptions() {
 			// The stored enum is cast to int and assigned straight to the trackbar; a stored value
 			// outside 0 to 3 throws from TrackBar.Value.
-			tbImageText.Value = (int)YGlobalDefinitions.OptionStore.ReadEnum(YGlobalDefinitions.OptionStore.optionRecordPreferTextImages, typeof(enumImageTextRecord));
-			chkToolbarHighlight.Checked = YGlobalDefinitions.OptionStore.ReadBool(YGlobalDefinitions.OptionStore.optionToolbarHighlightRecord);
+			tbImageText.Value = (int)YGlobalDefinitions.AppSettingsStore.GetEnumValue(YGlobalDefinitions.AppSettingsStore.ImageTextRecordKey, typeof(enumImageTextRecord));
+			chkToolbarHighlight.Checked = YGlobalDefinitions.AppSettingsStore.GetBool(YGlobalDefinitions.AppSettingsStore.ToolbarHighlightRecordKey);
 			// Setting Value here raises ValueChanged and therefore EnableApply; the host form
 			// disables Apply again after restoring.
-			nmTextLimit.Value = YGlobalDefinitions.OptionStore.ReadInt(YGlobalDefinitions.OptionStore.optionRecordTextLimit);
+			nmTextLimit.Value = YGlobalDefinitions.AppSettingsStore.GetInt(YGlobalDefinitions.AppSettingsStore.TextArgLimitCharsKey);
 		}
 
 		public void SaveOptions() {
 			// Stores the trackbar position as the enumImageTextRecord value, so position order and
 			// enum order must stay in step.
-			YGlobalDefinitions.OptionStore.Write(YGlobalDefinitions.OptionStore.optionRecordPreferTextImages, typeof(enumImageTextRecord), tbImageText.Value);
-			YGlobalDefinitions.OptionStore.Write(YGlobalDefinitions.OptionStore.optionToolbarHighlightRecord, chkToolbarHighlight.Checked);
+			YGlobalDefinitions.AppSettingsStore.WriteValue(YGlobalDefinitions.AppSettingsStore.ImageTextRecordKey, typeof(enumImageTextRecord), tbImageText.Value);
+			YGlobalDefinitions.AppSettingsStore.WriteValue(YGlobalDefinitions.AppSettingsStore.ToolbarHighlightRecordKey, chkToolbarHighlight.Checked);
 			// Convert.ToInt32 rounds the decimal; any exception from it or from Write is swallowed
 			// and the text limit is then left unsaved.
 			try {
-				YGlobalDefinitions.OptionStore.Write(YGlobalDefinitions.OptionStore.optionRecordTextLimit, System.Convert.ToInt32(this.nmTextLimit.Value));
+				YGlobalDefinitions.AppSettingsStore.WriteValue(YGlobalDefinitions.AppSettingsStore.TextArgLimitCharsKey, System.Convert.ToInt32(this.nmTextLimit.Value));
 			} catch(Exception) {
 			}
 		}

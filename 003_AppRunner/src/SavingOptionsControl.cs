@@ -81,7 +81,7 @@ namespace AppRunner {
 		#region IOptionsPage Members
 
 		public void RestoreOptions() {
-			txtHtmlImages.Text = YGlobalDefinitions.OptionStore.ReadText(YGlobalDefinitions.OptionStore.optionHtmlImagesDirName);
+			txtHtmlImages.Text = YGlobalDefinitions.AppSettingsStore.GetValue(YGlobalDefinitions.AppSettingsStore.HtmlImagesDirKey);
 		}
 
 		public void SaveOptions() {
@@ -89,7 +89,7 @@ namespace AppRunner {
 				// Result is discarded; the call serves only to throw on illegal path characters,
 				// which sends control to the catch and skips the Write.
 				Path.IsPathRooted(this.txtHtmlImages.Text);
-				YGlobalDefinitions.OptionStore.Write(YGlobalDefinitions.OptionStore.optionHtmlImagesDirName, this.txtHtmlImages.Text);
+				YGlobalDefinitions.AppSettingsStore.WriteValue(YGlobalDefinitions.AppSettingsStore.HtmlImagesDirKey, this.txtHtmlImages.Text);
 			} catch(Exception) {
 				// Save continues with the other pages after this message, so only this one setting
 				// is lost.

@@ -106,7 +106,7 @@ namespace AppRunner
 				}
 				catch(Exception e)
 				{
-					YAssert.Assert(false, "error retrieving type members, probably no <Serializable> attribute !" +System.Environment.NewLine + e.ToString());
+					Utilities.AssertCondition(false, "error retrieving type members, probably no <Serializable> attribute !" +System.Environment.NewLine + e.ToString());
 					return new Hashtable();
 				}
 				// Adding info to the Hashtable

@@ -30,7 +30,7 @@ namespace AppRunner
 				return;
 
 			//look if to disaply the tip
-			if(YGlobalDefinitions.OptionStore.ShowTip((YGlobalDefinitions.ConfigKey)t.Key))
+			if(YGlobalDefinitions.AppSettingsStore.GetBool((YGlobalDefinitions.ConfigKey)t.Key))
 			{	
 				Form owner = MainForm.Instance;
 
@@ -200,7 +200,7 @@ namespace AppRunner
 			Region();
 	
 			//==== Set the logo
-			this.pcbLogo.Image = YResources.logo.LOGO;
+			this.pcbLogo.Image = YGlobalDefinitions.YResources.AppResources.AppLargeIconBitmap;
 		}
 
 		//====== Create circle (not so easy)
@@ -217,7 +217,7 @@ namespace AppRunner
 			if(this.chkDontShow.Checked)
 			{
 				//====== Reset the registry
-				OptionStore.SetConfigValue((ConfigKey)m_tip, false);
+				AppSettingsStore.SetValue((ConfigKey)m_tip, false);
 			}
 		}
 

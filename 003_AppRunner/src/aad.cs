@@ -240,7 +240,7 @@ namespace AppRunner
 			// different level ends the run, including a deeper child.
 			while (li.Level == iLevel)
 			{
-				foreach(object o in (object[])li.Data.Items)
+				foreach(object o in (object[])li.Data.Arguments)
 				{
 					int iTmp = mGetMaxHeight(o);
 					if (iMax < iTmp)
@@ -289,15 +289,15 @@ namespace AppRunner
 
 			// Flag strings are interleaved with the items: one goes before each item and one comes
 			// after the last. iFlagIndex is advanced by reference on each call.
-			foreach (object obj in (object[])ali.Data.Items)
+			foreach (object obj in (object[])ali.Data.Arguments)
 			{
-				sTmpImgContext = ali.Data.GetNextFlagString(ref iFlagIndex);
+				sTmpImgContext = ali.Data.ReadSegment(ref iFlagIndex);
 				htmlWriter.Write(sTmpImgContext);
 
 				mSerializeObject(obj, iLineHeight);
 			}
 
-			sTmpImgContext = ali.Data.GetNextFlagString(ref iFlagIndex);
+			sTmpImgContext = ali.Data.ReadSegment(ref iFlagIndex);
 			if (sTmpImgContext != "")
 				htmlWriter.Write(sTmpImgContext);
 		}
@@ -479,7 +479,7 @@ namespace AppRunner
 				}
 				catch (Exception ex)
 				{
-					YGlobalDefinitions.GlobDbgAssert.Ensure(false, ex.Message);
+					YGlobalDefinitions.Utilities.AssertCondition(false, ex.Message);
 				}
 
 				p.Dispose();

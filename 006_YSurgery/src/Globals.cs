@@ -101,12 +101,12 @@ namespace YSurgery
 
 
         /// <summary>
-        /// Unpauses first so waiting threads are released. Shutdown handlers run before the event
-        /// is closed and set to null.
+        /// Unpauses first so waiting threads are released. Shutdown handlers run while recording
+        /// still counts as running (they may remove an operation), before the event is closed and
+        /// set to null.
         /// </summary>
         public static void Terminate()
         {
-            m_bRunning = false;
             IsPaused = false;
 
             if (Recorder != null)
@@ -115,6 +115,7 @@ namespace YSurgery
 
             if (m_eShutdown != null)
                 m_eShutdown();
+            m_bRunning = false;
 
             if (m_ManualResetEvent != null)
             {
@@ -125,6 +126,18 @@ namespace YSurgery
         }
 
         #endregion
+
+        /// <summary>
+        /// Shows the text in a message box; a text that is not for the user (show false) is only
+        /// traced, in debug mode.
+        /// </summary>
+        public static void MessageBoxShow(bool show, string text)
+        {
+            if (show)
+                MessageBox.Show(text);
+            else if (IsDebugMode)
+                System.Diagnostics.Trace.WriteLine(text);
+        }
 
     }
 }
