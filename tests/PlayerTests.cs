@@ -16,6 +16,9 @@ public class Player : MainWindow
 {
     public PlaylistBox List => Playlist;
     public Control PlayButton => btnPlay;
+    public TrackBar Speed => SpeedTrackBar;
+    public int SpeedFromSlider() => ApplySpeed();
+    public void Play() => btnPlay.PerformClick();
     public MenuItem Menu(string text) => AllItems(AppMenu.MenuItems).First(item => item.Text == text);
 
     static MenuItem[] AllItems(Menu.MenuItemCollection items) =>

@@ -9,8 +9,11 @@
  *   hwnd=0x7f001 parent=0 class=Button id=1 rect=10,10,90,30 style=0x50010000 pid=4242 text="OK"
  *
  * Keys: hwnd, parent (0 = top level), class, id, rect (left,top,right,bottom on the screen; the
- * client area is the whole window), style, exstyle, pid, text, check (button check state). A line "dpi=N" sets the screen's dots per inch
- * (96 when unset). Any other handle the program uses (its own Mono controls) gets an entry on
+ * client area is the whole window), style (WS_VISIBLE, WS_DISABLED and the control's own bits),
+ * exstyle, pid, text, check (button check state), items (the entries of a list, combo box, tab
+ * control or list view, separated by '|'; a tree view's items are paths such as "Root/Leaf"; a
+ * toolbar's are its buttons' command ids), sel (the selected entry), pos and range=min,max (a
+ * trackbar). A line "dpi=N" sets the screen's dots per inch (96 when unset). Any other handle the program uses (its own Mono controls) gets an entry on
  * first use, owned by this process.
  *
  * Every message and action the program sends changes the entry's state and is written as one
@@ -21,6 +24,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 #include <unistd.h>
 
 typedef struct { int32_t left, top, right, bottom; } RECT;
@@ -37,6 +41,9 @@ typedef struct Win {
     uint32_t style, exstyle;
     uint32_t pid;
     int check;
+    char items[1024];
+    int sel, pos, range_min, range_max;
+    uint32_t item_state[MAX_ITEMS];
     int item_height[MAX_ITEMS];
     int scroll;
     struct Win *next;
@@ -90,13 +97,16 @@ static char *next_pair(char *p, char **key, char **value)
     return p;
 }
 
+/* Windows are kept in the order of the file, then of first use. */
 static Win *new_window(intptr_t hwnd)
 {
-    Win *w = calloc(1, sizeof(Win));
+    Win *w = calloc(1, sizeof(Win)), **end = &windows;
     w->hwnd = hwnd;
     w->pid = (uint32_t)getpid();
-    w->next = windows;
-    windows = w;
+    w->sel = -1;
+    while (*end)
+        end = &(*end)->next;
+    *end = w;
     return w;
 }
 
@@ -134,6 +144,14 @@ static void load_desktop(void)
                 w->pid = (uint32_t)strtoul(value, NULL, 0);
             else if (!strcmp(key, "check"))
                 w->check = atoi(value);
+            else if (!strcmp(key, "items"))
+                snprintf(w->items, sizeof w->items, "%s", value);
+            else if (!strcmp(key, "sel"))
+                w->sel = atoi(value);
+            else if (!strcmp(key, "pos"))
+                w->pos = atoi(value);
+            else if (!strcmp(key, "range"))
+                sscanf(value, "%d,%d", &w->range_min, &w->range_max);
             else if (!strcmp(key, "rect"))
                 sscanf(value, "%d,%d,%d,%d", &w->rc.left, &w->rc.top, &w->rc.right, &w->rc.bottom);
         }
@@ -155,23 +173,161 @@ static Win *find(void *hwnd)
     return new_window((intptr_t)hwnd);
 }
 
+/* Text is kept in UTF-8 and handed out in UTF-16 (the Basic Multilingual Plane). */
+static int to_utf16(const char *in, uint16_t *out, int max)
+{
+    int n = 0;
+    const unsigned char *c = (const unsigned char *)in;
+    while (*c && n < max - 1) {
+        uint16_t ch = *c++;
+        if (ch >= 0xE0 && c[0] && c[1]) {
+            ch = (uint16_t)(((ch & 0x0F) << 12) | ((c[0] & 0x3F) << 6) | (c[1] & 0x3F));
+            c += 2;
+        } else if (ch >= 0xC0 && c[0]) {
+            ch = (uint16_t)(((ch & 0x1F) << 6) | (c[0] & 0x3F));
+            c++;
+        }
+        out[n++] = ch;
+    }
+    if (max > 0)
+        out[n] = 0;
+    return n;
+}
+
+static void to_utf8(const uint16_t *in, char *out, int max)
+{
+    int n = 0;
+    for (; *in && n < max - 4; in++) {
+        if (*in < 0x80)
+            out[n++] = (char)*in;
+        else if (*in < 0x800) {
+            out[n++] = (char)(0xC0 | (*in >> 6));
+            out[n++] = (char)(0x80 | (*in & 0x3F));
+        } else {
+            out[n++] = (char)(0xE0 | (*in >> 12));
+            out[n++] = (char)(0x80 | ((*in >> 6) & 0x3F));
+            out[n++] = (char)(0x80 | (*in & 0x3F));
+        }
+    }
+    out[n] = 0;
+}
+
 /* ---- user32: messages ---- */
 
+#define WM_CLOSE 0x0010
+#define WM_COMMAND 0x0111
 #define WM_VSCROLL 0x0115
 #define EM_GETLINECOUNT 0x00BA
 #define BM_GETCHECK 0x00F0
 #define BM_SETCHECK 0x00F1
+#define BM_CLICK 0x00F5
+#define CB_GETCOUNT 0x0146
+#define CB_GETCURSEL 0x0147
+#define CB_SETCURSEL 0x014E
+#define LB_SETCURSEL 0x0186
+#define LB_GETCURSEL 0x0188
+#define LB_GETCOUNT 0x018B
 #define LB_SETITEMHEIGHT 0x01A0
 #define LB_GETITEMHEIGHT 0x01A1
+#define TBM_GETPOS 0x0400
+#define TBM_GETRANGEMIN 0x0401
+#define TBM_GETRANGEMAX 0x0402
+#define TBM_SETPOS 0x0405
+#define TB_COMMANDTOINDEX 0x0419
+#define LVM_SETITEMSTATE 0x102B
+#define TVM_GETNEXTITEM 0x110A
+#define TVM_SELECTITEM 0x110B
+#define TVM_GETITEMW 0x113E
+#define TCM_GETITEMCOUNT 0x1304
+#define TCM_GETCURSEL 0x130B
+#define TCM_SETCURSEL 0x130C
 #define SB_LINEUP 0
 #define SB_LINEDOWN 1
 #define SB_BOTTOM 7
 #define SB_TOP 6
+#define WS_VISIBLE 0x10000000
+#define WS_DISABLED 0x08000000
 
-int32_t SendMessageW(void *hwnd, uint32_t msg, uint32_t wparam, int32_t lparam)
+typedef struct { uint32_t mask; int32_t item, sub_item; uint32_t state, state_mask; } LVITEM;
+typedef struct { uint32_t mask; intptr_t item; uint32_t state, state_mask; uint16_t *text; int32_t text_max; } TVITEM;
+
+/* The n-th entry of a window's items (n from 0); its length, or -1 past the last. */
+static int item_at(Win *w, int n, const char **start)
+{
+    const char *c = w->items;
+    if (!*c)
+        return -1;
+    while (n-- > 0) {
+        c = strchr(c, '|');
+        if (!c)
+            return -1;
+        c++;
+    }
+    *start = c;
+    return strchr(c, '|') ? (int)(strchr(c, '|') - c) : (int)strlen(c);
+}
+
+static int item_count(Win *w)
+{
+    const char *start;
+    int n = 0;
+    while (item_at(w, n, &start) >= 0)
+        n++;
+    return n;
+}
+
+/* A tree item (handle n + 1): the length of its parent path, or -1 at the top. */
+static int tree_parent_len(Win *w, int n)
+{
+    const char *start, *slash = NULL, *c;
+    int len = item_at(w, n, &start);
+    for (c = start; c < start + len; c++)
+        if (*c == '/')
+            slash = c;
+    return slash ? (int)(slash - start) : -1;
+}
+
+/* The next tree item after index from whose parent path equals that of parent (-1: the top). */
+static intptr_t tree_find(Win *w, int from, const char *parent, int parent_len)
+{
+    const char *start;
+    int n;
+    for (n = from; item_at(w, n, &start) >= 0; n++)
+        if (tree_parent_len(w, n) == parent_len && (parent_len < 0 || !strncmp(start, parent, parent_len)))
+            return n + 1;
+    return 0;
+}
+
+static intptr_t tree_next(Win *w, uint32_t how, intptr_t item)
+{
+    const char *start = NULL;
+    int len;
+    if (how == 0) /* TVGN_ROOT */
+        return tree_find(w, 0, NULL, -1);
+    if (item <= 0 || (len = item_at(w, (int)item - 1, &start)) < 0)
+        return 0;
+    if (how == 1) /* TVGN_NEXT */
+        return tree_find(w, (int)item, start, tree_parent_len(w, (int)item - 1));
+    if (how == 4) /* TVGN_CHILD */
+        return tree_find(w, (int)item, start, len);
+    return 0;
+}
+
+/* Sets a selection; the result is the index, or -1 (CB_ERR) when there is no such entry. */
+static intptr_t select_item(Win *w, intptr_t index)
+{
+    if (index < -1 || index >= item_count(w))
+        return -1;
+    w->sel = (int)index;
+    return index;
+}
+
+intptr_t SendMessageW(void *hwnd, uint32_t msg, uintptr_t wparam, intptr_t lparam)
 {
     Win *w = find(hwnd);
-    int32_t result = 0;
+    intptr_t result = 0;
+    const char *start;
+    int len;
     if (!w)
         return 0;
     switch (msg) {
@@ -179,14 +335,96 @@ int32_t SendMessageW(void *hwnd, uint32_t msg, uint32_t wparam, int32_t lparam)
         result = w->check;
         break;
     case BM_SETCHECK:
-        w->check = (int)wparam;
+        w->check = (int)(uint32_t)wparam;
         break;
+    case BM_CLICK: /* an automatic check box or radio button changes its state */
+        if ((w->style & 0xF) == 3 || (w->style & 0xF) == 6)
+            w->check = (w->check + 1) % ((w->style & 0xF) == 6 ? 3 : 2);
+        else if ((w->style & 0xF) == 9)
+            w->check = 1;
+        break;
+    case WM_CLOSE:
+        w->style &= ~WS_VISIBLE;
+        break;
+    case CB_GETCOUNT:
+    case LB_GETCOUNT:
+    case TCM_GETITEMCOUNT:
+        result = item_count(w);
+        break;
+    case CB_SETCURSEL:
+    case LB_SETCURSEL:
+        result = select_item(w, (int32_t)wparam);
+        break;
+    case TCM_SETCURSEL:
+        result = w->sel;
+        if (select_item(w, (int32_t)wparam) < 0)
+            result = -1;
+        break;
+    case CB_GETCURSEL:
+    case LB_GETCURSEL:
+    case TCM_GETCURSEL:
+        result = w->sel;
+        break;
+    case TBM_GETPOS:
+        result = w->pos;
+        break;
+    case TBM_GETRANGEMIN:
+        result = w->range_min;
+        break;
+    case TBM_GETRANGEMAX:
+        result = w->range_max;
+        break;
+    case TBM_SETPOS: /* the position is kept within the range */
+        w->pos = (int32_t)lparam < w->range_min ? w->range_min
+               : (int32_t)lparam > w->range_max ? w->range_max : (int32_t)lparam;
+        break;
+    case TB_COMMANDTOINDEX: {
+        int n;
+        result = -1;
+        for (n = 0; (len = item_at(w, n, &start)) >= 0; n++)
+            if (atoi(start) == (int32_t)wparam)
+                result = n;
+        break;
+    }
+    case LVM_SETITEMSTATE: {
+        LVITEM *item = (LVITEM *)lparam;
+        int32_t n = (int32_t)wparam;
+        if (n >= 0 && n < item_count(w) && n < MAX_ITEMS) {
+            w->item_state[n] = (w->item_state[n] & ~item->state_mask) | (item->state & item->state_mask);
+            result = 1;
+        }
+        break;
+    }
+    case TVM_GETNEXTITEM:
+        result = tree_next(w, (uint32_t)wparam, lparam);
+        break;
+    case TVM_SELECTITEM:
+        if (lparam > 0 && lparam <= item_count(w)) {
+            w->sel = (int)lparam - 1;
+            result = 1;
+        }
+        break;
+    case TVM_GETITEMW: {
+        TVITEM *item = (TVITEM *)lparam;
+        char text[256];
+        if ((len = item->item > 0 ? item_at(w, (int)item->item - 1, &start) : -1) < 0)
+            break;
+        if (tree_parent_len(w, (int)item->item - 1) >= 0) {
+            int skip = tree_parent_len(w, (int)item->item - 1) + 1;
+            start += skip;
+            len -= skip;
+        }
+        snprintf(text, sizeof text, "%.*s", len, start);
+        to_utf16(text, item->text, item->text_max);
+        result = 1;
+        break;
+    }
     case LB_SETITEMHEIGHT:
-        if (wparam < MAX_ITEMS)
-            w->item_height[wparam] = lparam & 0xFF;
+        if ((uint32_t)wparam < MAX_ITEMS)
+            w->item_height[(uint32_t)wparam] = (int32_t)lparam & 0xFF;
         break;
     case LB_GETITEMHEIGHT:
-        result = wparam < MAX_ITEMS ? w->item_height[wparam] : 0;
+        result = (uint32_t)wparam < MAX_ITEMS ? w->item_height[(uint32_t)wparam] : 0;
         break;
     case EM_GETLINECOUNT: {
         const char *c;
@@ -204,8 +442,8 @@ int32_t SendMessageW(void *hwnd, uint32_t msg, uint32_t wparam, int32_t lparam)
             w->scroll = 0;
         break;
     }
-    log_line("SendMessage hwnd=0x%lx id=%d class=%s msg=0x%x wparam=%u lparam=%d result=%d",
-             (long)w->hwnd, w->id, w->cls, msg, wparam, lparam, result);
+    log_line("SendMessage hwnd=0x%lx id=%d class=%s msg=0x%x wparam=%ld lparam=%ld result=%ld",
+             (long)w->hwnd, w->id, w->cls, msg, (long)wparam, (long)lparam, (long)result);
     return result;
 }
 
@@ -282,45 +520,6 @@ int32_t RedrawWindow(void *hwnd, RECT *r, void *region, uint32_t flags)
 }
 
 /* ---- user32: window queries ---- */
-
-/* Text is kept in UTF-8 and handed out in UTF-16 (the Basic Multilingual Plane). */
-static int to_utf16(const char *in, uint16_t *out, int max)
-{
-    int n = 0;
-    const unsigned char *c = (const unsigned char *)in;
-    while (*c && n < max - 1) {
-        uint16_t ch = *c++;
-        if (ch >= 0xE0 && c[0] && c[1]) {
-            ch = (uint16_t)(((ch & 0x0F) << 12) | ((c[0] & 0x3F) << 6) | (c[1] & 0x3F));
-            c += 2;
-        } else if (ch >= 0xC0 && c[0]) {
-            ch = (uint16_t)(((ch & 0x1F) << 6) | (c[0] & 0x3F));
-            c++;
-        }
-        out[n++] = ch;
-    }
-    if (max > 0)
-        out[n] = 0;
-    return n;
-}
-
-static void to_utf8(const uint16_t *in, char *out, int max)
-{
-    int n = 0;
-    for (; *in && n < max - 4; in++) {
-        if (*in < 0x80)
-            out[n++] = (char)*in;
-        else if (*in < 0x800) {
-            out[n++] = (char)(0xC0 | (*in >> 6));
-            out[n++] = (char)(0x80 | (*in & 0x3F));
-        } else {
-            out[n++] = (char)(0xE0 | (*in >> 12));
-            out[n++] = (char)(0x80 | ((*in >> 6) & 0x3F));
-            out[n++] = (char)(0x80 | (*in & 0x3F));
-        }
-    }
-    out[n] = 0;
-}
 
 int32_t GetWindowTextW(void *hwnd, uint16_t *text, int32_t max)
 {
@@ -401,6 +600,118 @@ uint32_t GetWindowThreadProcessId(void *hwnd, uint32_t *pid)
     if (pid)
         *pid = w ? w->pid : 0;
     return w ? 1 : 0;
+}
+
+/* Whether a name matches (NULL matches all); class names are compared without case. */
+static int matches(const uint16_t *wanted, const char *have, int ignore_case)
+{
+    char name[256];
+    if (!wanted)
+        return 1;
+    to_utf8(wanted, name, sizeof name);
+    return ignore_case ? !strcasecmp(name, have) : !strcmp(name, have);
+}
+
+/* The next window after child_after under parent (0: the top windows) of that class and text. */
+void *FindWindowExW(void *parent, void *child_after, const uint16_t *cls, const uint16_t *text)
+{
+    Win *w;
+    int past = child_after == NULL;
+    if (!loaded)
+        load_desktop();
+    for (w = windows; w; w = w->next) {
+        if (!past) {
+            past = w->hwnd == (intptr_t)child_after;
+            continue;
+        }
+        if (w->parent == (intptr_t)parent && w->cls[0] && matches(cls, w->cls, 1) && matches(text, w->text, 0))
+            return (void *)w->hwnd;
+    }
+    return NULL;
+}
+
+void *FindWindowW(const uint16_t *cls, const uint16_t *text)
+{
+    void *found = FindWindowExW(NULL, NULL, cls, text);
+    log_line("FindWindow result=0x%lx", (long)(intptr_t)found);
+    return found;
+}
+
+void *GetParent(void *hwnd)
+{
+    Win *w = find(hwnd);
+    return w ? (void *)w->parent : NULL;
+}
+
+int32_t IsWindowEnabled(void *hwnd)
+{
+    Win *w = find(hwnd);
+    return w && !(w->style & WS_DISABLED);
+}
+
+int32_t IsWindowVisible(void *hwnd)
+{
+    Win *w = find(hwnd);
+    return w && (w->style & WS_VISIBLE) != 0;
+}
+
+static intptr_t foreground;
+int32_t OffsetRect(RECT *r, int32_t dx, int32_t dy);
+
+int32_t SetForegroundWindow(void *hwnd)
+{
+    Win *w = find(hwnd);
+    if (!w)
+        return 0;
+    foreground = w->hwnd;
+    log_line("SetForegroundWindow hwnd=0x%lx text=\"%s\"", (long)w->hwnd, w->text);
+    return 1;
+}
+
+int32_t SetWindowPos(void *hwnd, void *after, int32_t x, int32_t y, int32_t cx, int32_t cy, uint32_t flags)
+{
+    Win *w = find(hwnd);
+    if (!w)
+        return 0;
+    if (!(flags & 0x2)) /* SWP_NOMOVE */
+        OffsetRect(&w->rc, x - w->rc.left, y - w->rc.top);
+    if (!(flags & 0x1)) { /* SWP_NOSIZE */
+        w->rc.right = w->rc.left + cx;
+        w->rc.bottom = w->rc.top + cy;
+    }
+    log_line("SetWindowPos hwnd=0x%lx rect=%d,%d,%d,%d", (long)w->hwnd, w->rc.left, w->rc.top, w->rc.right, w->rc.bottom);
+    return 1;
+}
+
+/* The stand-in desktop has no menus. */
+int32_t GetMenuItemID(void *menu, int32_t position)
+{
+    log_line("GetMenuItemID menu=0x%lx position=%d result=-1", (long)(intptr_t)menu, position);
+    return -1;
+}
+
+/* ---- user32: input, written to the log with the window under the cursor ---- */
+
+void *WindowFromPoint(POINT p);
+
+int32_t SetCursorPos(int32_t x, int32_t y)
+{
+    cursor.x = x;
+    cursor.y = y;
+    return 1;
+}
+
+void mouse_event(uint32_t flags, int32_t dx, int32_t dy, int32_t data, void *extra)
+{
+    Win *w = find(WindowFromPoint(cursor));
+    log_line("mouse_event flags=0x%x at=%d,%d hwnd=0x%lx id=%d", flags, cursor.x, cursor.y,
+             w ? (long)w->hwnd : 0L, w ? w->id : 0);
+}
+
+void keybd_event(uint8_t key, uint8_t scan, uint32_t flags, void *extra)
+{
+    key_down[key] = !(flags & 0x2); /* KEYEVENTF_KEYUP */
+    log_line("keybd_event key=0x%x %s foreground=0x%lx", key, flags & 0x2 ? "up" : "down", (long)foreground);
 }
 
 /* The deepest window of the table whose rectangle holds the point. */

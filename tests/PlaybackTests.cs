@@ -1,0 +1,175 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using AppRunner;
+using CPlayBack;
+using Xunit;
+using YGlobalDefinitions;
+using YGlobalDefinitions.YOpTypes;
+using YSurgery;
+using YSurgery.YWindows;
+
+/// <summary>The player playing recorded operations on the stand-in's "Player Target" dialog.</summary>
+public class PlaybackTests
+{
+    [DllImport("user32.dll")]
+    static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+    static int Ask(int handle, uint message) => SendMessageW((IntPtr)handle, message, IntPtr.Zero, IntPtr.Zero).ToInt32();
+
+    static readonly ProcessData Target = new ProcessData { ProcessID = 4343 };
+
+    static YWinBase Wrap(int handle, string className, YWinBase parent) =>
+        WindowFactory.CreateWindow(WindowID.FromHandle((IntPtr)handle), className, parent, enumWinPlacement.Top, Target);
+
+    static ActiveListItem Step(Action user)
+    {
+        SampleDialog.Arm(YWinBase.GetYWindow(WindowID.FromHandle((IntPtr)0x7f0300)));
+        user();
+        return new ActiveListItem { Data = new StringData("step", null), ItemType = enumListItemType.ExecuteOp, Operation = Globals.Operations.LastOperation };
+    }
+
+    static ActiveListItem Run(string file, string arguments)
+    {
+        var item = new ActiveListItem { Data = new StringData("Run %", new object[] { file }), ItemType = enumListItemType.RunOp };
+        item.TypeData.RunData = new ItemRunData { FileName = file, Arguments = arguments };
+        return item;
+    }
+
+    /// <summary>Records a click, a check, a combo selection, a tab selection and a slider move, the way the recorder's caller does.</summary>
+    static ActiveListItem[] RecordTheTargetSteps()
+    {
+        Globals.Initialize();
+        Globals.ImageProvider = (win, whole) => new Bitmap(win.Width, win.Height);
+        YTabControl.SelectionTextGetter = win => "Second";
+        YTabControl.SelectedIndexGetter = win => 1;
+        YWinBase dialog = Wrap(0x7f0300, "#32770", null);
+        var apply = (YButton)Wrap(0x7f0301, "Button", dialog);
+        var remember = (YButton)Wrap(0x7f0302, "Button", dialog);
+        YWinBase combo = Wrap(0x7f0303, "ComboBox", dialog);
+        var tabs = (YTabControl)Wrap(0x7f0304, "SysTabControl32", dialog);
+        var slider = (YTrackBar)Wrap(0x7f0305, "msctls_trackbar32", dialog);
+        return new[]
+        {
+            Step(() => { YWinBase.cp.Arm(apply); apply.MsgClicked(enumButtonCheckState.UnChecked); }),
+            Step(() => { YWinBase.cp.Arm(remember); remember.MsgSetCheck(enumButtonCheckState.Checked); }),
+            Step(() => { YWinBase.cp.Arm(combo); combo.ExecOperation(new ComboBox_Select(), new YPlayComboSel { SelectedIndex = 2 }, "Three"); }),
+            Step(() => { YWinBase.cp.Arm(tabs); tabs.CaptureSelectionImage(new Rectangle(0, 0, 40, 20)); }),
+            Step(() => { YWinBase.cp.Arm(slider); slider.SendTrackBarScroll(10, 7, false); }),
+        };
+    }
+
+    static Player Load(params ActiveListItem[] items)
+    {
+        string file = Tutorials.Save(items);
+        Player player = Player.Start();
+        player.OpenFile(file, true);
+        PlaybackEngine.SpeedPercent = 100;
+        return player;
+    }
+
+    [Fact]
+    public void PlayingATutorialLeavesTheTargetAsRecordedAndUnchecksEachItem()
+    {
+        ActiveListItem[] steps = RecordTheTargetSteps();
+        string marker = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        var pause = new ActiveListItem { Data = new StringData("Pause", null), ItemType = enumListItemType.PauseOp, Pause = new PauseItemData { Message = "Look at the result" } };
+        using (Player player = Load(steps.Concat(new[] { Run("/usr/bin/touch", marker), pause }).ToArray()))
+        using (var pauseBox = new DialogAnswer(dialog => dialog.AcceptButton.PerformClick()))
+        {
+            player.Play();
+
+            Assert.Contains("Look at the result", pauseBox.Text);
+            Assert.Empty(player.List.CheckedItems);
+            Assert.Equal(1, Ask(0x7f0302, 0xF0));   // BM_GETCHECK
+            Assert.Equal(2, Ask(0x7f0303, 0x147));  // CB_GETCURSEL
+            Assert.Equal(1, Ask(0x7f0304, 0x130B)); // TCM_GETCURSEL
+            Assert.Equal(7, Ask(0x7f0305, 0x400));  // TBM_GETPOS
+            Assert.True(File.Exists(marker));
+            Assert.False(PlaybackState.bInit);
+            Assert.Equal(FormWindowState.Normal, player.WindowState);
+        }
+    }
+
+    [Fact]
+    public void AMissingWindowIsTriedAgainThenAbortKeepsItsItemChecked()
+    {
+        Globals.Initialize();
+        YWinBase dialog = Wrap(0x7f0300, "#32770", null);
+        YWinBase gone = Wrap(0x7f03ff, "Button", dialog);
+        ActiveListItem missing = Step(() => { YWinBase.cp.Arm(gone); gone.ExecOperation(new PushButton_Click(), "Gone"); });
+        string log = Environment.GetEnvironmentVariable("TUT_DESKTOP_LOG");
+        int searchesBefore = File.ReadAllLines(log).Count(line => line.StartsWith("FindWindow"));
+        int searchesAtTheBox = 0;
+        using (Player player = Load(missing))
+        using (var box = new DialogAnswer(dialog2 =>
+        {
+            searchesAtTheBox = File.ReadAllLines(log).Count(line => line.StartsWith("FindWindow")) - searchesBefore;
+            dialog2.DialogResult = DialogResult.Abort;
+        }))
+        {
+            player.Play();
+            Assert.Contains(new YControlNotFoundException().Message, box.Text);
+            Assert.Equal(2, searchesAtTheBox);
+            Assert.Single(player.List.CheckedItems);
+        }
+    }
+
+    [Fact]
+    public void ARunItemStartsItsProgramAndOneWithoutAFileReportsTheError()
+    {
+        string marker = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        using (Player player = Load(Run("/usr/bin/touch", marker), Run("", null)))
+        using (var box = new DialogAnswer(dialog => dialog.DialogResult = DialogResult.Abort))
+        {
+            player.Play();
+            Assert.True(File.Exists(marker));
+            Assert.Contains("Can't find the specified file", box.Text);
+            Assert.Equal(new[] { 1 }, player.List.CheckedIndices.Cast<int>());
+        }
+    }
+
+    [Fact]
+    public void PauseHoldsAnOperationAndReleasingControlCancelsIt()
+    {
+        ActiveListItem check = RecordTheTargetSteps()[1];
+        SendMessageW((IntPtr)0x7f0302, 0xF1, IntPtr.Zero, IntPtr.Zero); // BM_SETCHECK 0
+        PlaybackEngine.SpeedPercent = 100;
+        CAppCommunicator.Communicator.ActivateWindow();
+        PlaybackState.Pause = true;
+        int stateWhilePaused = -1;
+        var resume = new Timer { Interval = 300 };
+        resume.Tick += (sender, e) => { resume.Stop(); stateWhilePaused = Ask(0x7f0302, 0xF0); PlaybackState.Pause = false; };
+        resume.Start();
+        new PlaybackEngine().PlayOperation(check.Operation);
+        Assert.Equal(0, stateWhilePaused);
+        Assert.Equal(1, Ask(0x7f0302, 0xF0));
+
+        PlaybackState.Pause = true;
+        var release = new Timer { Interval = 100 };
+        release.Tick += (sender, e) => { release.Stop(); CAppCommunicator.Communicator.ReleaseControl(); };
+        release.Start();
+        Assert.Throws<YStopException>(() => new PlaybackEngine().PlayOperation(check.Operation));
+    }
+
+    [Fact]
+    public void TheSpeedSliderSetsTheEngineSpeedAndSurvivesARestart()
+    {
+        using (Player player = Player.Start())
+        {
+            player.Speed.Value = 3;
+            Assert.Equal(30, player.SpeedFromSlider());
+            Assert.Equal(30, PlaybackEngine.SpeedPercent);
+            player.Close();
+        }
+        PlaybackEngine.SpeedPercent = 0;
+        using (Player player = Player.Start())
+        {
+            Assert.Equal(3, player.Speed.Value);
+            Assert.Equal(30, PlaybackEngine.SpeedPercent);
+        }
+    }
+}
