@@ -20,7 +20,7 @@ namespace YSurgery
 
         public ProximityFinder( YWinBase CurWin )  
         {
-            // Associations are built for the whole tree under ho, not only under the given window.
+            // Associations are built for the whole tree under TopLevelParent, not only under the given window.
             YWinBase topWindow = CurWin.TopLevelParent; //MyTopWin
 
             BuildAssociations( topWindow );
@@ -49,7 +49,7 @@ namespace YSurgery
         // creates the text associations of all windows under the top window
         private void BuildAssociations( YWinBase topWindow ) 
 		{
-            // iz is used only as a capacity hint for the registry and lists.
+            // TotalCount is used only as a capacity hint for the registry and lists.
             int windowCount = topWindow.YWindows.TotalCount;
             
             //initialize the proximity table (this is fine tuning...)
@@ -71,7 +71,7 @@ namespace YSurgery
                     //enum thier sibling texts
                     foreach( YWinBase text in texts )
                     {
-                        // Pairs for which cu holds are never scored against each other.
+                        // Pairs for which IsRelatedTo holds are never scored against each other.
                         if( ! control.IsRelatedTo( text ) )
                         {
                             CheckControlAgainstText( control, 
@@ -141,7 +141,7 @@ namespace YSurgery
                     proximities.SetPairLink( candidate, relationType, currentAnchor );
                 }
 
-                // noatall means the candidate outranks the text's current first link, so it
+                // No means the candidate outranks the text's current first link, so it
                 // replaces that link. no means equal score with another relation type, so it is
                 // added alongside.
                 if( comparedToText == enumIsBetter.No ) //is better and is last one
@@ -256,7 +256,7 @@ namespace YSurgery
 
         /// <summary>
         /// A control with no text borrows the text of a same-type sibling. The sibling must be
-        /// vertically verynear, horizontally at most near, and free of gap conflicts. The first
+        /// vertically Close, horizontally at most Medium, and free of gap conflicts. The first
         /// sibling that passes wins.
         /// </summary>
         private void TryToAssociateIndividually( YWinBase control, enumProximity relationType ) //TryToAssociateIndividually

@@ -165,7 +165,7 @@ namespace YSurgery
                         //find a control that overlap this text
                         YWinBase sibling = windows[ otherIndex ]; //mtctlsibling
 
-                        // The window itself is skipped, and so is any window that cv excludes.
+                        // The window itself is skipped, and so is any window that IsDescendantOf excludes.
                         if( sibling == current || sibling.IsDescendantOf( current ) )
                             continue;
 

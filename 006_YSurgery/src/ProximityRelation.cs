@@ -52,7 +52,7 @@ namespace YSurgery
             HorizontalDistance = enumDistance.Close;
             VerticalDistance = enumDistance.Close; 
 
-            // sepX is taken from the hg and hd of both windows. It is zero when the two ranges
+            // sepX is taken from the Top and Height of both windows. It is zero when the two ranges
             // overlap, negative when the text starts at or after the control, and positive when
             // the text starts before it.
             int MyTextTop = MyText.Top;
@@ -64,8 +64,8 @@ namespace YSurgery
             int SepXStart = MyTextTop;
             int SepXEnd = MyControlTop;
             // Text starts at or after the control. Clamping the control's end to the text's start
-            // makes sepX at most zero. Example: text hg 100, control hg 80 hd 10 gives end 90 and
-            // sepX -10. With control hd 30 the end 110 is clamped to 100, so sepX is 0.
+            // makes sepX at most zero. Example: text Top 100, control Top 80 Height 10 gives end 90 and
+            // sepX -10. With control Height 30 the end 110 is clamped to 100, so sepX is 0.
             if( MyTextTop >= MyControlTop )
             {
                 SepXEnd = MyControlBottom;
@@ -75,7 +75,7 @@ namespace YSurgery
             else
             {
                 // Text starts before the control. Clamping the text's end to the control's start
-                // makes sepX at least zero. Example: text hg 10 hd 20 gives end 30, and control hg
+                // makes sepX at least zero. Example: text Top 10 Height 20 gives end 30, and control Top
                 // 50 gives sepX 20.
                 SepXStart = MyTextBottom;
                 if( SepXStart >= MyControlTop )
@@ -89,15 +89,15 @@ namespace YSurgery
 
             int MyTextLeft;
             int MyControlLeft;
-            // The edges compared are swapped when exactly one of IsRightToLeft and gz is set on the text.
+            // The edges compared are swapped when exactly one of IsRightToLeft and IsRightAligned is set on the text.
             // When both are set they cancel out.
             if( !IsControlFirstOne )
             {
                 MyTextLeft = MyText.Right;
                 MyControlLeft = MyControl.Left;
 
-                // When the text lies beyond the control, each edge is moved by its own hc toward
-                // the other. If they cross, sepY becomes 0. Example: text 200, control 100, hc 50
+                // When the text lies beyond the control, each edge is moved by its own Width toward
+                // the other. If they cross, sepY becomes 0. Example: text 200, control 100, Width 50
                 // each gives 150 and 150, so sepY is 0. With text 300 it gives 250 against 150, so
                 // sepY is -100.
                 if( MyTextLeft > MyControlLeft )
@@ -179,9 +179,9 @@ namespace YSurgery
         }
 
         /// <summary>
-        /// Thresholds for sepX: 0 is verynear, below 50 is near, otherwise far. Thresholds for
-        /// sepY: below 50 is verynear, below 150 is near, otherwise far. Example: sepY -60 gives
-        /// near, since the sign is dropped.
+        /// Thresholds for sepX: 0 is Close, below 50 is Medium, otherwise Far. Thresholds for
+        /// sepY: below 50 is Close, below 150 is Medium, otherwise Far. Example: sepY -60 gives
+        /// Medium, since the sign is dropped.
         /// </summary>
         private void MakeDistanceDependent()
         {
@@ -204,9 +204,9 @@ namespace YSurgery
         }
 
         /// <summary>
-        /// For right, both separations must be zero or negative, the horizontal class at most near
-        /// and the vertical class verynear. For left, both must be zero or positive. These checks
-        /// rely on enumDistance being ordered verynear &lt; near &lt; far.
+        /// For right, both separations must be zero or negative, the horizontal class at most Medium
+        /// and the vertical class Close. For left, both must be zero or positive. These checks
+        /// rely on enumDistance being ordered Close &lt; Medium &lt; Far.
         /// </summary>
         public bool IsValidRelation() //WasSucceeded
         {
@@ -285,7 +285,7 @@ namespace YSurgery
         }
 
         /// <summary>
-        /// Invalid pairs keep Score 0. A muststop probability never reaches the table because
+        /// Invalid pairs keep Score 0. A No probability never reaches the table because
         /// IsValidRelation rejects it first.
         /// </summary>
         private void ComputeScore()
@@ -296,8 +296,8 @@ namespace YSurgery
                 return;
             }
 
-            // The table favours horizontally near with vertically verynear (95 for good) over
-            // horizontally verynear with vertically near (88). Any unlisted combination leaves
+            // The table favours horizontally Medium with vertically Close (95 for good) over
+            // horizontally Close with vertically Medium (88). Any unlisted combination leaves
             // Score at 0.
             switch( HorizontalDistance ) {
 
@@ -508,7 +508,7 @@ namespace YSurgery
 
         /// <summary>
         /// Gaps are compared in steps: sepX within 6 and sepY within 12 count as equal, then the
-        /// gap area, then hl, then sibling order. Example: sepX 10 against 14 differ by 4, so sepY
+        /// gap area, then Level, then sibling order. Example: sepX 10 against 14 differ by 4, so sepY
         /// decides.
         /// </summary>
         private bool IsFartherThan( ProximityRelation other ) //IsCurCtrlFarAsOtherTextFromITsText
@@ -557,7 +557,7 @@ namespace YSurgery
             if( MyOtherText.Level != HisOtherText.Level )
                 return ( MyOtherText.Level < HisOtherText.Level );
 
-            // The walk starts at fn and moves back through PreviousWindow. The window met first is
+            // The walk starts at FirstWindow and moves back through PreviousWindow. The window met first is
             // treated as not farther.
             var Siblings = MyOtherText.Parent.YWindows;
             for( YWinBase cur = Siblings.FirstWindow; cur != null; cur = cur.PreviousWindow )

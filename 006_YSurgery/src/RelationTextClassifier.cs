@@ -23,7 +23,7 @@ namespace YSurgery
             // is the description of a control, or is a part of a control sentence
             public static enumProbability GetProbability( string text, enumProximity relationType )//CheckProbabilityString
             {
-                // Null, empty and whitespace-only text all give muststop, which IsValidRelation
+                // Null, empty and whitespace-only text all give No, which IsValidRelation
                 // turns into a rejected pair.
                 if( text == null )
                     return enumProbability.No;

@@ -62,7 +62,7 @@ namespace YSurgery
             if (target == null)
             {
                 // With no resolvable target, the outcome depends on the stored id; otherwise the
-                // clicked window's ho stands in as the target.
+                // clicked window's TopLevelParent stands in as the target.
                 if (windowId.IsEmpty())
                 {
                     return false;
@@ -71,7 +71,7 @@ namespace YSurgery
                 target = window.TopLevelParent;
             }
 
-            // A click counts as a repeat only while armed, on the same gu as the target, and for a
+            // A click counts as a repeat only while armed, on the same OwnerProcess as the target, and for a
             // window created before arming; windows created after arming are never treated as
             // repeats.
             bool matches = !this.IsLocked && target.OwnerProcess == window.OwnerProcess && window.CreateTickTime < this.ActivatedTick;

@@ -161,7 +161,7 @@ namespace YSurgery {
 			// The prev winbase windows (children of the refreshed window) get the new window as parent.
 			if (YWindowsPreserve != null) {
 				// If the new wrapper built no child list, the old list is reused whole; otherwise
-				// each old child is appended with FirstLast placement.
+				// each old child is appended with Top placement.
 				if (oRes.YWindows == null) {
 					oRes.YWindows = YWindowsPreserve;
 				} else {
@@ -376,7 +376,7 @@ namespace YSurgery {
 						}
 						break;
 
-					// Despite the name, this case behaves the same as LastFirst with no opener.
+					// Despite the name, this case behaves the same as Bottom with no opener.
 					case enumWinPlacement.Normal:	//leave be
 						if (FirstWindow != Wnew) {
 							// concat links
