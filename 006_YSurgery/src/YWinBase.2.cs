@@ -494,17 +494,15 @@ namespace YSurgery {
 	}
 
 	/// <summary>
-	/// The desktop as the recorder sees it: the buddy of the last spin button, and the system
-	/// parameters taken for a capture.
+	/// The desktop as the recorder sees it: the buddy of the last spin button, and whether the
+	/// system parameters were already taken for the capture at hand.
 	/// </summary>
 	public class DesktopState {
 		public YWinBase BuddyWin;
 		/// <summary>set once the parameters are taken, so a capture does not take them again.</summary>
 		public bool DontGetSystemParams;
-		public Size ScreenSize;
 
 		public void GetSysParams(YWinBase win) {
-			ScreenSize = System.Windows.Forms.SystemInformation.PrimaryMonitorSize;
 			DontGetSystemParams = true;
 		}
 	}
