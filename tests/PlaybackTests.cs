@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -18,7 +19,9 @@ public class PlaybackTests
     [DllImport("user32.dll")]
     static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
-    static int Ask(int handle, uint message) => SendMessageW((IntPtr)handle, message, IntPtr.Zero, IntPtr.Zero).ToInt32();
+    static int Ask(int handle, uint message, int wParam = 0) => SendMessageW((IntPtr)handle, message, (IntPtr)wParam, IntPtr.Zero).ToInt32();
+
+    static string[] Log() => File.ReadAllLines(Environment.GetEnvironmentVariable("TUT_DESKTOP_LOG"));
 
     static readonly ProcessData Target = new ProcessData { ProcessID = 4343 };
 
@@ -60,6 +63,21 @@ public class PlaybackTests
             Step(() => { YWinBase.cp.Arm(tabs); tabs.CaptureSelectionImage(new Rectangle(0, 0, 40, 20)); }),
             Step(() => { YWinBase.cp.Arm(slider); slider.SendTrackBarScroll(10, 7, false); }),
         };
+    }
+
+    /// <summary>Plays the steps with the engine alone, under control as the player takes it.</summary>
+    static string[] PlayAndLog(params ActiveListItem[] steps)
+    {
+        int before = Log().Length;
+        PlaybackEngine.SpeedPercent = 100;
+        CAppCommunicator.Communicator.ActivateWindow();
+        try
+        {
+            foreach (ActiveListItem step in steps)
+                new PlaybackEngine().PlayOperation(step.Operation);
+        }
+        finally { CAppCommunicator.Communicator.ReleaseControl(); }
+        return Log().Skip(before).ToArray();
     }
 
     static Player Load(params ActiveListItem[] items)
@@ -170,6 +188,81 @@ public class PlaybackTests
         {
             Assert.Equal(3, player.Speed.Value);
             Assert.Equal(30, PlaybackEngine.SpeedPercent);
+        }
+    }
+
+    [Fact]
+    public void MenuItemsRecordedByPositionAreFoundInTheLiveMenus()
+    {
+        Globals.Initialize();
+        var dialog = (YWindow)Wrap(0x7f0300, "#32770", null);
+        YMenuItem Item(string text, int position) => new YMenuItem { Text = text, Index = position, IsIndexByPos = true, hMenu = (IntPtr)0x5151 };
+        ActiveListItem second = Step(() => dialog.SendMenuSelect(new[] { Item("File", 0), Item("Recent", 1), Item("Second", 1) }, true, false, false));
+        ActiveListItem move = Step(() => dialog.SendMenuSelect(new[] { Item("Move", 1) }, false, false, true));
+        ActiveListItem context = Step(() => dialog.SendMenuSelect(new[] { Item("Open", 0) }, false, true, false));
+
+        string[] log = PlayAndLog(second, move);
+
+        Assert.Contains(log, line => line.StartsWith("SendMessage hwnd=0x7f0300 id=0 class=#32770 msg=0x111 wparam=111 "));
+        Assert.Contains(log, line => line.StartsWith("SendMessage hwnd=0x7f0300 id=0 class=#32770 msg=0x112 wparam=61456 "));
+        // no popup menu is open to choose from
+        Assert.Throws<YMenuNotFoundException>(() => PlayAndLog(context));
+    }
+
+    [Fact]
+    public void RadioButtonsAndListsTakeTheRecordedSelectionAndTellTheirParent()
+    {
+        Globals.Initialize();
+        YWinBase dialog = Wrap(0x7f0300, "#32770", null);
+        var small = (YButton)Wrap(0x7f0306, "Button", dialog);
+        YWinBase colours = Wrap(0x7f0308, "ListBox", dialog);
+        ActiveListItem select = Step(() => { YWinBase.cp.Arm(colours); colours.ExecOperation(new ListBox_Select(), new YPlayListBoxSel { Items = new SortedList { { 0, "Red" }, { 2, "Blue" } } }, "Red"); });
+        ActiveListItem radio = Step(() => { YWinBase.cp.Arm(small); small.MsgSetCheck(enumButtonCheckState.Checked); });
+        ActiveListItem clear = Step(() => { YWinBase.cp.Arm(colours); colours.ExecOperation(new ListBox_Clear(), new YPlayListBoxSel()); });
+
+        string[] log = PlayAndLog(select, radio);
+        Assert.Equal(new[] { 1, 0, 1 }, new[] { 0, 1, 2 }.Select(item => Ask(0x7f0308, 0x187, item))); // LB_GETSEL
+        Assert.Contains(log, line => line.StartsWith($"SendMessage hwnd=0x7f0300 id=0 class=#32770 msg=0x111 wparam=65564 lparam={0x7f0308} ")); // LBN_SELCHANGE
+        Assert.Equal(1, Ask(0x7f0306, 0xF0));
+        Assert.Equal(0, Ask(0x7f0307, 0xF0));
+
+        PlayAndLog(clear);
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { 0, 1, 2 }.Select(item => Ask(0x7f0308, 0x187, item)));
+    }
+
+    [Fact]
+    public void AKeyGoesToTheRecordedFieldOnceItHasTheFocus()
+    {
+        Globals.Initialize();
+        YWinBase dialog = Wrap(0x7f0300, "#32770", null);
+        var notes = (YWindow)Wrap(0x7f0309, "Edit", dialog);
+        ActiveListItem key = Step(() => { YWinBase.cp.Arm(notes); notes.MsgKeyDown(Keys.X); notes.MsgKeyUp(Keys.X); });
+
+        string[] log = PlayAndLog(key);
+
+        int focus = Array.FindIndex(log, line => line.StartsWith("SetFocus hwnd=0x7f0309"));
+        int press = Array.FindIndex(log, line => line.StartsWith("keybd_event key=0x58 down"));
+        Assert.InRange(focus, 0, press - 1);
+        Assert.EndsWith("focus=0x7f0309", log[press]);
+    }
+
+    [Fact]
+    public void AfterATutorialClosesItsDialogTheNextPlaysOnAnother()
+    {
+        Globals.Initialize();
+        var goodbye = (YWindow)Wrap(0x7f0400, "#32770", null);
+        ActiveListItem close = Step(() => { YWinBase.cp.Arm(goodbye); goodbye.RequestClose(); });
+        ActiveListItem check = RecordTheTargetSteps()[1];
+        SendMessageW((IntPtr)0x7f0302, 0xF1, IntPtr.Zero, IntPtr.Zero); // BM_SETCHECK 0
+        using (Player player = Load(close))
+        using (var box = new DialogAnswer(dialog => dialog.DialogResult = DialogResult.Abort))
+        {
+            player.Play();
+            player.OpenFile(Tutorials.Save(check), true);
+            player.Play();
+
+            Assert.Equal("", box.Text);
+            Assert.Equal(1, Ask(0x7f0302, 0xF0));
         }
     }
 }

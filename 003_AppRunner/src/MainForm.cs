@@ -667,6 +667,7 @@ namespace AppRunner
             try
             {
                 CAppCommunicator.Communicator.ActivateWindow();
+                CAppCommunicator.KeyboardMonitor.RegisterHotKeys(Keys.P, Keys.S);
             }
             catch(Exception exc)
             {
@@ -697,6 +698,7 @@ namespace AppRunner
         {
             base.Stop();
             CAppCommunicator.Communicator.ReleaseControl();
+            CAppCommunicator.KeyboardMonitor.ReleaseHotKeys();
             ToForm();
             SetButtons();
         }

@@ -13,8 +13,11 @@
  * exstyle, pid, text, check (button check state), items (the entries of a list, combo box, tab
  * control or list view, separated by '|'; a tree view's items are paths such as "Root/Leaf"; a
  * toolbar's are its buttons' command ids), sel (the selected entry), pos and range=min,max (a
- * trackbar). A line "dpi=N" sets the screen's dots per inch (96 when unset). Any other handle the program uses (its own Mono controls) gets an entry on
- * first use, owned by this process.
+ * trackbar), menu (a top window's menu bar, or the open popup menu of a "#32768" window: its
+ * items as paths with their command ids, e.g. "File/Open=101|File/Recent/One=110|Edit/Copy=201").
+ * A line "dpi=N" sets the screen's dots per inch (96 when unset). Any other handle the program
+ * uses (its own Mono controls) gets an entry on first use, owned by this process; a window closed
+ * by WM_CLOSE is gone with its children, and calls on it fail.
  *
  * Every message and action the program sends changes the entry's state and is written as one
  * line to the log TUT_DESKTOP_LOG names (stderr when unset).
@@ -42,10 +45,12 @@ typedef struct Win {
     uint32_t pid;
     int check;
     char items[1024];
+    char menu[1024];
     int sel, pos, range_min, range_max;
     uint32_t item_state[MAX_ITEMS];
     int item_height[MAX_ITEMS];
     int scroll;
+    int gone;
     struct Win *next;
 } Win;
 
@@ -146,6 +151,8 @@ static void load_desktop(void)
                 w->check = atoi(value);
             else if (!strcmp(key, "items"))
                 snprintf(w->items, sizeof w->items, "%s", value);
+            else if (!strcmp(key, "menu"))
+                snprintf(w->menu, sizeof w->menu, "%s", value);
             else if (!strcmp(key, "sel"))
                 w->sel = atoi(value);
             else if (!strcmp(key, "pos"))
@@ -159,7 +166,7 @@ static void load_desktop(void)
     fclose(f);
 }
 
-/* The entry of a handle; a handle the table does not hold gets one on first use. */
+/* The entry of a handle; a handle the table does not hold gets one on first use, a closed one none. */
 static Win *find(void *hwnd)
 {
     Win *w;
@@ -169,8 +176,25 @@ static Win *find(void *hwnd)
         return NULL;
     for (w = windows; w; w = w->next)
         if (w->hwnd == (intptr_t)hwnd)
-            return w;
+            return w->gone ? NULL : w;
     return new_window((intptr_t)hwnd);
+}
+
+/* A closed window and its children leave the desktop. */
+static void destroy(Win *w)
+{
+    Win *child;
+    w->gone = 1;
+    for (child = windows; child; child = child->next)
+        if (child->parent == w->hwnd && !child->gone)
+            destroy(child);
+    log_line("DestroyWindow hwnd=0x%lx", (long)w->hwnd);
+}
+
+/* What a control sends its parent on a change, written to the log. */
+static void notify(Win *w, const char *what)
+{
+    log_line("notify parent=0x%lx id=%d %s", (long)w->parent, w->id, what);
 }
 
 /* Text is kept in UTF-8 and handed out in UTF-16 (the Basic Multilingual Plane). */
@@ -216,6 +240,9 @@ static void to_utf8(const uint16_t *in, char *out, int max)
 
 #define WM_CLOSE 0x0010
 #define WM_COMMAND 0x0111
+#define WM_SYSCOMMAND 0x0112
+#define SC_CLOSE 0xF060
+#define MN_GETHMENU 0x01E1
 #define WM_VSCROLL 0x0115
 #define EM_GETLINECOUNT 0x00BA
 #define BM_GETCHECK 0x00F0
@@ -224,7 +251,9 @@ static void to_utf8(const uint16_t *in, char *out, int max)
 #define CB_GETCOUNT 0x0146
 #define CB_GETCURSEL 0x0147
 #define CB_SETCURSEL 0x014E
+#define LB_SETSEL 0x0185
 #define LB_SETCURSEL 0x0186
+#define LB_GETSEL 0x0187
 #define LB_GETCURSEL 0x0188
 #define LB_GETCOUNT 0x018B
 #define LB_SETITEMHEIGHT 0x01A0
@@ -233,7 +262,7 @@ static void to_utf8(const uint16_t *in, char *out, int max)
 #define TBM_GETRANGEMIN 0x0401
 #define TBM_GETRANGEMAX 0x0402
 #define TBM_SETPOS 0x0405
-#define TB_COMMANDTOINDEX 0x0419
+#define TB_GETRECT 0x0433
 #define LVM_SETITEMSTATE 0x102B
 #define TVM_GETNEXTITEM 0x110A
 #define TVM_SELECTITEM 0x110B
@@ -241,12 +270,15 @@ static void to_utf8(const uint16_t *in, char *out, int max)
 #define TCM_GETITEMCOUNT 0x1304
 #define TCM_GETCURSEL 0x130B
 #define TCM_SETCURSEL 0x130C
+#define TCM_SETCURFOCUS 0x1330
 #define SB_LINEUP 0
 #define SB_LINEDOWN 1
 #define SB_BOTTOM 7
 #define SB_TOP 6
 #define WS_VISIBLE 0x10000000
 #define WS_DISABLED 0x08000000
+#define LBS_MULTIPLESEL 0x0008
+#define LBS_EXTENDEDSEL 0x0800
 
 typedef struct { uint32_t mask; int32_t item, sub_item; uint32_t state, state_mask; } LVITEM;
 typedef struct { uint32_t mask; intptr_t item; uint32_t state, state_mask; uint16_t *text; int32_t text_max; } TVITEM;
@@ -322,6 +354,92 @@ static intptr_t select_item(Win *w, intptr_t index)
     return index;
 }
 
+/* ---- user32: menus, read from a window's menu paths ---- */
+
+/* A menu handle: the paths it is read from and the path of the sub-menu it stands for. */
+typedef struct Menu { const char *paths; char prefix[256]; struct Menu *next; } Menu;
+
+static Menu *menus;
+
+/* Every window's system menu holds the standard commands (SC_RESTORE ... SC_CLOSE). */
+static const char system_menu[] = "Restore=61728|Move=61456|Size=61440|Minimize=61472|Maximize=61488|Close=61536";
+
+static Menu *new_menu(const char *paths, const char *prefix, int prefix_len)
+{
+    Menu *m;
+    if (!*paths)
+        return NULL;
+    m = calloc(1, sizeof(Menu));
+    m->paths = paths;
+    snprintf(m->prefix, sizeof m->prefix, "%.*s", prefix_len, prefix);
+    m->next = menus;
+    menus = m;
+    return m;
+}
+
+/* The menu of a handle; NULL for a handle this desktop never gave. */
+static Menu *menu_of(void *handle)
+{
+    Menu *m;
+    for (m = menus; m && m != handle; m = m->next)
+        ;
+    return m;
+}
+
+/* Whether a path before this one names the same item (its first len characters). */
+static int named_before(const char *paths, const char *path, size_t len)
+{
+    const char *p;
+    for (p = paths; p < path; p += strcspn(p, "|") + 1)
+        if (!strncmp(p, path, len) && strchr("/=|", p[len]))
+            return 1;
+    return 0;
+}
+
+/* The first path through a menu's item at position n, with *len the length up to the item's
+   end ('/' follows a sub-menu, '=' a command id); NULL past the last item. */
+static const char *menu_item(Menu *m, int n, size_t *len)
+{
+    size_t prefix_len = strlen(m->prefix);
+    const char *p;
+    for (p = m->paths; *p; p += p[strcspn(p, "|")] ? strcspn(p, "|") + 1 : strcspn(p, "|")) {
+        if (strncmp(p, m->prefix, prefix_len))
+            continue;
+        *len = prefix_len + strcspn(p + prefix_len, "/=|");
+        if (!named_before(m->paths, p, *len) && n-- == 0)
+            return p;
+    }
+    return NULL;
+}
+
+void *GetMenu(void *hwnd)
+{
+    Win *w = find(hwnd);
+    return w ? new_menu(w->menu, "", 0) : NULL;
+}
+
+void *GetSystemMenu(void *hwnd, int32_t revert)
+{
+    return find(hwnd) ? new_menu(system_menu, "", 0) : NULL;
+}
+
+void *GetSubMenu(void *menu, int32_t position)
+{
+    size_t len;
+    const char *item = menu_of(menu) ? menu_item(menu, position, &len) : NULL;
+    return item && item[len] == '/' ? new_menu(((Menu *)menu)->paths, item, (int)len + 1) : NULL;
+}
+
+/* A sub-menu's item has no command id (-1). */
+int32_t GetMenuItemID(void *menu, int32_t position)
+{
+    size_t len;
+    const char *item = menu_of(menu) ? menu_item(menu, position, &len) : NULL;
+    int32_t id = item && item[len] == '=' ? atoi(item + len + 1) : -1;
+    log_line("GetMenuItemID menu=\"%s\" position=%d result=%d", menu_of(menu) ? ((Menu *)menu)->prefix : "(none)", position, id);
+    return id;
+}
+
 intptr_t SendMessageW(void *hwnd, uint32_t msg, uintptr_t wparam, intptr_t lparam)
 {
     Win *w = find(hwnd);
@@ -340,25 +458,57 @@ intptr_t SendMessageW(void *hwnd, uint32_t msg, uintptr_t wparam, intptr_t lpara
     case BM_CLICK: /* an automatic check box or radio button changes its state */
         if ((w->style & 0xF) == 3 || (w->style & 0xF) == 6)
             w->check = (w->check + 1) % ((w->style & 0xF) == 6 ? 3 : 2);
-        else if ((w->style & 0xF) == 9)
-            w->check = 1;
+        else if ((w->style & 0xF) == 9) {
+            Win *sibling;
+            for (sibling = windows; sibling; sibling = sibling->next)
+                if (sibling->parent == w->parent && (sibling->style & 0xF) == 9)
+                    sibling->check = sibling == w;
+        }
+        notify(w, "WM_COMMAND BN_CLICKED");
         break;
     case WM_CLOSE:
-        w->style &= ~WS_VISIBLE;
+        destroy(w);
+        break;
+    case WM_SYSCOMMAND:
+        if ((wparam & 0xFFF0) == SC_CLOSE)
+            destroy(w);
+        break;
+    case MN_GETHMENU:
+        result = (intptr_t)new_menu(w->menu, "", 0);
         break;
     case CB_GETCOUNT:
     case LB_GETCOUNT:
     case TCM_GETITEMCOUNT:
         result = item_count(w);
         break;
+    case LB_SETCURSEL: /* a multiple-selection list box has no current selection to set */
+        result = w->style & (LBS_MULTIPLESEL | LBS_EXTENDEDSEL) ? -1 : select_item(w, (int32_t)wparam);
+        break;
     case CB_SETCURSEL:
-    case LB_SETCURSEL:
         result = select_item(w, (int32_t)wparam);
+        break;
+    case LB_SETSEL: { /* lparam -1: every item */
+        int n;
+        for (n = 0; n < item_count(w) && n < MAX_ITEMS; n++)
+            if ((int32_t)lparam == -1 || (int32_t)lparam == n)
+                w->item_state[n] = wparam ? 2 : 0;
+        result = (int32_t)lparam < item_count(w) ? 0 : -1;
+        break;
+    }
+    case LB_GETSEL:
+        result = (uint32_t)wparam < MAX_ITEMS ? w->item_state[(uint32_t)wparam] != 0 : -1;
         break;
     case TCM_SETCURSEL:
         result = w->sel;
         if (select_item(w, (int32_t)wparam) < 0)
             result = -1;
+        break;
+    case TCM_SETCURFOCUS: /* as a user's click, the parent is told before and after the change */
+        if ((int32_t)wparam != w->sel && (int32_t)wparam < item_count(w)) {
+            notify(w, "WM_NOTIFY TCN_SELCHANGING");
+            select_item(w, (int32_t)wparam);
+            notify(w, "WM_NOTIFY TCN_SELCHANGE");
+        }
         break;
     case CB_GETCURSEL:
     case LB_GETCURSEL:
@@ -378,21 +528,27 @@ intptr_t SendMessageW(void *hwnd, uint32_t msg, uintptr_t wparam, intptr_t lpara
         w->pos = (int32_t)lparam < w->range_min ? w->range_min
                : (int32_t)lparam > w->range_max ? w->range_max : (int32_t)lparam;
         break;
-    case TB_COMMANDTOINDEX: {
-        int n;
-        result = -1;
+    case TB_GETRECT: { /* the buttons are squares of the toolbar's height, from its left */
+        RECT *r = (RECT *)lparam;
+        int n, height = w->rc.bottom - w->rc.top;
         for (n = 0; (len = item_at(w, n, &start)) >= 0; n++)
-            if (atoi(start) == (int32_t)wparam)
-                result = n;
+            if (atoi(start) == (int32_t)wparam) {
+                r->left = n * height;
+                r->right = r->left + height;
+                r->top = 0;
+                r->bottom = height;
+                result = 1;
+            }
         break;
     }
-    case LVM_SETITEMSTATE: {
+    case LVM_SETITEMSTATE: { /* item -1: every item */
         LVITEM *item = (LVITEM *)lparam;
-        int32_t n = (int32_t)wparam;
-        if (n >= 0 && n < item_count(w) && n < MAX_ITEMS) {
-            w->item_state[n] = (w->item_state[n] & ~item->state_mask) | (item->state & item->state_mask);
-            result = 1;
-        }
+        int32_t n;
+        for (n = 0; n < item_count(w) && n < MAX_ITEMS; n++)
+            if ((int32_t)wparam == -1 || (int32_t)wparam == n) {
+                w->item_state[n] = (w->item_state[n] & ~item->state_mask) | (item->state & item->state_mask);
+                result = 1;
+            }
         break;
     }
     case TVM_GETNEXTITEM:
@@ -599,7 +755,7 @@ uint32_t GetWindowThreadProcessId(void *hwnd, uint32_t *pid)
     Win *w = find(hwnd);
     if (pid)
         *pid = w ? w->pid : 0;
-    return w ? 1 : 0;
+    return w ? w->pid : 0; /* one thread a process, numbered as the process */
 }
 
 /* Whether a name matches (NULL matches all); class names are compared without case. */
@@ -624,7 +780,7 @@ void *FindWindowExW(void *parent, void *child_after, const uint16_t *cls, const 
             past = w->hwnd == (intptr_t)child_after;
             continue;
         }
-        if (w->parent == (intptr_t)parent && w->cls[0] && matches(cls, w->cls, 1) && matches(text, w->text, 0))
+        if (w->parent == (intptr_t)parent && w->cls[0] && !w->gone && matches(cls, w->cls, 1) && matches(text, w->text, 0))
             return (void *)w->hwnd;
     }
     return NULL;
@@ -683,21 +839,48 @@ int32_t SetWindowPos(void *hwnd, void *after, int32_t x, int32_t y, int32_t cx, 
     return 1;
 }
 
-/* The stand-in desktop has no menus. */
-int32_t GetMenuItemID(void *menu, int32_t position)
-{
-    log_line("GetMenuItemID menu=0x%lx position=%d result=-1", (long)(intptr_t)menu, position);
-    return -1;
-}
-
 /* ---- user32: input, written to the log with the window under the cursor ---- */
 
 void *WindowFromPoint(POINT p);
 
 int32_t SetCursorPos(int32_t x, int32_t y)
 {
+    Win *w;
     cursor.x = x;
     cursor.y = y;
+    w = find(WindowFromPoint(cursor));
+    log_line("SetCursorPos at=%d,%d hwnd=0x%lx id=%d", x, y, w ? (long)w->hwnd : 0L, w ? w->id : 0);
+    return 1;
+}
+
+static intptr_t focus;
+
+void *SetFocus(void *hwnd)
+{
+    intptr_t previous = focus;
+    Win *w = find(hwnd);
+    if (!w)
+        return NULL;
+    focus = w->hwnd;
+    log_line("SetFocus hwnd=0x%lx id=%d", (long)w->hwnd, w->id);
+    return (void *)previous;
+}
+
+int32_t AttachThreadInput(uint32_t thread, uint32_t to_thread, int32_t attach)
+{
+    log_line("AttachThreadInput thread=%u to=%u attach=%d", thread, to_thread, attach);
+    return 1;
+}
+
+int32_t RegisterHotKey(void *hwnd, int32_t id, uint32_t modifiers, uint32_t key)
+{
+    log_line("RegisterHotKey id=%d modifiers=0x%x key=0x%x", id, modifiers, key);
+    return 1;
+}
+
+int32_t UnregisterHotKey(void *hwnd, int32_t id)
+{
+    log_line("UnregisterHotKey id=%d", id);
     return 1;
 }
 
@@ -711,7 +894,7 @@ void mouse_event(uint32_t flags, int32_t dx, int32_t dy, int32_t data, void *ext
 void keybd_event(uint8_t key, uint8_t scan, uint32_t flags, void *extra)
 {
     key_down[key] = !(flags & 0x2); /* KEYEVENTF_KEYUP */
-    log_line("keybd_event key=0x%x %s foreground=0x%lx", key, flags & 0x2 ? "up" : "down", (long)foreground);
+    log_line("keybd_event key=0x%x %s foreground=0x%lx focus=0x%lx", key, flags & 0x2 ? "up" : "down", (long)foreground, (long)focus);
 }
 
 /* The deepest window of the table whose rectangle holds the point. */
@@ -721,7 +904,7 @@ void *WindowFromPoint(POINT p)
     if (!loaded)
         load_desktop();
     for (w = windows; w; w = w->next) {
-        if (p.x < w->rc.left || p.x >= w->rc.right || p.y < w->rc.top || p.y >= w->rc.bottom)
+        if (w->gone || p.x < w->rc.left || p.x >= w->rc.right || p.y < w->rc.top || p.y >= w->rc.bottom)
             continue;
         if (!best || w->parent == best->hwnd)
             best = w;
@@ -864,6 +1047,11 @@ uint32_t SHAppBarMessage(uint32_t msg, APPBARDATA32 *data)
 /* ---- kernel32 ---- */
 
 uint32_t GetCurrentProcessId(void)
+{
+    return (uint32_t)getpid();
+}
+
+uint32_t GetCurrentThreadId(void)
 {
     return (uint32_t)getpid();
 }

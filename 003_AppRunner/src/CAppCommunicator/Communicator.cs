@@ -35,6 +35,7 @@ namespace CAppCommunicator
 		public static void ReleaseControl()
 		{
 			PlaybackState.bInit = false;
+			TargetWindow = IntPtr.Zero;
 			if (Globals.IsRunning)
 				Globals.Terminate();
 		}
@@ -42,13 +43,37 @@ namespace CAppCommunicator
 
 	/// <summary>
 	/// Reports Ctrl+Shift+key presses in the player; a press a handler marks as handled goes no
-	/// further. It watches the player's message loop from the first subscription on.
+	/// further. It watches the player's message loop from the first subscription on, and the keys
+	/// registered as hot keys whichever window is in front.
 	/// </summary>
 	public class KeyboardMonitor : IMessageFilter
 	{
-		private const int WM_KEYDOWN = 0x100;
+		private const int WM_KEYDOWN = 0x100, WM_HOTKEY = 0x312;
+		private const uint MOD_CONTROL = 0x2, MOD_SHIFT = 0x4;
 		private static SpecialKeysEventHandler ctrlShiftKeyPress;
 		private static KeyboardMonitor filter;
+		private static Keys[] hotKeys = new Keys[0];
+
+		[DllImport("user32.dll")]
+		private static extern bool RegisterHotKey(IntPtr hWnd, int id, uint modifiers, uint key);
+
+		[DllImport("user32.dll")]
+		private static extern bool UnregisterHotKey(IntPtr hWnd, int id);
+
+		/// <summary>Ctrl+Shift+each key reaches the handlers from any window, until released.</summary>
+		public static void RegisterHotKeys(params Keys[] keys)
+		{
+			hotKeys = keys;
+			for (int i = 0; i < keys.Length; i++)
+				RegisterHotKey(IntPtr.Zero, i + 1, MOD_CONTROL | MOD_SHIFT, (uint)keys[i]);
+		}
+
+		public static void ReleaseHotKeys()
+		{
+			for (int i = 0; i < hotKeys.Length; i++)
+				UnregisterHotKey(IntPtr.Zero, i + 1);
+			hotKeys = new Keys[0];
+		}
 
 		public static event SpecialKeysEventHandler OnCtrlShiftKeyPress
 		{
@@ -66,9 +91,11 @@ namespace CAppCommunicator
 
 		public bool PreFilterMessage(ref Message m)
 		{
-			if (m.Msg != WM_KEYDOWN || Control.ModifierKeys != (Keys.Control | Keys.Shift) || ctrlShiftKeyPress == null)
+			bool hotKey = m.Msg == WM_HOTKEY;
+			if (!hotKey && (m.Msg != WM_KEYDOWN || Control.ModifierKeys != (Keys.Control | Keys.Shift)) || ctrlShiftKeyPress == null)
 				return false;
-			SpecialKeysEventArgs args = new SpecialKeysEventArgs((Keys)m.WParam.ToInt32() & Keys.KeyCode);
+			Keys key = hotKey ? (Keys)(m.LParam.ToInt64() >> 16 & 0xFFFF) : (Keys)m.WParam.ToInt32() & Keys.KeyCode;
+			SpecialKeysEventArgs args = new SpecialKeysEventArgs(key);
 			ctrlShiftKeyPress(this, args);
 			return args.Handled;
 		}

@@ -110,51 +110,72 @@ namespace CPlayBack
 			else if (data is YPlayContextMenu)
 				Click(new Mouse_RClick(), window, ((YPlayContextMenu)data).MousePos);
 			else if (data is YPlayKeyDown)
-				PressKey(((YPlayKeyDown)data).key, ((YPlayKeyDown)data).ModifierKeys);
+				PressKey(window, ((YPlayKeyDown)data).key, ((YPlayKeyDown)data).ModifierKeys);
 			else if (data is YPlayButtonCheck)
-				SetCheck(window, ((YPlayButtonCheck)data).State);
+				SetCheck(op.OpType, window, ((YPlayButtonCheck)data).State);
 			else if (data is YPlayComboSel)
+			{
 				Select(window, Win32.CB_SETCURSEL, Win32.CB_GETCURSEL, ((YPlayComboSel)data).SelectedIndex, new YComboBoxSelectException());
+				Notify(window, Win32.CBN_SELCHANGE);
+			}
 			else if (data is YPlayChangeSel)
 				SelectTab(window, (YPlayChangeSel)data);
 			else if (data is YPlayListBoxSel)
-				foreach (object index in ((YPlayListBoxSel)data).Items.Keys)
-					Select(window, Win32.LB_SETCURSEL, Win32.LB_GETCURSEL, Convert.ToInt32(index), new YListSelectionException());
+				SelectListBoxItems(op.OpType, window, ((YPlayListBoxSel)data).Items);
 			else if (data is YPlayListViewSel)
-				SelectListViewItems(window, (YPlayListViewSel)data);
+				SelectListViewItems(op.OpType, window, (YPlayListViewSel)data);
 			else if (data is YPlayTreeViewSel)
 				SelectTreeItem(window, ((YPlayTreeViewSel)data).SelItem);
 			else if (data is YPlayMenuSel)
 				SelectMenu(window, (YPlayMenuSel)data);
 			else if (data is YPlayToolBarClick)
-				ClickToolButton(window, (YPlayToolBarClick)data);
+				PressToolButton(op.OpType, window, (YPlayToolBarClick)data);
 			else if (data is YPlayTrackBarSel)
-				SetSliderPosition(window, ((YPlayTrackBarSel)data).SelRatio);
+				SetSliderPosition(op.OpType, window, ((YPlayTrackBarSel)data).SelRatio);
 		}
 
 		/// <summary>operations recorded without event data, by their kind.</summary>
 		private void PlayByType(YOpType opType, IntPtr window)
 		{
-			if (opType is CheckBox_Check || opType is Custom_Check)
-				SetCheck(window, enumButtonCheckState.Checked);
+			if (opType is CheckBox_Check || opType is Custom_Check || opType is Radio_Select)
+				SetCheck(opType, window, enumButtonCheckState.Checked);
 			else if (opType is CheckBox_UnCheck || opType is Custom_UnCheck)
-				SetCheck(window, enumButtonCheckState.UnChecked);
+				SetCheck(opType, window, enumButtonCheckState.UnChecked);
 			else if (opType is CheckBox_MiddleCheck || opType is Custom_MiddleCheck)
-				SetCheck(window, enumButtonCheckState.Middle);
-			else if (opType is Radio_Select)
-				SetCheck(window, enumButtonCheckState.Checked);
+				SetCheck(opType, window, enumButtonCheckState.Middle);
+			else if (opType is ListBox_Clear)
+				SelectListBoxItems(opType, window, null);
+			else if (opType is ListView_Clear)
+				SelectListViewItems(opType, window, new YPlayListViewSel());
 			else if (opType is OpButton)
 				Win32.SendMessageW(window, Win32.BM_CLICK, IntPtr.Zero, IntPtr.Zero);
 			else if (opType is Window_Close)
 				Win32.SendMessageW(window, Win32.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
 		}
 
-		private void SetCheck(IntPtr window, enumButtonCheckState state)
+		/// <summary>
+		/// A check box is given the state and its parent told; a radio button is clicked, so the others
+		/// of its group clear; an owner-drawn button keeps no check state and is only clicked.
+		/// </summary>
+		private void SetCheck(YOpType opType, IntPtr window, enumButtonCheckState state)
 		{
 			int check = state == enumButtonCheckState.Checked ? 1 : state == enumButtonCheckState.Middle ? 2 : 0;
-			Win32.SendMessageW(window, Win32.BM_SETCHECK, (IntPtr)check, IntPtr.Zero);
-			if (Win32.SendMessageW(window, Win32.BM_GETCHECK, IntPtr.Zero, IntPtr.Zero).ToInt32() != check)
+			if (opType is Custom_OpCheck || opType is Radio_Select)
+				Win32.SendMessageW(window, Win32.BM_CLICK, IntPtr.Zero, IntPtr.Zero);
+			else
+			{
+				Win32.SendMessageW(window, Win32.BM_SETCHECK, (IntPtr)check, IntPtr.Zero);
+				Notify(window, Win32.BN_CLICKED);
+			}
+			if (!(opType is Custom_OpCheck) && Win32.SendMessageW(window, Win32.BM_GETCHECK, IntPtr.Zero, IntPtr.Zero).ToInt32() != check)
 				throw new YCheckBoxStateException();
+		}
+
+		/// <summary>tells the control's parent of the change, as the control does on a user's change.</summary>
+		private static void Notify(IntPtr window, int code)
+		{
+			IntPtr command = (IntPtr)((code << 16) | (Win32.GetDlgCtrlID(window) & 0xFFFF));
+			Win32.SendMessageW(Win32.GetParent(window), Win32.WM_COMMAND, command, window);
 		}
 
 		private void Select(IntPtr window, uint setMessage, uint getMessage, int index, YPlaybackException failure)
@@ -164,15 +185,19 @@ namespace CPlayBack
 				throw failure;
 		}
 
-		/// <summary>a tab selection is recorded on the tab control's parent; TargetWin is the tab control.</summary>
+		/// <summary>
+		/// a tab selection is recorded on the tab control's parent; TargetWin is the tab control. The
+		/// tab is chosen by focus, which sends the control's own notifications.
+		/// </summary>
 		private void SelectTab(IntPtr window, YPlayChangeSel data)
 		{
 			if (data.TargetWin != null)
 				window = FindLiveWindow(data.TargetWin);
-			Select(window, Win32.TCM_SETCURSEL, Win32.TCM_GETCURSEL, data.SelectedIndex, new YTabPageException());
+			Select(window, Win32.TCM_SETCURFOCUS, Win32.TCM_GETCURSEL, data.SelectedIndex, new YTabPageException());
 		}
 
-		private void SetSliderPosition(IntPtr window, float ratio)
+		/// <summary>the slider's parent is told as by a drag of the thumb.</summary>
+		private void SetSliderPosition(YOpType opType, IntPtr window, float ratio)
 		{
 			int min = Win32.SendMessageW(window, Win32.TBM_GETRANGEMIN, IntPtr.Zero, IntPtr.Zero).ToInt32();
 			int max = Win32.SendMessageW(window, Win32.TBM_GETRANGEMAX, IntPtr.Zero, IntPtr.Zero).ToInt32();
@@ -180,13 +205,50 @@ namespace CPlayBack
 			Win32.SendMessageW(window, Win32.TBM_SETPOS, (IntPtr)1, (IntPtr)position);
 			if (Win32.SendMessageW(window, Win32.TBM_GETPOS, IntPtr.Zero, IntPtr.Zero).ToInt32() != position)
 				throw new YSliderPositionException();
+			Win32.SendMessageW(Win32.GetParent(window), opType is TrackBar_VScroll ? Win32.WM_VSCROLL : Win32.WM_HSCROLL,
+				(IntPtr)((position << 16) | Win32.TB_THUMBPOSITION), window);
 		}
 
-		private void SelectListViewItems(IntPtr window, YPlayListViewSel data)
+		/// <summary>
+		/// The recorded items become the whole selection, each taken by LB_SETSEL in a list box of
+		/// several selections and by LB_SETCURSEL in one of a single selection; the parent is told,
+		/// and of a double-click too.
+		/// </summary>
+		private void SelectListBoxItems(YOpType opType, IntPtr window, SortedList items)
 		{
+			bool several = (Win32.GetWindowLongW(window, Win32.GWL_STYLE) & (Win32.LBS_MULTIPLESEL | Win32.LBS_EXTENDEDSEL)) != 0;
+			if (several)
+				Win32.SendMessageW(window, Win32.LB_SETSEL, IntPtr.Zero, (IntPtr)(-1));
+			else
+				Win32.SendMessageW(window, Win32.LB_SETCURSEL, (IntPtr)(-1), IntPtr.Zero);
+			if (items != null)
+				foreach (object index in items.Keys)
+				{
+					int item = Convert.ToInt32(index);
+					if (!several)
+						Select(window, Win32.LB_SETCURSEL, Win32.LB_GETCURSEL, item, new YListSelectionException());
+					else if (Win32.SendMessageW(window, Win32.LB_SETSEL, (IntPtr)1, (IntPtr)item).ToInt32() < 0)
+						throw new YListSelectionException();
+				}
+			Notify(window, Win32.LBN_SELCHANGE);
+			if (opType is ListBox_DClick)
+				Notify(window, Win32.LBN_DBLCLK);
+		}
+
+		/// <summary>
+		/// The recorded selection replaces the one before; an activation is the Enter key on the
+		/// selected item, as the user activates it.
+		/// </summary>
+		private void SelectListViewItems(YOpType opType, IntPtr window, YPlayListViewSel data)
+		{
+			Win32.LVITEM none = new Win32.LVITEM { stateMask = Win32.LVIS_SELECTED };
+			if (data.SelectedItems != null || opType is ListView_Clear)
+				Win32.SendMessageW(window, Win32.LVM_SETITEMSTATE, (IntPtr)(-1), ref none);
 			SetListViewState(window, data.SelectedItems, Win32.LVIS_SELECTED, Win32.LVIS_SELECTED);
 			SetListViewState(window, data.CheckedItems, Win32.LVIS_CHECKED, Win32.LVIS_STATEIMAGEMASK);
 			SetListViewState(window, data.UnCheckedItems, Win32.LVIS_UNCHECKED, Win32.LVIS_STATEIMAGEMASK);
+			if (opType is ListView_Activate)
+				PressKey(window, Keys.Enter, Keys.None);
 		}
 
 		private void SetListViewState(IntPtr window, SortedList items, uint state, uint mask)
@@ -218,23 +280,51 @@ namespace CPlayBack
 				throw new YTreeItemSelectException();
 		}
 
-		/// <summary>the last pressed item is chosen by its command: its id, or the id at its position.</summary>
+		/// <summary>
+		/// The live menu the selection was made in (the top window's menu bar, its window menu, or the
+		/// open popup menu) is walked down the pressed items by position, and the last item's command
+		/// is sent: its id, or the id at its position. A window menu's goes to the top window as a
+		/// system command.
+		/// </summary>
 		private void SelectMenu(IntPtr window, YPlayMenuSel data)
 		{
+			IntPtr top = window;
+			for (IntPtr parent; (parent = Win32.GetParent(top)) != IntPtr.Zero; )
+				top = parent;
+			IntPtr menu = data.IsWindowMenu ? Win32.GetSystemMenu(top, false) : data.IsMenuBarSel ? Win32.GetMenu(top)
+				: Win32.SendMessageW(Win32.FindWindowW(Win32.PopupMenuClass, null), Win32.MN_GETHMENU, IntPtr.Zero, IntPtr.Zero);
 			YMenuItem item = data.PressedItems[data.PressedItems.Length - 1];
-			int id = item.IsIndexByPos ? Win32.GetMenuItemID(item.hMenu, item.Index) : item.Index;
+			for (int i = 0; i < data.PressedItems.Length - 1 && menu != IntPtr.Zero; i++)
+				menu = Win32.GetSubMenu(menu, data.PressedItems[i].Index);
+			int id = menu == IntPtr.Zero ? -1 : item.IsIndexByPos ? Win32.GetMenuItemID(menu, item.Index) : item.Index;
 			if (id == -1)
 				throw new YMenuNotFoundException();
-			Win32.SendMessageW(window, Win32.WM_COMMAND, (IntPtr)id, IntPtr.Zero);
+			if (data.IsWindowMenu)
+				Win32.SendMessageW(top, Win32.WM_SYSCOMMAND, (IntPtr)id, IntPtr.Zero);
+			else
+				Win32.SendMessageW(data.IsMenuBarSel ? top : window, Win32.WM_COMMAND, (IntPtr)id, IntPtr.Zero);
 		}
 
-		/// <summary>a tool button is pressed by its command on the toolbar's parent.</summary>
-		private void ClickToolButton(IntPtr window, YPlayToolBarClick data)
+		/// <summary>
+		/// A highlight only places the cursor over the button, a drop-down click presses the arrow at
+		/// the button's right end, and a click is the button's command on the toolbar's parent.
+		/// </summary>
+		private void PressToolButton(YOpType opType, IntPtr window, YPlayToolBarClick data)
 		{
-			if (Win32.SendMessageW(window, Win32.TB_COMMANDTOINDEX, (IntPtr)(int)data.CommandID, IntPtr.Zero).ToInt32() < 0)
+			Win32.RECT button;
+			if (Win32.SendMessageW(window, Win32.TB_GETRECT, (IntPtr)(int)data.CommandID, out button) == IntPtr.Zero)
 				throw new YToolButtonNotFoundException();
-			Win32.SendMessageW(Win32.GetParent(window), Win32.WM_COMMAND, (IntPtr)(int)data.CommandID, window);
+			int middle = (button.Top + button.Bottom) / 2;
+			if (opType is OpToolBarHighlight)
+				MoveCursor(window, new Point((button.Left + button.Right) / 2, middle));
+			else if (opType is OpToolBar_DropDown_Click)
+				Click(opType, window, new Point(button.Right - DropDownArrowWidth / 2, middle));
+			else
+				Win32.SendMessageW(Win32.GetParent(window), Win32.WM_COMMAND, (IntPtr)(int)data.CommandID, window);
 		}
+
+		/// <summary>the width of a drop-down button's arrow part.</summary>
+		private const int DropDownArrowWidth = 14;
 
 		private void Click(YOpType opType, IntPtr window, Point clientPoint)
 		{
@@ -272,9 +362,16 @@ namespace CPlayBack
 			return down ? Win32.MOUSEEVENTF_LEFTDOWN : Win32.MOUSEEVENTF_LEFTUP;
 		}
 
-		/// <summary>the modifiers go down around the key, and come up after it.</summary>
-		private void PressKey(Keys key, Keys modifiers)
+		/// <summary>
+		/// The window gets the focus, through its thread's input as it is another process's; the
+		/// modifiers go down around the key, and come up after it.
+		/// </summary>
+		private void PressKey(IntPtr window, Keys key, Keys modifiers)
 		{
+			uint process, thread = Win32.GetWindowThreadProcessId(window, out process), own = Win32.GetCurrentThreadId();
+			Win32.AttachThreadInput(own, thread, true);
+			Win32.SetFocus(window);
+			Win32.AttachThreadInput(own, thread, false);
 			Keys[] held = { Keys.ControlKey, Keys.ShiftKey, Keys.Menu };
 			Keys[] flags = { Keys.Control, Keys.Shift, Keys.Alt };
 			for (int i = 0; i < held.Length; i++)
@@ -292,13 +389,17 @@ namespace CPlayBack
 	/// <summary>The Windows calls through which the engine acts on the target's windows.</summary>
 	internal static class Win32
 	{
-		public const uint WM_CLOSE = 0x10, WM_COMMAND = 0x111;
+		public const uint WM_CLOSE = 0x10, WM_COMMAND = 0x111, WM_SYSCOMMAND = 0x112, WM_HSCROLL = 0x114, WM_VSCROLL = 0x115;
+		public const int BN_CLICKED = 0, CBN_SELCHANGE = 1, LBN_SELCHANGE = 1, LBN_DBLCLK = 2, TB_THUMBPOSITION = 4;
+		public const int GWL_STYLE = -16, LBS_MULTIPLESEL = 0x8, LBS_EXTENDEDSEL = 0x800;
 		public const uint BM_GETCHECK = 0xF0, BM_SETCHECK = 0xF1, BM_CLICK = 0xF5;
 		public const uint CB_GETCURSEL = 0x147, CB_SETCURSEL = 0x14E;
-		public const uint LB_SETCURSEL = 0x186, LB_GETCURSEL = 0x188;
-		public const uint TCM_GETCURSEL = 0x130B, TCM_SETCURSEL = 0x130C;
+		public const uint LB_SETSEL = 0x185, LB_SETCURSEL = 0x186, LB_GETCURSEL = 0x188;
+		public const uint TCM_GETCURSEL = 0x130B, TCM_SETCURFOCUS = 0x1330;
 		public const uint TBM_GETPOS = 0x400, TBM_GETRANGEMIN = 0x401, TBM_GETRANGEMAX = 0x402, TBM_SETPOS = 0x405;
-		public const uint TB_COMMANDTOINDEX = 0x419;
+		public const uint TB_GETRECT = 0x433;
+		public const uint MN_GETHMENU = 0x1E1;
+		public const string PopupMenuClass = "#32768";
 		public const uint LVM_SETITEMSTATE = 0x102B;
 		public const uint LVIS_SELECTED = 0x2, LVIS_STATEIMAGEMASK = 0xF000, LVIS_UNCHECKED = 0x1000, LVIS_CHECKED = 0x2000;
 		public const uint TVM_GETNEXTITEM = 0x110A, TVM_SELECTITEM = 0x110B, TVM_GETITEMW = 0x113E;
@@ -311,6 +412,9 @@ namespace CPlayBack
 
 		[StructLayout(LayoutKind.Sequential)]
 		public struct POINT { public int X, Y; }
+
+		[StructLayout(LayoutKind.Sequential)]
+		public struct RECT { public int Left, Top, Right, Bottom; }
 
 		[StructLayout(LayoutKind.Sequential)]
 		public struct LVITEM
@@ -368,7 +472,34 @@ namespace CPlayBack
 		public static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, ref TVITEM lParam);
 
 		[DllImport("user32.dll")]
+		public static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, out RECT lParam);
+
+		[DllImport("user32.dll")]
+		public static extern int GetWindowLongW(IntPtr hWnd, int index);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetMenu(IntPtr hWnd);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetSystemMenu(IntPtr hWnd, bool revert);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetSubMenu(IntPtr hMenu, int position);
+
+		[DllImport("user32.dll")]
 		public static extern int GetMenuItemID(IntPtr hMenu, int position);
+
+		[DllImport("user32.dll")]
+		public static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint processId);
+
+		[DllImport("kernel32.dll")]
+		public static extern uint GetCurrentThreadId();
+
+		[DllImport("user32.dll")]
+		public static extern bool AttachThreadInput(uint thread, uint toThread, bool attach);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr SetFocus(IntPtr hWnd);
 
 		[DllImport("user32.dll")]
 		public static extern bool ClientToScreen(IntPtr hWnd, ref POINT point);
