@@ -70,6 +70,9 @@ public class RecordingTests
         Assert.IsType<Bitmap>(added[2].Args[0]);
         Assert.IsType<Mouse_LClick>(added[3].Operation.OpType);
         Assert.Equal(new Point(50, 30), ((YPlayMouse)added[3].Operation.EventData).StartPos);
+        var image = (Bitmap)added[3].Args[0];   // the panel, its mark's ring round the release point (53,30)
+        Assert.Equal(panel.Bounds.Size, image.Size);
+        Assert.Equal(Color.Red.ToArgb(), image.GetPixel(43, 30).ToArgb());
     }
 
     [Fact]

@@ -24,18 +24,13 @@ namespace YSurgery
         #region Public Methods
         public static Bitmap CaptureAt(YWinBase win, Point pt)
         {
-            // Points come in as client coordinates of the window and are converted to screen
-            // coordinates before the hierarchy walk.
-            win.ClientToScreenPos(ref pt);
-
+            // Points come in as client coordinates of the window, as the hierarchy walk reads them.
             Bitmap cloneMain = FindWinAndClone_AndAdjustPtAlongWay(ref win, ref pt);
             CursorOverlay.DrawIconAndCoordinates(cloneMain, pt, false);
             return cloneMain;
         }
         public static Bitmap CaptureAtMarked(YWinBase win, Point pt)
         {
-            win.ClientToScreenPos(ref pt);
-
             Bitmap cloneMain = FindWinAndClone_AndAdjustPtAlongWay(ref win, ref pt);
             CursorOverlay.DrawIconAndCoordinates(cloneMain, pt, true);
             return cloneMain;
@@ -47,9 +42,6 @@ namespace YSurgery
         public static Bitmap CaptureLineBetween(YWinBase win, Point A, Point B)
         {
             YWinBase topWin = win;
-
-            win.ClientToScreenPos(ref A);
-            win.ClientToScreenPos(ref B);
 
             Bitmap cloneMain;
             int clWinSizeA = FindWinInHierarchy(win, A).Height;
