@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 using YGlobalDefinitions;
@@ -14,6 +15,9 @@ using YTranslator;
 public class RecordingTests
 {
     static readonly Globals.BitmapGetter Images = (win, whole) => new Bitmap(win.Width, win.Height);
+
+    [DllImport("user32.dll")]
+    static extern int SetWindowLongW(IntPtr hWnd, int index, int value);
 
     static List<OperationEventArgs> Record(Action user)
     {
@@ -73,6 +77,26 @@ public class RecordingTests
         var image = (Bitmap)added[3].Args[0];   // the panel, its mark's ring round the release point (53,30)
         Assert.Equal(panel.Bounds.Size, image.Size);
         Assert.Equal(Color.Red.ToArgb(), image.GetPixel(43, 30).ToArgb());
+    }
+
+    [Fact]
+    public void AToolbarHighlightStaysWhenTheNextOperationIsOnAWindowWhoseStyleChanged()
+    {
+        YWinBase dialog = SampleDialog.Open();
+        var ok = (YButton)SampleDialog.Create(0x7f0101, "Button", dialog);
+        var toolBar = (YToolBar)SampleDialog.Create(0x7f0200, "ToolbarWindow32", dialog);
+        SampleDialog.Arm(toolBar);
+        toolBar.LastHighlightItem = new YToolBarItem("Open", new Rectangle(0, 0, 20, 20), new Bitmap(20, 20), true, 6, 0, 3);
+        toolBar.StartHighlight();
+        SetWindowLongW((IntPtr)0x7f0101, -16, 0x50010001);   // the highlight made OK the default button
+        try
+        {
+            SampleDialog.Arm(ok);
+            ok.MsgClicked(enumButtonCheckState.UnChecked);
+        }
+        finally { SetWindowLongW((IntPtr)0x7f0101, -16, 0x50010000); }
+
+        Assert.Equal(2, ((YOperationCollection)Globals.Operations.LastItem).Count);   // the dialog's: highlight, click
     }
 
     [Fact]

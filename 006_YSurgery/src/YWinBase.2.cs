@@ -219,8 +219,13 @@ namespace YSurgery {
 			get { return AppConstants.WindowClassNames.GenericWindowClass; }
 		}
 
-		public YWinStyles Style {
-			get { return m_Style; }
+		/// <summary>read from the window each time, so a change raises NormalStyleChanged.</summary>
+		public virtual YWinStyles Style {
+			get {
+				m_Style.NormalStyle = (uint)NativeMethods.GetWindowLongW(ID.Handle, NativeMethods.GWL_STYLE);
+				m_Style.ExtendedStyle = (uint)NativeMethods.GetWindowLongW(ID.Handle, NativeMethods.GWL_EXSTYLE);
+				return m_Style;
+			}
 		}
 
 		public virtual int GetControlID {
@@ -394,7 +399,7 @@ namespace YSurgery {
 			clone.ID = ID;
 			clone.ClassName = ClassName;
 			clone.OwnerProcess = OwnerProcess;
-			clone.m_Style = m_Style;
+			clone.m_Style = Style;
 			clone.Text = Text;
 			clone.Parent = parentClone;
 			return clone;

@@ -558,6 +558,21 @@ int32_t GetWindowLongW(void *hwnd, int32_t index)
     return 0;
 }
 
+/* The target application changing a window's style; returns the one it had. */
+int32_t SetWindowLongW(void *hwnd, int32_t index, int32_t value)
+{
+    Win *w = find(hwnd);
+    int32_t old = GetWindowLongW(hwnd, index);
+    if (!w)
+        return 0;
+    if (index == -16) /* GWL_STYLE */
+        w->style = (uint32_t)value;
+    else if (index == -20) /* GWL_EXSTYLE */
+        w->exstyle = (uint32_t)value;
+    log_line("SetWindowLong hwnd=0x%lx id=%d index=%d value=0x%x", (long)w->hwnd, w->id, index, (uint32_t)value);
+    return old;
+}
+
 int32_t GetClientRect(void *hwnd, RECT *r)
 {
     Win *w = find(hwnd);

@@ -205,6 +205,17 @@ namespace YSurgery.YWindows
          }
       }
 
+      /// <summary>
+      /// The window's style when it was preserved.
+      /// </summary>
+      public override YWinStyles Style
+      {
+         get
+         {
+            return m_Style;
+         }
+      }
+
       public int ChildrenLocalCount
       {
          get
