@@ -66,6 +66,7 @@ public class RecordingTests
         Assert.Same(added[3].Operation, Globals.Operations.LastOperation);
         Assert.IsType<PushButton_Click>(added[0].Operation.OpType);
         Assert.Equal(new object[] { "OK" }, added[0].Args);
+        Assert.Equal("&OK", added[0].Operation.WinClone.Text);   // as playback finds it
         Assert.IsType<Custom_Check>(added[1].Operation.OpType);
         Assert.Equal(enumButtonCheckState.Checked, ((YPlayButtonCheck)added[1].Operation.EventData).State);
         Assert.IsType<Mouse_LDrag>(added[2].Operation.OpType);

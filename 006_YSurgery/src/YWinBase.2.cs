@@ -207,12 +207,17 @@ namespace YSurgery {
 
 		#region The live window
 		public virtual string Text {
+			get { return WindowText; }
+			set { NativeMethods.SetWindowTextW(ID.Handle, value); }
+		}
+
+		/// <summary>the window's own text, with the '&amp;' of its hotkey.</summary>
+		private string WindowText {
 			get {
 				StringBuilder text = new StringBuilder(1024);
 				NativeMethods.GetWindowTextW(ID.Handle, text, text.Capacity);
 				return text.ToString();
 			}
-			set { NativeMethods.SetWindowTextW(ID.Handle, value); }
 		}
 
 		public virtual string TypeName {
@@ -400,7 +405,7 @@ namespace YSurgery {
 			clone.ClassName = ClassName;
 			clone.OwnerProcess = OwnerProcess;
 			clone.m_Style = Style;
-			clone.Text = Text;
+			clone.Text = WindowText;
 			clone.Parent = parentClone;
 			return clone;
 		}
