@@ -45,6 +45,9 @@ namespace YSurgery {
 		protected YWinStyles m_Style;
 		private WindowID m_ParentID;
 		private YWinBase m_Parent, m_Owner, m_NextWindow, m_PreviousWindow;
+		/// <summary>a top window's label search, kept until its windows change (see WindowCollection).</summary>
+		[NonSerialized]
+		internal TopWinData TopData = new TopWinData();
 
 		static YWinBase() {
 			YWinStyles.NormalStyleChanged += delegate(YWinBase sender, uint OldStyle) {
@@ -155,7 +158,7 @@ namespace YSurgery {
 		public virtual YWinBase UIContainer {
 			get {
 				if (Parent == null) return null;
-				return new ProximityFinder(this).FindAdjacentWindow(this) ?? Parent;
+				return TextAssociations.FindAdjacentWindow(this) ?? Parent;
 			}
 		}
 
@@ -328,8 +331,17 @@ namespace YSurgery {
 			get { return FindLabel(enumProximity.PostField); }
 		}
 
+		/// <summary>the label search over the top window, built on its first question.</summary>
+		private ProximityFinder TextAssociations {
+			get {
+				TopWinData top = TopLevelParent.TopData;
+				if (top.TextAssociations == null) top.TextAssociations = new ProximityFinder(this);
+				return top.TextAssociations;
+			}
+		}
+
 		private string FindLabel(enumProximity relationType) {
-			ProximityRelation relation = new ProximityFinder(this).FindRelation(this, relationType);
+			ProximityRelation relation = TextAssociations.FindRelation(this, relationType);
 			return relation == null ? "" : relation.Text.Text;
 		}
 		#endregion

@@ -289,6 +289,7 @@ namespace YSurgery {
 		public void Add(YWinBase Wnew, enumWinPlacement WinPlacement, YWinBase OpenerWinB) {
   
 			lock (this) {
+				DropTextAssociations();
 				// increase count
 				Count++;
       
@@ -464,7 +465,15 @@ namespace YSurgery {
 	  
 				// devide count
 				Count--;
+				DropTextAssociations();
 			}
+		}
+
+		/// <summary>
+		/// the owner's top window builds its label search again once its windows change.
+		/// </summary>
+		private void DropTextAssociations() {
+			if (Owner != null) Owner.TopLevelParent.TopData.TextAssociations = null;
 		}
 
 		public void DisposeAll() {
