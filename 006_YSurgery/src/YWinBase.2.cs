@@ -484,7 +484,7 @@ namespace YSurgery {
 
 		/// <summary>called once the window has left its list.</summary>
 		public void HideOrDispose() {
-			Clean(true);
+			Dispose(false);
 		}
 		#endregion
 	}
