@@ -15,6 +15,7 @@ internal class NativeMethods
 
     public const int GWL_STYLE = -16;
     public const int GWL_EXSTYLE = -20;
+    public const int GW_OWNER = 4;
 
     [DllImport("user32.dll", CharSet = CharSet.Unicode)]
     public static extern int GetWindowTextW(IntPtr hWnd, StringBuilder text, int maxCount);
@@ -39,4 +40,7 @@ internal class NativeMethods
 
     [DllImport("user32.dll")]
     public static extern int GetCursorPos(out POINT point);
+
+    [DllImport("user32.dll")]
+    public static extern IntPtr GetWindow(IntPtr hWnd, int command);
 }

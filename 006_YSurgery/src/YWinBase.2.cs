@@ -120,8 +120,9 @@ namespace YSurgery {
 			set { m_Parent = value; m_ParentID = GetWinID(value); }
 		}
 
+		/// <summary>the wrapper of the window's owner (GW_OWNER), else the one set.</summary>
 		public virtual YWinBase Owner {
-			get { return m_Owner; }
+			get { return GetYWindow(WindowID.FromHandle(NativeMethods.GetWindow(ID.Handle, NativeMethods.GW_OWNER))) ?? m_Owner; }
 			set { m_Owner = value; }
 		}
 

@@ -8,7 +8,7 @@
  *
  *   hwnd=0x7f001 parent=0 class=Button id=1 rect=10,10,90,30 style=0x50010000 pid=4242 text="OK"
  *
- * Keys: hwnd, parent (0 = top level), class, id, rect (left,top,right,bottom on the screen; the
+ * Keys: hwnd, parent (0 = top level), owner, class, id, rect (left,top,right,bottom on the screen; the
  * client area is the whole window), style (WS_VISIBLE, WS_DISABLED and the control's own bits),
  * exstyle, pid, text, check (button check state), items (the entries of a list, combo box, tab
  * control or list view, separated by '|'; a tree view's items are paths such as "Root/Leaf"; a
@@ -33,7 +33,7 @@ typedef struct { int32_t x, y; } POINT;
 #define MAX_ITEMS 64
 
 typedef struct Win {
-    intptr_t hwnd, parent;
+    intptr_t hwnd, parent, owner;
     char cls[64];
     char text[256];
     int id;
@@ -130,6 +130,8 @@ static void load_desktop(void)
                 continue;
             else if (!strcmp(key, "parent"))
                 w->parent = (intptr_t)strtoll(value, NULL, 0);
+            else if (!strcmp(key, "owner"))
+                w->owner = (intptr_t)strtoll(value, NULL, 0);
             else if (!strcmp(key, "class"))
                 snprintf(w->cls, sizeof w->cls, "%s", value);
             else if (!strcmp(key, "text"))
@@ -656,6 +658,13 @@ void *GetParent(void *hwnd)
 {
     Win *w = find(hwnd);
     return w ? (void *)w->parent : NULL;
+}
+
+/* Only GW_OWNER (4) is asked for. */
+void *GetWindow(void *hwnd, uint32_t cmd)
+{
+    Win *w = find(hwnd);
+    return w && cmd == 4 ? (void *)w->owner : NULL;
 }
 
 int32_t IsWindowEnabled(void *hwnd)
