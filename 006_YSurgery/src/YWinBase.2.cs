@@ -435,12 +435,13 @@ namespace YSurgery {
 		/// </summary>
 		public virtual void Transform(Type DestWinType) {
 			YWinBase next = NextWindow;
+			Siblings.RemoveWithoutDispose(this);
 			YWinBase newWin = YSpecializedWindow.CreateWindow(DestWinType, ID, Parent);
 			newWin.ClassName = ClassName;
 			newWin.OwnerProcess = OwnerProcess;
 			newWin.YWindows = YWindows;
 			Dispose(true);
-			if (next != null) newWin.ChangePlace(enumWinPlacement.Bottom, next);
+			newWin.ChangePlace(enumWinPlacement.Bottom, next);
 		}
 
 		/// <summary>transforms every window of the class below this one.</summary>
