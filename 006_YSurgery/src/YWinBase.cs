@@ -478,8 +478,8 @@ namespace YSurgery {
 
 		public void DisposeAll() {
 			lock(this) {
-				// Disposal does not remove the windows or reset Count; enumeration runs on a
-				// snapshot, so disposing while iterating is allowed.
+				// Each window's Dispose takes it out of the list and lowers Count; enumeration runs
+				// on a snapshot, so disposing while iterating is allowed.
 				foreach (YWinBase element in this) {
 					element.Dispose();
 				}

@@ -382,8 +382,8 @@ namespace YSurgery.YWindows
             else
                 opType = new ToolBar_Button_Highlight_Text();
 
-            // System parameters are taken for this toolbar before writing the op.
-            // DontGetSystemParams is reset afterwards so later captures fetch them again.
+            // DontGetSystemParams is set while the op is written and reset afterwards; no system
+            // parameters are taken here.
             YWinBase.YDesktop.GetSysParams(this);
 
             // The icon is cloned so that the event data owns its own bitmap, separate from the
