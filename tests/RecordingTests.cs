@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 using YGlobalDefinitions;
@@ -14,6 +15,9 @@ using YTranslator;
 public class RecordingTests
 {
     static readonly Globals.BitmapGetter Images = (win, whole) => new Bitmap(win.Width, win.Height);
+
+    [DllImport("user32.dll")]
+    static extern int SetWindowLongW(IntPtr hWnd, int index, int value);
 
     static List<OperationEventArgs> Record(Action user)
     {
@@ -62,6 +66,7 @@ public class RecordingTests
         Assert.Same(added[3].Operation, Globals.Operations.LastOperation);
         Assert.IsType<PushButton_Click>(added[0].Operation.OpType);
         Assert.Equal(new object[] { "OK" }, added[0].Args);
+        Assert.Equal("&OK", added[0].Operation.WinClone.Text);   // as playback finds it
         Assert.IsType<Custom_Check>(added[1].Operation.OpType);
         Assert.Equal(enumButtonCheckState.Checked, ((YPlayButtonCheck)added[1].Operation.EventData).State);
         Assert.IsType<Mouse_LDrag>(added[2].Operation.OpType);
@@ -70,6 +75,29 @@ public class RecordingTests
         Assert.IsType<Bitmap>(added[2].Args[0]);
         Assert.IsType<Mouse_LClick>(added[3].Operation.OpType);
         Assert.Equal(new Point(50, 30), ((YPlayMouse)added[3].Operation.EventData).StartPos);
+        var image = (Bitmap)added[3].Args[0];   // the panel, its mark's ring round the release point (53,30)
+        Assert.Equal(panel.Bounds.Size, image.Size);
+        Assert.Equal(Color.Red.ToArgb(), image.GetPixel(43, 30).ToArgb());
+    }
+
+    [Fact]
+    public void AToolbarHighlightStaysWhenTheNextOperationIsOnAWindowWhoseStyleChanged()
+    {
+        YWinBase dialog = SampleDialog.Open();
+        var ok = (YButton)SampleDialog.Create(0x7f0101, "Button", dialog);
+        var toolBar = (YToolBar)SampleDialog.Create(0x7f0200, "ToolbarWindow32", dialog);
+        SampleDialog.Arm(toolBar);
+        toolBar.LastHighlightItem = new YToolBarItem("Open", new Rectangle(0, 0, 20, 20), new Bitmap(20, 20), true, 6, 0, 3);
+        toolBar.StartHighlight();
+        SetWindowLongW((IntPtr)0x7f0101, -16, 0x50010001);   // the highlight made OK the default button
+        try
+        {
+            SampleDialog.Arm(ok);
+            ok.MsgClicked(enumButtonCheckState.UnChecked);
+        }
+        finally { SetWindowLongW((IntPtr)0x7f0101, -16, 0x50010000); }
+
+        Assert.Equal(2, ((YOperationCollection)Globals.Operations.LastItem).Count);   // the dialog's: highlight, click
     }
 
     [Fact]

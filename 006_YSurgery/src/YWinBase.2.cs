@@ -45,6 +45,9 @@ namespace YSurgery {
 		protected YWinStyles m_Style;
 		private WindowID m_ParentID;
 		private YWinBase m_Parent, m_Owner, m_NextWindow, m_PreviousWindow;
+		/// <summary>a top window's label search, kept until its windows change (see WindowCollection).</summary>
+		[NonSerialized]
+		internal TopWinData TopData = new TopWinData();
 
 		static YWinBase() {
 			YWinStyles.NormalStyleChanged += delegate(YWinBase sender, uint OldStyle) {
@@ -117,8 +120,9 @@ namespace YSurgery {
 			set { m_Parent = value; m_ParentID = GetWinID(value); }
 		}
 
+		/// <summary>the wrapper of the window's owner (GW_OWNER), else the one set.</summary>
 		public virtual YWinBase Owner {
-			get { return m_Owner; }
+			get { return GetYWindow(WindowID.FromHandle(NativeMethods.GetWindow(ID.Handle, NativeMethods.GW_OWNER))) ?? m_Owner; }
 			set { m_Owner = value; }
 		}
 
@@ -155,7 +159,7 @@ namespace YSurgery {
 		public virtual YWinBase UIContainer {
 			get {
 				if (Parent == null) return null;
-				return new ProximityFinder(this).FindAdjacentWindow(this) ?? Parent;
+				return TextAssociations.FindAdjacentWindow(this) ?? Parent;
 			}
 		}
 
@@ -207,20 +211,30 @@ namespace YSurgery {
 
 		#region The live window
 		public virtual string Text {
+			get { return WindowText; }
+			set { NativeMethods.SetWindowTextW(ID.Handle, value); }
+		}
+
+		/// <summary>the window's own text, with the '&amp;' of its hotkey.</summary>
+		private string WindowText {
 			get {
 				StringBuilder text = new StringBuilder(1024);
 				NativeMethods.GetWindowTextW(ID.Handle, text, text.Capacity);
 				return text.ToString();
 			}
-			set { NativeMethods.SetWindowTextW(ID.Handle, value); }
 		}
 
 		public virtual string TypeName {
 			get { return AppConstants.WindowClassNames.GenericWindowClass; }
 		}
 
-		public YWinStyles Style {
-			get { return m_Style; }
+		/// <summary>read from the window each time, so a change raises NormalStyleChanged.</summary>
+		public virtual YWinStyles Style {
+			get {
+				m_Style.NormalStyle = (uint)NativeMethods.GetWindowLongW(ID.Handle, NativeMethods.GWL_STYLE);
+				m_Style.ExtendedStyle = (uint)NativeMethods.GetWindowLongW(ID.Handle, NativeMethods.GWL_EXSTYLE);
+				return m_Style;
+			}
 		}
 
 		public virtual int GetControlID {
@@ -318,8 +332,17 @@ namespace YSurgery {
 			get { return FindLabel(enumProximity.PostField); }
 		}
 
+		/// <summary>the label search over the top window, built on its first question.</summary>
+		private ProximityFinder TextAssociations {
+			get {
+				TopWinData top = TopLevelParent.TopData;
+				if (top.TextAssociations == null) top.TextAssociations = new ProximityFinder(this);
+				return top.TextAssociations;
+			}
+		}
+
 		private string FindLabel(enumProximity relationType) {
-			ProximityRelation relation = new ProximityFinder(this).FindRelation(this, relationType);
+			ProximityRelation relation = TextAssociations.FindRelation(this, relationType);
 			return relation == null ? "" : relation.Text.Text;
 		}
 		#endregion
@@ -394,8 +417,8 @@ namespace YSurgery {
 			clone.ID = ID;
 			clone.ClassName = ClassName;
 			clone.OwnerProcess = OwnerProcess;
-			clone.m_Style = m_Style;
-			clone.Text = Text;
+			clone.m_Style = Style;
+			clone.Text = WindowText;
 			clone.Parent = parentClone;
 			return clone;
 		}
@@ -412,12 +435,13 @@ namespace YSurgery {
 		/// </summary>
 		public virtual void Transform(Type DestWinType) {
 			YWinBase next = NextWindow;
+			Siblings.RemoveWithoutDispose(this);
 			YWinBase newWin = YSpecializedWindow.CreateWindow(DestWinType, ID, Parent);
 			newWin.ClassName = ClassName;
 			newWin.OwnerProcess = OwnerProcess;
 			newWin.YWindows = YWindows;
 			Dispose(true);
-			if (next != null) newWin.ChangePlace(enumWinPlacement.Bottom, next);
+			newWin.ChangePlace(enumWinPlacement.Bottom, next);
 		}
 
 		/// <summary>transforms every window of the class below this one.</summary>
@@ -462,7 +486,7 @@ namespace YSurgery {
 
 		/// <summary>called once the window has left its list.</summary>
 		public void HideOrDispose() {
-			Clean(true);
+			Dispose(false);
 		}
 		#endregion
 	}

@@ -289,6 +289,7 @@ namespace YSurgery {
 		public void Add(YWinBase Wnew, enumWinPlacement WinPlacement, YWinBase OpenerWinB) {
   
 			lock (this) {
+				DropTextAssociations();
 				// increase count
 				Count++;
       
@@ -464,13 +465,21 @@ namespace YSurgery {
 	  
 				// devide count
 				Count--;
+				DropTextAssociations();
 			}
+		}
+
+		/// <summary>
+		/// the owner's top window builds its label search again once its windows change.
+		/// </summary>
+		private void DropTextAssociations() {
+			if (Owner != null) Owner.TopLevelParent.TopData.TextAssociations = null;
 		}
 
 		public void DisposeAll() {
 			lock(this) {
-				// Disposal does not remove the windows or reset Count; enumeration runs on a
-				// snapshot, so disposing while iterating is allowed.
+				// Each window's Dispose takes it out of the list and lowers Count; enumeration runs
+				// on a snapshot, so disposing while iterating is allowed.
 				foreach (YWinBase element in this) {
 					element.Dispose();
 				}
