@@ -518,12 +518,12 @@ namespace YSurgery {
 	}
 
 	/// <summary>
-	/// The desktop as the recorder sees it: the buddy of the last spin button, and whether the
-	/// system parameters were already taken for the capture at hand.
+	/// The desktop as the recorder sees it: the buddy of the last spin button, and the flag a
+	/// toolbar highlight holds while it writes its operation.
 	/// </summary>
 	public class DesktopState {
 		public YWinBase BuddyWin;
-		/// <summary>set once the parameters are taken, so a capture does not take them again.</summary>
+		/// <summary>set by GetSysParams while a toolbar highlight writes its operation; no system parameters are read.</summary>
 		public bool DontGetSystemParams;
 
 		public void GetSysParams(YWinBase win) {
