@@ -156,6 +156,19 @@ public class PlayerTests
     }
 
     [Fact]
+    public void AnIndentedRowIsRepaintedWholeWhenItsCheckChanges()
+    {
+        using (Player player = Player.Start())
+        {
+            player.OpenFile(Tutorials.Save(Tutorials.Text(0, "one"), Tutorials.Text(1, "two")), true);
+            var repainted = new System.Collections.Generic.List<Rectangle>();
+            player.List.Invalidated += (sender, e) => repainted.Add(e.InvalidRect);
+            player.Menu("&UnCheckmark All Items").PerformClick();
+            Assert.Contains(player.List.GetItemRectangle(1), repainted);
+        }
+    }
+
+    [Fact]
     public void PropertiesChangeTheSelectedItemsCaptionOnlyOnOK()
     {
         using (Player player = Player.Start())

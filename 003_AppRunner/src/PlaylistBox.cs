@@ -97,6 +97,13 @@ namespace AppRunner
 				PropertiesRequested(this, EventArgs.Empty);
 		}
 
+		/// <summary>the check box stands at the item's level, so the whole row is repainted.</summary>
+		protected override void OnItemCheck(ItemCheckEventArgs e)
+		{
+			base.OnItemCheck(e);
+			Invalidate(GetItemRectangle(e.Index));
+		}
+
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
 			if (e.Index < 0 || e.Index >= Items.Count)
