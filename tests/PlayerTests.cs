@@ -156,11 +156,13 @@ public class PlayerTests
     }
 
     [Fact]
-    public void AnIndentedRowIsRepaintedWholeWhenItsCheckChanges()
+    public void ARowFitsItsPictureAndIsRepaintedWholeWhenItsCheckChanges()
     {
         using (Player player = Player.Start())
         {
-            player.OpenFile(Tutorials.Save(Tutorials.Text(0, "one"), Tutorials.Text(1, "two")), true);
+            player.OpenFile(Tutorials.Save(Tutorials.Text(0, "one"), Tutorials.Text(1, "click %", new Bitmap(10, 40))), true);
+            Assert.Equal(new[] { player.List.ItemHeight, 42 }, new[] { player.List.GetItemHeight(0), player.List.GetItemHeight(1) });
+
             var repainted = new System.Collections.Generic.List<Rectangle>();
             player.List.Invalidated += (sender, e) => repainted.Add(e.InvalidRect);
             player.Menu("&UnCheckmark All Items").PerformClick();

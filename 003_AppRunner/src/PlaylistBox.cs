@@ -27,7 +27,7 @@ namespace AppRunner
 			if (replace)
 				Items.Clear();
 			foreach (ActiveListItem item in items)
-				Items.Add(item);
+				SetItemHeight(Items.Add(item), Math.Max(ItemHeight, PartHeight(item.Data.Arguments)));
 			EndUpdate();
 			Changed = !replace;
 		}
@@ -123,6 +123,16 @@ namespace AppRunner
 			}
 			DrawPart(e, item.Data.ReadSegment(ref start), x);
 			e.DrawFocusRectangle();
+		}
+
+		/// <summary>the row height an image (or the tallest of an array) needs; 0 for a string.</summary>
+		private int PartHeight(object part)
+		{
+			int height = part is Image ? ((Image)part).Height + 2 : 0;
+			if (part is Array)
+				foreach (object element in (Array)part)
+					height = Math.Max(height, PartHeight(element));
+			return height;
 		}
 
 		/// <summary>draws a string or an image (or each of an array) at x; returns where it ends.</summary>
