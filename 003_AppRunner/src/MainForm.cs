@@ -70,7 +70,7 @@ namespace AppRunner
             {
                 SizeF dDefScale = (SizeF)AutoScaleBaseSize;
                 float flLIST_LEFT = LIST_LEFT_DEFAULT * dDefScale.Width;
-                SizeF dAutoScale = YGlobalDefinitions.AppConstants.UiDefaults.BaseAutoScaleSize;
+                SizeF dAutoScale = YGlobalDefinitions.AppConstants.UiDefaults.CurrentAutoScaleSize;
                 return (Int32)((flLIST_LEFT) / dAutoScale.Width);
             }
         }
@@ -119,7 +119,7 @@ namespace AppRunner
         protected void ScaleFonts(Control control)
         {
             SizeF sfDefFontScale = Form.GetAutoScaleSize(this.Font);             
-            SizeF SFAutoScale = YGlobalDefinitions.AppConstants.UiDefaults.BaseAutoScaleSize;
+            SizeF SFAutoScale = YGlobalDefinitions.AppConstants.UiDefaults.CurrentAutoScaleSize;
             if (sfDefFontScale == SFAutoScale)
                 return;
             foreach(Control item in control.Controls)

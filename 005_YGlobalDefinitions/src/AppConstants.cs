@@ -142,6 +142,10 @@ namespace YGlobalDefinitions
             /// about 1.07.
             /// </summary>
             public readonly static SizeF BaseAutoScaleSize = new SizeF(5, 14);
+            /// <summary>
+            /// The current scale: the auto-scale size of the system's default font, taken once.
+            /// </summary>
+            public readonly static SizeF CurrentAutoScaleSize = Form.GetAutoScaleSize(SystemFonts.DefaultFont);
             public readonly static Color HighlightColor = Color.Black;
             public readonly static int DefaultDpi;
 
