@@ -96,7 +96,6 @@ namespace AppRunner {
 			// 
 			this.tabControl1.Controls.Add(this.tabRecording);
 			this.tabControl1.Controls.Add(this.tabPlaying);
-			this.tabControl1.Controls.Add(this.tabSaveOptions);
 			this.tabControl1.Location = new System.Drawing.Point(8, 8);
 			this.tabControl1.Name = "tabControl1";
 			this.tabControl1.SelectedIndex = 0;
