@@ -676,8 +676,15 @@ namespace AppRunner
         }
         #endregion InitFlow
         
+        /// <summary>
+        /// Gives the docked bar its menu and border back. Stop comes here again once playback
+        /// ends; the undocked form is left alone, since Mono sizes the window to its client area
+        /// without the menu each time FormBorderStyle is set.
+        /// </summary>
         public override void ToForm()
         {
+            if (!IsDocked)
+                return;
             SuspendLayout();
             try
             {
