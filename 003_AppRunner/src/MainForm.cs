@@ -70,7 +70,7 @@ namespace AppRunner
             {
                 SizeF dDefScale = (SizeF)AutoScaleBaseSize;
                 float flLIST_LEFT = LIST_LEFT_DEFAULT * dDefScale.Width;
-                SizeF dAutoScale = YGlobalDefinitions.AppConstants.UiDefaults.BaseAutoScaleSize;
+                SizeF dAutoScale = YGlobalDefinitions.AppConstants.UiDefaults.CurrentAutoScaleSize;
                 return (Int32)((flLIST_LEFT) / dAutoScale.Width);
             }
         }
@@ -119,7 +119,7 @@ namespace AppRunner
         protected void ScaleFonts(Control control)
         {
             SizeF sfDefFontScale = Form.GetAutoScaleSize(this.Font);             
-            SizeF SFAutoScale = YGlobalDefinitions.AppConstants.UiDefaults.BaseAutoScaleSize;
+            SizeF SFAutoScale = YGlobalDefinitions.AppConstants.UiDefaults.CurrentAutoScaleSize;
             if (sfDefFontScale == SFAutoScale)
                 return;
             foreach(Control item in control.Controls)
@@ -677,8 +677,15 @@ namespace AppRunner
         }
         #endregion InitFlow
         
+        /// <summary>
+        /// Gives the docked bar its menu and border back. Stop comes here again once playback
+        /// ends; the undocked form is left alone, since Mono sizes the window to its client area
+        /// without the menu each time FormBorderStyle is set.
+        /// </summary>
         public override void ToForm()
         {
+            if (!IsDocked)
+                return;
             SuspendLayout();
             try
             {
