@@ -156,6 +156,24 @@ public class PlayerTests
     }
 
     [Fact]
+    public void AfterAPlayTheListStartsAtItsFirstRowAndTheFocusIsOnAControlThatTakesKeys()
+    {
+        using (Player player = Player.Start())
+        {
+            player.OpenFile(Tutorials.Save(Enumerable.Range(0, 10).Select(row => Tutorials.Text(0, "row " + row)).ToArray()), true);
+            CPlayBack.PlaybackEngine.SpeedPercent = 100;
+            player.PlayButton.Focus();
+            player.Play();
+
+            Assert.Empty(player.List.CheckedItems);
+            Assert.Equal(0, player.List.TopIndex);
+            Assert.Equal(9, player.List.SelectedIndex);
+            Assert.False(player.PlayButton.Focused);
+            Assert.True(player.ActiveControl.Enabled && player.ActiveControl.Focused);
+        }
+    }
+
+    [Fact]
     public void ARowFitsItsPictureAndIsRepaintedWholeWhenItsCheckChanges()
     {
         using (Player player = Player.Start())

@@ -90,6 +90,23 @@ namespace AppRunner
 				TopIndex = index;
 		}
 
+		/// <summary>
+		/// A list that grows leaves no rows hidden above it while there is room below, as Windows'
+		/// list box does. Mono's keeps its top row, and its TopIndex ignores a list that fits, so
+		/// the row to start from is selected on the way and the selection put back.
+		/// </summary>
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, width, height, specified);
+			int top = Math.Max(0, Items.Count - ClientSize.Height / ItemHeight);
+			if (top < TopIndex)
+			{
+				int selected = SelectedIndex;
+				SelectedIndex = top;
+				SelectedIndex = selected;
+			}
+		}
+
 		protected override void OnDoubleClick(EventArgs e)
 		{
 			base.OnDoubleClick(e);

@@ -85,6 +85,9 @@ namespace CComponents
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{	
+				// Windows hands the focus on when the focused control is disabled; Mono does not.
+				if (!value && Focused && Parent != null)
+					Parent.SelectNextControl(this, true, true, true, true);
 				base.Enabled = value;
 				// Refresh repaints right away, so the image switches between its normal and
 				// disabled looks.
