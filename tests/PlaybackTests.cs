@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using AppRunner;
 using CPlayBack;
+using Microsoft.Win32;
 using Xunit;
 using YGlobalDefinitions;
 using YGlobalDefinitions.YOpTypes;
@@ -140,14 +141,21 @@ public class PlaybackTests
     public void ARunItemStartsItsProgramAndOneWithoutAFileReportsTheError()
     {
         string marker = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        using (Player player = Load(Run("/usr/bin/touch", marker), Run("", null)))
+        // a registry value that holds a bare program name: the program is found on the path
+        using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\TutPlayerTests"))
+            key.SetValue("Touch", "touch");
+        ActiveListItem byName = Run("", marker + ".name");
+        byName.TypeData.RunData.RegKeyName = @"HKEY_CURRENT_USER\Software\TutPlayerTests\Touch";
+        using (Player player = Load(Run("/usr/bin/touch", marker), byName, Run("", null)))
         using (var box = new DialogAnswer(dialog => dialog.DialogResult = DialogResult.Abort))
         {
             player.Play();
             Assert.True(File.Exists(marker));
+            Assert.True(File.Exists(marker + ".name"));
             Assert.Contains("Can't find the specified file", box.Text);
-            Assert.Equal(new[] { 1 }, player.List.CheckedIndices.Cast<int>());
+            Assert.Equal(new[] { 2 }, player.List.CheckedIndices.Cast<int>());
         }
+        Registry.CurrentUser.DeleteSubKeyTree(@"Software\TutPlayerTests");
     }
 
     [Fact]

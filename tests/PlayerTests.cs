@@ -3,6 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text;
 using System.Windows.Forms;
 using AppRunner;
 using CComponents;
@@ -94,15 +96,20 @@ public class PlayerTests
         run.TypeData.RunData = new ItemRunData { FileName = "/bin/true", Arguments = "-x" };
         var op = new ActiveListItem { Level = 2, Data = new StringData("click % button", new object[] { "OK" }), ItemType = enumListItemType.ExecuteOp, Operation = Globals.Operations.LastOperation };
 
-        ActiveListItem[] loaded = new DataBoxSerializer().Load(Tutorials.Save(Tutorials.Text(0, "In the % window", "Sample"), run, op)).Data;
+        ActiveListItem[] loaded = new DataBoxSerializer().Load(Tutorials.Save(Tutorials.Text(0, "In the % window", "Sample"), run, op, Tutorials.Text(3, "%", new Bitmap(16, 16)))).Data;
 
-        Assert.Equal(new[] { 0, 1, 2 }, loaded.Select(item => item.Level));
-        Assert.Equal(new[] { "In the Sample window", "Run true", "click OK button" }, loaded.Select(item => item.Data.Format()));
+        Assert.Equal(new[] { 0, 1, 2, 3 }, loaded.Select(item => item.Level));
+        Assert.Equal(new[] { "In the Sample window", "Run true", "click OK button", "" }, loaded.Select(item => item.Data.Format()));
+        Assert.IsType<Bitmap>(loaded[3].Data.Arguments[0]);
         Assert.Equal("/bin/true", loaded[1].TypeData.RunData.FileName);
         Assert.Equal("-x", loaded[1].TypeData.RunData.Arguments);
         Assert.IsType<PushButton_Click>(loaded[2].Operation.OpType);
         Assert.Equal("PushButton", loaded[2].Operation.WinClone.TypeName);
         Assert.Equal(1, loaded[2].Operation.WinClone.GetControlID);
+
+        // a file that holds any other type is not a tutorial: it is refused, not built
+        string foreign = Tutorials.Save(Tutorials.Text(0, "%", new StringBuilder("text")));
+        Assert.Throws<SerializationException>(() => new DataBoxSerializer().Load(foreign));
     }
 
     [Fact]

@@ -72,10 +72,10 @@ namespace AppRunner
 		{
 			try
 			{
-				Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
 					"SYSTEM\\CurrentControlSet\\Services\\PerfProc\\Performance",
-					true);
-				key.SetValue("Disable Performance Counters",0);
+					true))
+					key.SetValue("Disable Performance Counters",0);
 			}	
 			catch (Exception) {}
 		}
@@ -96,7 +96,7 @@ namespace AppRunner
                 info.WorkingDirectory = sCurrentDllDir;
                 info.ErrorDialog      = true;
                 info.FileName         = Path.Combine(sCurrentDllDir, "TutNGen.exe");
-                info.Arguments        = "\"" + sCurrentDllDir;
+                info.Arguments        = "\"" + sCurrentDllDir + "\"";
 
                 Process NGenMyPlayApp = Process.Start(info);
                 if (NGenMyPlayApp != null)

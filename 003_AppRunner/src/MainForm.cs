@@ -210,6 +210,7 @@ namespace AppRunner
         {
             if (disposing) 
             {
+                CAppCommunicator.KeyboardMonitor.OnCtrlShiftKeyPress -= new YGlobalDefinitions.SpecialKeysEventHandler(OnCtrlShiftKeyPress);
                 if (components != null) 
                 {
                     components.Dispose();
@@ -776,8 +777,15 @@ namespace AppRunner
             {
                     sHtmlFilePath = Path.GetFileNameWithoutExtension(sFilePath);
             }
-            string sPath = hC.ExportList(Playlist.ListOfItems, sHtmlFilePath);
-            hC.Dispose();
+            string sPath;
+            try
+            {
+                sPath = hC.ExportList(Playlist.ListOfItems, sHtmlFilePath);
+            }
+            finally
+            {
+                hC.Dispose();
+            }
             // An empty result means nothing was exported, so nothing is opened.
             if (sPath == "")
                 return;

@@ -87,6 +87,8 @@ namespace AppRunner
 			// InitFlow may leave bInit false. In that case nothing is played.
 			if (!PlaybackState.bInit) return;
 					
+			if (tapMngr != null)
+				tapMngr.Dispose();
 			tapMngr = new PlaybackEngine();
 						
 			PlaybackState.bRan = true;

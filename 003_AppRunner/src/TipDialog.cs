@@ -209,7 +209,7 @@ namespace AppRunner
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(0,0,lblTip.Width,  lblTip.Width);
 			lblTip.Region = new Region(graphicsPath);
-			graphicsPath.Reset();
+			graphicsPath.Dispose();
 		}
 
 		protected override void OnClosing(CancelEventArgs e)

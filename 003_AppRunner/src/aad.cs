@@ -41,10 +41,13 @@ namespace AppRunner
 		#region IDisposable Members
 
 		/// <summary>
-		/// Both writers are created only by ExportList, so Dispose must come after it.
+		/// Both writers are created only by ExportList; an export that failed before creating them
+		/// leaves nothing to close.
 		/// </summary>
 		public void Dispose()
 		{
+			if (htmlWriter == null)
+				return;
 			htmlWriter.Close();
 			stmWriter.Close();
 		}
@@ -423,12 +426,14 @@ namespace AppRunner
 
 					// read the value
 					object v = key.GetValue(sFileName);
+					key.Close();
 
 					string sRegValueAbs = (string)v;
 
 					// determine what part of this can be a directory
-					// and what part is a file name..
-					sFileDir = mGetDirectory(sRegValueAbs);
+					// and what part is a file name.. (none for a bare
+					// program name or a folder that is not found)
+					sFileDir = mGetDirectory(sRegValueAbs) ?? "";
 					if (!bHaveFileName && v != null && v is string && sFileDir.Length < sRegValueAbs.Length)
 					{
 						// get the relative part
