@@ -41,6 +41,22 @@ public class ComponentsTests
     }
 
     [Fact]
+    public void AButtonKeepsTheImageItIsGivenAgainAndDrawsIt()
+    {
+        using (var form = new Form())
+        using (var button = new ImageTextButton { Size = new Size(40, 40) })
+        {
+            form.Controls.Add(button);
+            form.Show();
+            var image = new Bitmap(8, 8);
+            button.ImageOnButton = image;
+            button.ImageOnButton = image;
+            button.Refresh();
+            Assert.Equal(8, button.ImageOnButton.Width);
+        }
+    }
+
+    [Fact]
     public void ItemHeightIsSetPerRowAndCappedAt255()
     {
         using (var list = new CheckedListBoxWithRemoval())

@@ -127,6 +127,9 @@ namespace CComponents
 
         protected override unsafe void Dispose(bool Disposing)
         {
+            // The window is destroyed first: a docked bar still reads its data from the messages
+            // that come while it goes.
+            base.Dispose(Disposing);
             if (appBarData != null)
             {
                 // The bar data is released with the matching C runtime free and nulled, so a
@@ -134,7 +137,6 @@ namespace CComponents
                 NativeMethods.delete(appBarData);
                 appBarData = null;
             }
-            base.Dispose(Disposing);
         }
 
         protected override unsafe void WndProc(ref Message m)

@@ -78,6 +78,7 @@ namespace CComponents
 		protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
 		{
 			mouseWasPressed = true;
+			base.OnMouseDown(e);
 		}
 		#endregion
 		

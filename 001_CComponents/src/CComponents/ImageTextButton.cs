@@ -105,8 +105,8 @@ namespace CComponents
 			set
 			{
 				// Setting a new image disposes the previous one, so callers must not keep using an
-				// image they have replaced.
-				if( imageOnButton != null)
+				// image they have replaced. Setting the same image again keeps it.
+				if( imageOnButton != null && imageOnButton != value)
 				{
 					imageOnButton.Dispose();
 				}

@@ -15,7 +15,7 @@ namespace CComponents
 		private const int BM_GETCHECK = 0xF0;
 		private const int BM_SETCHECK = 0xF1;
 		private const int BST_CHECKED = 1;
-		private const int BS_CHECKBOX = 0x2;
+		private const int BS_AUTOCHECKBOX = 0x3;
 		private const int BS_PUSHLIKE = 0x1000;
 		#endregion
 		
@@ -61,9 +61,9 @@ namespace CComponents
 				
 				parameters = base.CreateParams;
 				
-				// BS_CHECKBOX together with BS_PUSHLIKE makes a checkbox that looks like a button,
-				// so each click latches or releases it.
-				parameters.Style = parameters.Style | BS_CHECKBOX | BS_PUSHLIKE;
+				// BS_AUTOCHECKBOX together with BS_PUSHLIKE makes a checkbox that looks like a
+				// button, so each click latches or releases it.
+				parameters.Style = parameters.Style | BS_AUTOCHECKBOX | BS_PUSHLIKE;
 				
 				System.Windows.Forms.CreateParams result = parameters;
 				return result;
