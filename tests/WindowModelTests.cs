@@ -53,6 +53,23 @@ public class WindowModelTests
     }
 
     [Fact]
+    public void TheWindowHelpersScrollToTheEndTheyNameAndReadACheckedButton()
+    {
+        using (var list = new System.Windows.Forms.ListBox())
+        using (var button = new CComponents.ToggleButton())
+        {
+            string LastLogLine() { string[] log = System.IO.File.ReadAllLines(Environment.GetEnvironmentVariable("TUT_DESKTOP_LOG")); return log[log.Length - 1]; }
+            WindowHelper.ScrollToTop(list);
+            Assert.EndsWith("msg=0x115 wparam=6 lparam=0 result=0", LastLogLine());   // SB_TOP
+            WindowHelper.ScrollToBottom(list);
+            Assert.EndsWith("msg=0x115 wparam=7 lparam=0 result=0", LastLogLine());   // SB_BOTTOM
+
+            button.IsPushed = true;
+            Assert.True(WindowConstants.ButtonState.IsButtonChecked(button.Handle, 1));
+        }
+    }
+
+    [Fact]
     public void TheCollectionKeepsItsEndsAndCountThroughMovesAndRemovals()
     {
         YWinBase dialog = SampleDialog.Open();

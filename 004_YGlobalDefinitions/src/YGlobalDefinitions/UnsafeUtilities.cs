@@ -191,12 +191,13 @@ namespace YGlobalDefinitions
             public const uint ButtonIndeterminate = ((uint)(0x4));
 
             /// <summary>
-            /// True only when every bit of flags is set in the returned style, so flags of 0 always
-            /// gives true. For example, with ButtonChecked (0x3) a result of 0x1 gives false.
+            /// True only when every bit of flags is set in the button's check state (BM_GETCHECK), so
+            /// flags of 0 always gives true. For example, with ButtonChecked (0x3) a result of 0x1
+            /// gives false.
             /// </summary>
             public static unsafe bool IsButtonChecked(IntPtr handle, uint flags)
             {
-                uint style = (uint)NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), 0x1037u, 0u, 0);
+                uint style = (uint)NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), 0xF0u, 0u, 0);
 
                 return (style & flags) == flags;
             }

@@ -68,14 +68,14 @@ namespace YGlobalDefinitions
         {
             IntPtr handle = control.Handle;
 
-            NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), WM_VSCROLL, 7u, 0);
+            NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), WM_VSCROLL, 6u, 0);
         }
 
         public static unsafe void ScrollToBottom(Control control)
         {
             IntPtr handle = control.Handle;
 
-            NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), WM_VSCROLL, 6u, 0);
+            NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), WM_VSCROLL, 7u, 0);
         }
 
         /// <summary>
