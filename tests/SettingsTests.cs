@@ -21,4 +21,12 @@ public class SettingsTests
         AppSettingsStore.RemoveValue(AppSettingsStore.TextArgLimitCharsKey.Key);
         Assert.Equal(50, AppSettingsStore.GetInt(AppSettingsStore.TextArgLimitCharsKey));
     }
+
+    [Fact]
+    public void AnEnumValueWithoutANameIsNotWritten()
+    {
+        int stored = AppSettingsStore.GetEnumValue(AppSettingsStore.ImageTextRecordKey, typeof(enumImageTextRecord));
+        AppSettingsStore.WriteValue(AppSettingsStore.ImageTextRecordKey, typeof(enumImageTextRecord), 9);
+        Assert.Equal(stored, AppSettingsStore.GetEnumValue(AppSettingsStore.ImageTextRecordKey, typeof(enumImageTextRecord)));
+    }
 }

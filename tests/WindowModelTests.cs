@@ -122,6 +122,20 @@ public class WindowModelTests
         ((YButton)YWinBase.GetYWindow(ok.ID)).MsgClicked(enumButtonCheckState.UnChecked);
         Assert.IsType<PushButton_Click>(Globals.Operations.LastOperation.OpType);
     }
+
+    [Fact]
+    public void EqualOperationTypesMeetInAHashSet()
+    {
+        var types = new HashSet<object> { new CheckBox_Check(), new OpToolBar() };
+        Assert.False(types.Add(new CheckBox_Check()));
+        Assert.True(types.Contains(new ToolBar_Button_Click_Text()));
+    }
+
+    [Fact]
+    public void MakeLParamPutsTheLowWordInTheLowHalf()
+    {
+        Assert.Equal(0x00020001, Utilities.MakeLParam((IntPtr)1, (IntPtr)2));
+    }
 }
 
 public class TranslatorTests
@@ -145,5 +159,13 @@ public class TranslatorTests
         Assert.Single(added);
         Assert.Equal("Click OK button", added[0].Text.Format());
         Assert.Equal("Run notepad", translator.BuildRunText("notepad").Format());
+    }
+
+    [Fact]
+    public void ATextWithoutArgumentsEqualsItselfAndItsCopy()
+    {
+        var text = new StringData("Click OK button", null);
+        Assert.True(text.Equals(text));
+        Assert.True(text == new StringData("Click OK button", null));
     }
 }

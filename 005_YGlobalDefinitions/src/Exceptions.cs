@@ -158,21 +158,28 @@ namespace YGlobalDefinitions
 				// language, and the return value is the character count without the terminating
 				// null.
 				length = FormatMessage(num, System.IntPtr.Zero, this.lastError, 0, ptrbuf, 0, System.IntPtr.Zero);
-				// The system writes the address of the allocated text into ptrbuf; reading it back
-				// gives the address to copy from and to free afterwards.
-				winmem = System.Runtime.InteropServices.Marshal.ReadIntPtr(ptrbuf);
-				// One extra slot so the copy also takes the terminating null character written by
-				// the system.
-				chrAErrBuf = new char[length + 1];
-				// This will copy the error message from the native buffer pointed to
-				// by winmem to chrAErrBuf. Winmem is then used to return the error 
-				// string, and then the buffer is freed.
-				System.Runtime.InteropServices.Marshal.Copy(winmem, chrAErrBuf, 0, chrAErrBuf.Length);
-				sLastError = new string(chrAErrBuf);
+				// A failed lookup (0) writes no address into ptrbuf; the report then gives the code.
+				if (length == 0)
+				{
+					sLastError = this.lastError.ToString();
+				}
+				else
+				{
+					// The system writes the address of the allocated text into ptrbuf; reading it back
+					// gives the address to copy from and to free afterwards.
+					winmem = System.Runtime.InteropServices.Marshal.ReadIntPtr(ptrbuf);
+					// The copy leaves out the terminating null character written by the system.
+					chrAErrBuf = new char[length];
+					// This will copy the error message from the native buffer pointed to
+					// by winmem to chrAErrBuf. Winmem is then used to return the error 
+					// string, and then the buffer is freed.
+					System.Runtime.InteropServices.Marshal.Copy(winmem, chrAErrBuf, 0, chrAErrBuf.Length);
+					sLastError = new string(chrAErrBuf);
 
-				// The text buffer is freed only after it has been copied into the managed string,
-				// and ptrbuf is freed last because it is allocated separately with AllocHGlobal.
-				System.Runtime.InteropServices.Marshal.FreeHGlobal(winmem);
+					// The text buffer is freed only after it has been copied into the managed string,
+					// and ptrbuf is freed last because it is allocated separately with AllocHGlobal.
+					System.Runtime.InteropServices.Marshal.FreeHGlobal(winmem);
+				}
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(ptrbuf);
 				sLastError = Environment.NewLine + "Win32 Error: " + sLastError + Environment.NewLine;
 				

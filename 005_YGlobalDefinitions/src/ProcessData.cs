@@ -49,9 +49,9 @@ namespace YGlobalDefinitions
 		{
 			if (hWait != null)
 			{
-				// Unregistered before hProcess is closed, passing it as the object to signal once
-				// the wait is removed.
-				hWait.Unregister (hProcess);
+				// Unregistered before hProcess is closed; nothing is signalled once the wait is
+				// removed (a process handle is no event).
+				hWait.Unregister (null);
 			}
 
 			if (hProcess != null)

@@ -159,6 +159,8 @@ namespace YGlobalDefinitions
                                 bContainsData = true;
                                 break;
                             }
+                            // The search goes on from the argument after the partial match's start.
+                            i -= nDataIdx - 1;
                             nDataIdx = 0;
                             if (dataEquals(Arguments[i], data.Arguments[nDataIdx]))
                                 nDataIdx++;
@@ -202,11 +204,12 @@ namespace YGlobalDefinitions
         }
 
         /// <summary>
-        /// Arguments are compared by array reference, not by content.
+        /// Arguments are compared by array reference, not by content; two values whose arguments
+        /// were never set are equal in this part.
         /// </summary>
         public static bool operator ==(StringData data1, StringData data2)
         {
-            return data1.Arguments == data2.Arguments && data1.Text == data2.Text;
+            return data1.m_Args == data2.m_Args && data1.Text == data2.Text;
         }
 
         public static bool operator !=(StringData data1, StringData data2)

@@ -314,35 +314,43 @@ namespace YGlobalDefinitions
 
 		public static void RemoveValue (string key)
 		{
-			XmlNode element = GetRootNode ();
-
-			XmlNode node = element.SelectSingleNode (key);
-			if (node != null)
+			lock (doc)
 			{
-				// RemoveChild only works for a direct child of the root, so a nested key such as
-				// "Tips/..." fails here.
-				element.RemoveChild (node);
-				SaveSettings ();
+				XmlNode element = GetRootNode ();
+
+				XmlNode node = element.SelectSingleNode (key);
+				if (node != null)
+				{
+					// Removed from its own parent, so a nested key such as "Tips/..." works too.
+					node.ParentNode.RemoveChild (node);
+					SaveSettings ();
+				}
 			}
 		}
 
 		public static void SaveSettings ()
 		{
-			// The WaitOne result is ignored. After 8 seconds the save goes ahead without the lock,
-			// and ReleaseMutex then fails because the mutex is not held.
-			mutex.WaitOne (8000,true);
-
-			try
+			lock (doc)
 			{
-				doc.Save (AppConstants.ConfigFilePath);
-			}
-			finally
-			{
-				mutex.ReleaseMutex ();
-			}
+				// After 8 seconds the save goes ahead without the mutex, which is released only when
+				// it was taken.
+				bool owned = mutex.WaitOne (8000,true);
 
-			// Forces the next GetValue to reload the file written just now.
-			mbUpdated = true;
+				try
+				{
+					doc.Save (AppConstants.ConfigFilePath);
+				}
+				finally
+				{
+					if (owned)
+					{
+						mutex.ReleaseMutex ();
+					}
+				}
+
+				// Forces the next GetValue to reload the file written just now.
+				mbUpdated = true;
+			}
 		}
 
 		private static string Convert2ConfigStr (object val)
@@ -361,7 +369,8 @@ namespace YGlobalDefinitions
 			}
 			else
 			{
-				return val.ToString ();
+				// A null value (an enum value with no name) gives null, which WriteValue skips.
+				return val == null ? null : val.ToString ();
 			}
 		}
 		#endregion
@@ -373,7 +382,8 @@ namespace YGlobalDefinitions
 		{
 			string path = AppConstants.ConfigFilePath;
 
-			mutex.WaitOne (8000,true);
+			// After 8 seconds the file is read without the mutex, which is released only when taken.
+			bool owned = mutex.WaitOne (8000,true);
 			try
 			{
 				// Accessing the File is the only way of checking the XML data.
@@ -388,7 +398,10 @@ namespace YGlobalDefinitions
 			}
 			finally
 			{
-				mutex.ReleaseMutex ();
+				if (owned)
+				{
+					mutex.ReleaseMutex ();
+				}
 			}
 		}
 

@@ -104,9 +104,17 @@ namespace YGlobalDefinitions
             }
         }
 
+        /// <summary>
+        /// Equal operators (one type derives from the other) share the topmost non-abstract type
+        /// of their line, whose hash code is used.
+        /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            Type top = GetType();
+            for (Type t = top; t != typeof(YOpType); t = t.BaseType)
+                if (!t.IsAbstract)
+                    top = t;
+            return top.GetHashCode();
         }
 
     }

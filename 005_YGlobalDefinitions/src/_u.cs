@@ -43,13 +43,13 @@ namespace YGlobalDefinitions
         }
 
         /// <summary>
-        /// LoWord's low 16 bits go into the high half of the result and HiWord's into the low half.
-        /// For example, 1 and 2 give 0x00010002.
+        /// LoWord's low 16 bits go into the low half of the result and HiWord's into the high half.
+        /// For example, 1 and 2 give 0x00020001.
         /// </summary>
         public static int MakeLParam(IntPtr LoWord, IntPtr HiWord)
         {
-            int ret=((int)LoWord & 0xffff) << 16;
-            ret |= (int)HiWord & 0xffff;
+            int ret=((int)HiWord & 0xffff) << 16;
+            ret |= (int)LoWord & 0xffff;
             return ret;
         }
 
@@ -514,6 +514,7 @@ namespace YGlobalDefinitions
                     gp.AddLines(p);
                     grfx.FillPath(Brushes.LightGreen, gp);
                     grfx.DrawPath(Pens.Black, gp);
+                    gp.Dispose();
                     break;
                     }
             }
@@ -611,7 +612,9 @@ namespace YGlobalDefinitions
 				        }
                         catch(Exception) {}
                     }
+                    process.Dispose();
 		        }
+                currProcess.Dispose();
             }
 	        catch(Exception )
 	        {
