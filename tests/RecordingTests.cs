@@ -101,6 +101,57 @@ public class RecordingTests
     }
 
     [Fact]
+    public void AToolbarHighlightIsDroppedWhenTheNextOperationIsOnAnotherWindowAndNoOneListensForRemovals()
+    {
+        FieldInfo removed = typeof(YOperationCollection).GetField("OperationRemoved", BindingFlags.NonPublic | BindingFlags.Static);
+        object listeners = removed.GetValue(null);
+        removed.SetValue(null, null);   // the recorder's caller without a translator
+        List<OperationEventArgs> added;
+        try
+        {
+            YWinBase dialog = SampleDialog.Open();
+            var ok = (YButton)SampleDialog.Create(0x7f0101, "Button", dialog);
+            var toolBar = (YToolBar)SampleDialog.Create(0x7f0200, "ToolbarWindow32", dialog);
+            added = Record(() =>
+            {
+                SampleDialog.Arm(toolBar);
+                toolBar.LastHighlightItem = new YToolBarItem("Open", new Rectangle(0, 0, 20, 20), new Bitmap(20, 20), true, 6, 0, 3);
+                toolBar.StartHighlight();
+                SampleDialog.Arm(ok);
+                ok.MsgClicked(enumButtonCheckState.UnChecked);
+            });
+        }
+        finally { removed.SetValue(null, listeners); }
+
+        Assert.Equal(2, added.Count);
+        Assert.Equal(0, added[0].Operation.Parent.Count);   // the highlight left the toolbar's collection
+        Assert.Same(added[1].Operation, Globals.Operations.LastOperation);
+    }
+
+    [Fact]
+    public void AToolbarButtonWithAnIconIsRecordedByItsTextWhenTextIsForced()
+    {
+        YWinBase dialog = SampleDialog.Open();
+        Globals.ImageProvider = Images;
+        var toolBar = (YToolBar)SampleDialog.Create(0x7f0200, "ToolbarWindow32", dialog);
+        AppSettingsStore.SetValue(AppSettingsStore.ImageTextRecordKey, enumImageTextRecord.Text);
+        List<OperationEventArgs> added;
+        try
+        {
+            added = Record(() =>
+            {
+                SampleDialog.Arm(toolBar);
+                toolBar.AddToolBarItemClick("Open", new Rectangle(0, 0, 20, 20), new Bitmap(20, 20), false, 6, 0, 3, false);
+            });
+        }
+        finally { AppSettingsStore.RemoveValue(AppSettingsStore.ImageTextRecordKey.Key); }
+
+        OperationEventArgs click = Assert.Single(added);
+        Assert.IsType<ToolBar_Button_Click_Text>(click.Operation.OpType);
+        Assert.Equal(new object[] { "Open" }, click.Args);
+    }
+
+    [Fact]
     public void AKeyIsRecordedWithItsModifiersAndALoneModifierIsNot()
     {
         YWinBase dialog = SampleDialog.Open();

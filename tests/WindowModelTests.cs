@@ -75,6 +75,9 @@ public class WindowModelTests
         Assert.Equal(2, list.Count);
         Assert.Same(check, list.LastWindow);
         Assert.Equal(new[] { ok, check }, list.ToArray());
+
+        ok.YWindows = null;   // a wrapper that built no child list, as CreateWindow allows for
+        Assert.Equal(3, Globals.RootWindow.TotalCount);
     }
 
     [Fact]

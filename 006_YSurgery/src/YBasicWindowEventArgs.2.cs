@@ -457,12 +457,12 @@ namespace YSurgery
 		{
 			if (Globals.CanRecord)
 			{
-				// The removal event is raised only when the last operation is removed and its type
-				// allows replacement.
+				// The removal event is raised only when the last operation is removed, its type
+				// allows replacement and someone listens.
 				bool flag = item == Globals.Operations.LastOperation;
 				int num = m_ArrayList.IndexOf(item);
 				m_ArrayList.RemoveAt(num);
-				if (flag && !((YOperation)item).OpType.PreventOpReplace)
+				if (flag && !((YOperation)item).OpType.PreventOpReplace && OperationRemoved != null)
 				{
 					OperationRemoved(this, new RemoveEventArgs(item.Depth));
 				}

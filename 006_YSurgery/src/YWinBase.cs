@@ -239,9 +239,8 @@ namespace YSurgery {
 			get {
 				int total = 0;
 				foreach (YWinBase win in this) {
-					// Recursive: each child's own list is counted, so every child must have a
-					// non-null YWindows.
-					total += win.YWindows.TotalCount;
+					// Recursive: each child's own list is counted; a child with no list adds none.
+					if (win.YWindows != null) total += win.YWindows.TotalCount;
 				}
 				total += Count;
 				return total;

@@ -423,7 +423,7 @@ namespace YSurgery.YWindows
 
         /// <summary>
         /// Returns true when the op should be recorded as an image. Text containing no letters
-        /// always uses the image. Forced settings are then applied against whether an icon exists.
+        /// always uses the image. Forced text then gives the text; forced image depends on the icon.
         /// </summary>
         private bool RecordIconOrText(string toolText, Image iconImage, bool bShowText)
         {
@@ -440,8 +440,8 @@ namespace YSurgery.YWindows
             switch (useForced)
             {
                 case enumImageTextRecord.Text:
-                    // Even with text forced, a button that has an icon is still recorded by image.
-                    return hasIcon;
+                    // With text forced, even a button that has an icon is recorded by its text.
+                    return false;
                 case enumImageTextRecord.Image:
                     // With the icon forced, a button that shows its own text falls back to text
                     // when it has no icon.
