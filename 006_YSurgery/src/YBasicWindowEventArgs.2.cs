@@ -279,9 +279,10 @@ namespace YSurgery
 					{
 						yOperationCollection = yOperationCollection.Parent;
 						// Reaching the root (depth -1) or running past it without a match is
-						// reported as a failure.
-						bool isValid = yOperationCollection == null || yOperationCollection.Depth >= 0;
+						// reported as a failure, and the clone then gets no parent clone.
+						bool isValid = yOperationCollection != null && yOperationCollection.Depth >= 0;
                         Utilities.AssertCondition(isValid, "Preserve win - " + win.ID.Handle + "\n typename - " + win.TypeName + ", FAILED!");
+						if (!isValid) return win.TransformSelf(null, parentClone);
 						
 					}
 					if (yOperationCollection.WinClone.ID == parent.ID)

@@ -77,6 +77,7 @@ namespace YSurgery
 
             brush.Dispose();
             pen.Dispose();
+            grFromImage.Dispose();
 
             return cloneMain;
         }

@@ -156,8 +156,9 @@ namespace YSurgery.YWindows
 
 
         /// <summary>
-        /// Builds the tab-select operation. It records the text when it can be used, and otherwise
-        /// records the cropped tab image with the image variant of the op type.
+        /// Builds the tab-select operation. It records the text when it can be used (the cropped
+        /// tab image is then disposed), and otherwise records that image with the image variant of
+        /// the op type.
         /// </summary>
         private void TabCtrl_TabSelChanged_2(Bitmap realTap)
         {
@@ -176,6 +177,7 @@ namespace YSurgery.YWindows
                 {
                     textOrImage = text;
                     opType = new Tab_Select();
+                    realTap.Dispose();
                 }
                 else
                 {
@@ -303,8 +305,8 @@ namespace YSurgery.YWindows
 
         
         /// <summary>
-        /// Runs before the next operation is added. It unsubscribes itself after the first foreign
-        /// window, so it acts once per highlight.
+        /// Runs before the next operation is added. It unsubscribes itself and stops the highlight
+        /// after the first foreign window, so it acts once per highlight.
         /// </summary>
         private void YOp_IsAdding(object sender, BeforeOpAddEventArgs e0)
         {
@@ -314,6 +316,7 @@ namespace YSurgery.YWindows
                 return;
 
             YOperationCollection.BeforeOperationAdd -= this.YOp_IsAdding;
+            StopHighlight();
 
             var lastOp = Globals.Operations.LastOperation;
             if (!IsHighlighting())
@@ -396,7 +399,7 @@ namespace YSurgery.YWindows
             YWinBase.YDesktop.DontGetSystemParams = false;
 
 
-            // Subscribes only on the first highlight. Repeated calls would otherwise attach the
+            // Subscribes only when no highlight is active. Repeated calls would otherwise attach the
             // handlers several times.
             if (!this.m_IsHighlighting)
             {
@@ -617,7 +620,7 @@ namespace YSurgery.YWindows
     /// </summary>
     public class YTreeView : YSpecializedWindow
     {
-        private const uint TVS_CHECKBOXES = 0x100;
+        private const uint TVS_SINGLEEXPAND = 0x400;
 
         #region Non-Serialized Data
         /// <summary>
@@ -645,8 +648,9 @@ namespace YSurgery.YWindows
 
         protected override bool p_IsTextShown => false;
 
+        /// <summary>TVS_SINGLEEXPAND: selecting an item expands it and collapses the one selected before.</summary>
         public Boolean HasSingleSelectStyle
-            => Style.HasNormalStyle(TVS_CHECKBOXES);
+            => Style.HasNormalStyle(TVS_SINGLEEXPAND);
 
         #endregion
 
