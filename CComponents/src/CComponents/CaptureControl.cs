@@ -37,7 +37,7 @@ namespace CComponents
 
 			System.Windows.Forms.Cursor.Position = e;
 			
-			kd();
+			MarkWindowUnderCursor();
 			
 			// The flag is reset so that WM_ACTIVATE can tell a click made during this capture.
 			mouseWasPressed = false;

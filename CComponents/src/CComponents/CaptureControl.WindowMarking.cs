@@ -8,7 +8,7 @@ namespace CComponents
 		/// Marks the window under the cursor: a window of another process becomes the captured
 		/// window and is shown inverted until EndCapture repaints it.
 		/// </summary>
-		private unsafe void kd()
+		private unsafe void MarkWindowUnderCursor()
 		{
 			System.Drawing.Point cursor = System.Windows.Forms.Cursor.Position;
 			ScreenPoint point = new ScreenPoint { X = cursor.X, Y = cursor.Y };
