@@ -50,10 +50,10 @@ namespace CComponents
                     {
                         base.Bounds = savedBounds;
                     }
-                    // Message 1 removes the bar, giving its reserved screen area back to the
+                    // ABM_REMOVE removes the bar, giving its reserved screen area back to the
                     // shell; it is pumped before the window state changes so other windows can
                     // reflow first.
-                    NativeMethods.SHAppBarMessage(1u, appBarData);
+                    NativeMethods.SHAppBarMessage(ABM_REMOVE, appBarData);
                     Application.DoEvents();
                     base.WindowState = savedWindowState;
                     base.BringToFront();
@@ -157,10 +157,10 @@ namespace CComponents
                     // queried, the bottom is set to top plus the form height, and the adjusted
                     // rectangle is set back before the form is moved onto it.
                     case 1:
-                        NativeMethods.SHAppBarMessage(2u, appBarData);
-                        *(int*)((nint)appBarData + 12) = 1;
+                        NativeMethods.SHAppBarMessage(ABM_QUERYPOS, appBarData);
+                        *(int*)((nint)appBarData + 12) = ABE_TOP;
                         *(int*)((nint)appBarData + 28) = *(int*)((nint)appBarData + 20) + base.Height;
-                        NativeMethods.SHAppBarMessage(3u, appBarData);
+                        NativeMethods.SHAppBarMessage(ABM_SETPOS, appBarData);
                         base.Bounds = ToRectangle(*(ScreenRect*)((nint)appBarData + 16));
                         break;
                 }
@@ -182,8 +182,8 @@ namespace CComponents
                     // 562 is WM_EXITSIZEMOVE; the rectangle is queried and set again so the
                     // reservation follows the new size.
                     case 562:
-                        NativeMethods.SHAppBarMessage(2u, appBarData);
-                        NativeMethods.SHAppBarMessage(3u, appBarData);
+                        NativeMethods.SHAppBarMessage(ABM_QUERYPOS, appBarData);
+                        NativeMethods.SHAppBarMessage(ABM_SETPOS, appBarData);
                         m.Result = new IntPtr(1);
                         break;
                     // 70 is WM_WINDOWPOSCHANGING; the proposed position is overwritten with the
