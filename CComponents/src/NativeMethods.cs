@@ -18,7 +18,7 @@ internal unsafe partial class NativeMethods
 
     [DllImport("msvcrt.dll", EntryPoint = "free", CallingConvention = CallingConvention.Cdecl, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void delete(void* p0);
+    public static extern void FreeMemory(void* p0);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
@@ -198,7 +198,7 @@ internal unsafe partial class NativeMethods
 
     public static unsafe void ReleaseBlock(void* block)
     {
-        delete(block);
+        FreeMemory(block);
     }
 
     public static unsafe void* AllocateBlock(uint size)

@@ -134,7 +134,7 @@ namespace CComponents
             {
                 // The bar data is released with the matching C runtime free and nulled, so a
                 // second Dispose does not free it twice.
-                NativeMethods.delete(appBarData);
+                NativeMethods.FreeMemory(appBarData);
                 appBarData = null;
             }
         }
