@@ -203,8 +203,7 @@ internal unsafe partial class NativeMethods
 
     public static unsafe void* AllocateBlock(uint size)
     {
-        void* block = AllocateMemory(size);
-        return block;
+        return AllocateMemory(size);
     }
 
     public static unsafe void* SwapPointer(void* *target, void* value)
@@ -217,8 +216,7 @@ internal unsafe partial class NativeMethods
 
     public static uint GetDefaultFlag()
     {
-        int flag = 3;
-        return (uint)flag;
+        return 3;
     }
 
     public static void ThrowOnHResult(int hresult)
@@ -232,7 +230,7 @@ internal unsafe partial class NativeMethods
         }
         else
         {
-            AfxThrowOleException((int)hresult);
+            AfxThrowOleException(hresult);
         }
     }
 
@@ -289,8 +287,7 @@ internal unsafe partial class NativeMethods
     public static unsafe bool IsHandleNull(ATL.BoolHolder* target)
     {
         // Only the first four bytes are tested, matching the field written by the copy above.
-        byte isNull = (*(int*)target == 0) ? (byte)1 : (byte)0;
-        return isNull != 0;
+        return *(int*)target == 0;
     }
 
     public static unsafe ATL.VariantHolder* AssignVariant(ATL.VariantHolder* target, ATL.VariantHolder* varSrc)
@@ -302,8 +299,7 @@ internal unsafe partial class NativeMethods
 
     public static unsafe int CopyVariant(ATL.VariantHolder* target, ComVariant* source)
     {
-        int hresult = VariantCopy((ComVariant*)target, source);
-        return hresult;
+        return VariantCopy((ComVariant*)target, source);
     }
 
     public static unsafe void SetVariantResult(ATL.VariantHolder* target, ComVariant* source)
