@@ -234,9 +234,9 @@ internal unsafe partial class NativeMethods
         }
     }
 
-    public static unsafe ATL.LongPair* CopyPair(ATL.LongPair* target, ATL.LongPair* span)
+    public static unsafe ATL.LongPair* CopyPair(ATL.LongPair* target, ATL.LongPair* source)
     {
-        *(long*)target = *(long*)span;
+        *(long*)target = *(long*)source;
         return target;
     }
 
@@ -314,9 +314,9 @@ internal unsafe partial class NativeMethods
         }
     }
 
-    public static unsafe FlagObject* AssignFlag(FlagObject* target, FlagObject* cp)
+    public static unsafe FlagObject* AssignFlag(FlagObject* target, FlagObject* source)
     {
-        CopyFlag((FlagObjectData*)target, (FlagObjectData*)cp);
+        CopyFlag((FlagObjectData*)target, (FlagObjectData*)source);
         return target;
     }
 
@@ -326,9 +326,9 @@ internal unsafe partial class NativeMethods
         return target;
     }
 
-    public static unsafe FlagObjectData* CopyFlag(FlagObjectData* target, FlagObjectData* cp)
+    public static unsafe FlagObjectData* CopyFlag(FlagObjectData* target, FlagObjectData* source)
     {
-        *(int*)target = *(int*)cp;
+        *(int*)target = *(int*)source;
         AddFlagReference(target);
         return target;
     }
