@@ -107,9 +107,9 @@ namespace CComponents
 
 			// A window that was recorded gets repainted when the capture ends, and the stored
 			// handle is then cleared.
-			if( (IntPtr) capturedWindow != new IntPtr(0))
+			if( capturedWindow != new IntPtr(0))
 			{
-				RefreshWindow((WindowHandle*)((IntPtr)capturedWindow).ToPointer());
+				RefreshWindow((WindowHandle*)capturedWindow.ToPointer());
 			}
 
 			capturedWindow = new IntPtr(0);
