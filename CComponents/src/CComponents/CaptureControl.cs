@@ -31,11 +31,11 @@ namespace CComponents
 		/// Captures the mouse and moves the cursor to the given point, so every mouse message comes
 		/// here until EndCapture.
 		/// </summary>
-		public unsafe void BeginCapture(Point e)
+		public unsafe void BeginCapture(Point position)
 		{
 			NativeMethods.SetCapture((WindowHandle*)Handle.ToPointer());
 
-			System.Windows.Forms.Cursor.Position = e;
+			System.Windows.Forms.Cursor.Position = position;
 			
 			MarkWindowUnderCursor();
 			
@@ -121,24 +121,24 @@ namespace CComponents
 		}
 		
 		
-		protected unsafe void RefreshWindow(WindowHandle* e)
+		protected unsafe void RefreshWindow(WindowHandle* window)
 		{
-			if( e == null) return;
+			if( window == null) return;
 
 			// The window is invalidated, updated, then fully redrawn including its frame and all
 			// child windows.
-			NativeMethods.InvalidateRect( e, null, 1);
+			NativeMethods.InvalidateRect( window, null, 1);
 
-			NativeMethods.UpdateWindow( e);
+			NativeMethods.UpdateWindow( window);
 
-			NativeMethods.RedrawWindow(e, null, null, RDW_INVALIDATE | RDW_ALLCHILDREN | RDW_UPDATENOW | RDW_FRAME);
+			NativeMethods.RedrawWindow(window, null, null, RDW_INVALIDATE | RDW_ALLCHILDREN | RDW_UPDATENOW | RDW_FRAME);
 		}
 
 		[method: MethodImpl(MethodImplOptions.Synchronized)]
-		protected void raise_CaptureSet(object i1, CaptureEventArgs i2)
+		protected void raise_CaptureSet(object sender, CaptureEventArgs e)
 		{
 			if( captureSet != null)
-			captureSet(i1, i2);
+			captureSet(sender, e);
 		}
 		#endregion
 

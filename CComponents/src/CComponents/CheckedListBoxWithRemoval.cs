@@ -204,10 +204,10 @@ namespace CComponents
 		
 		
 		[method: MethodImpl(MethodImplOptions.Synchronized)]
-		protected void raise_ItemRemoved(object i1, ItemRemovedEventArgs i2)
+		protected void raise_ItemRemoved(object sender, ItemRemovedEventArgs e)
 		{
 			if( itemRemoved != null)
-			itemRemoved(i1, i2);
+			itemRemoved(sender, e);
 		}
 		#endregion
 	}

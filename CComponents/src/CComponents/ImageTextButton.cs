@@ -129,7 +129,7 @@ namespace CComponents
 		#endregion
 
 		#region helpers
-		private void DrawButtonImage(Graphics e)
+		private void DrawButtonImage(Graphics g)
 		{
 			int top;
 			int left;
@@ -146,7 +146,7 @@ namespace CComponents
 				
 				if (base.Enabled || YGlobalDefinitions.WindowHelper.IsReady())
 				{
-					e.DrawImage(ImageOnButton, left, top);
+					g.DrawImage(ImageOnButton, left, top);
 				}
 				else
 				{
@@ -156,12 +156,12 @@ namespace CComponents
 					destination = new Rectangle(left, top, ImageOnButton.Width, ImageOnButton.Height);
 					
 					// A disabled button draws its image through disabledImageAttributes.
-					e.DrawImage(ImageOnButton, destination, 0, 0, ImageOnButton.Width, ImageOnButton.Height, GraphicsUnit.Pixel, disabledImageAttributes);
+					g.DrawImage(ImageOnButton, destination, 0, 0, ImageOnButton.Width, ImageOnButton.Height, GraphicsUnit.Pixel, disabledImageAttributes);
 				}
 			}
 		}
 
-		private void DrawBottomText(Graphics e)
+		private void DrawBottomText(Graphics g)
 		{
 			float top, left;
 			SizeF textSize, measured;
@@ -171,10 +171,10 @@ namespace CComponents
 
 			bottomMargin = 3;
 			lineHeight = this.Font.Height;
-			oldHint = e.TextRenderingHint;
+			oldHint = g.TextRenderingHint;
 
-			e.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-			e.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
+			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+			g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
 
 			top = this.Height - bottomMargin;
 
@@ -183,7 +183,7 @@ namespace CComponents
 
 			origin = new PointF(leftMargin, top);
 			
-			measured = e.MeasureString(BottomText, this.Font, origin, textFormat);
+			measured = g.MeasureString(BottomText, this.Font, origin, textFormat);
 			textSize = measured;
 
 			// The text is centered horizontally. For a 100 px wide button and a 40 px caption,
@@ -195,9 +195,9 @@ namespace CComponents
 			RectangleF textArea;
 			textArea = new RectangleF();
 			textArea = new RectangleF(left, top, this.Width - 2 * left, lineHeight);
-			e.DrawString(BottomText, this.Font, Brushes.Black, textArea, textFormat);
+			g.DrawString(BottomText, this.Font, Brushes.Black, textArea, textFormat);
 
-			e.TextRenderingHint = oldHint;
+			g.TextRenderingHint = oldHint;
 		}
 
 		#endregion

@@ -166,11 +166,11 @@ namespace CComponents
 		}
 
 		
-		protected unsafe void ForwardMessageToParent(ref System.Windows.Forms.Message e)
+		protected unsafe void ForwardMessageToParent(ref System.Windows.Forms.Message m)
 		{
 			// The message is sent with SendMessage, so the parent handles it before this call
 			// returns.
-			NativeMethods.SendMessageW((WindowHandle*)Parent.Handle.ToPointer(), (uint)e.Msg, (uint)e.WParam.ToInt64(), (int)e.LParam.ToInt64());
+			NativeMethods.SendMessageW((WindowHandle*)Parent.Handle.ToPointer(), (uint)m.Msg, (uint)m.WParam.ToInt64(), (int)m.LParam.ToInt64());
 		}
 
 		
