@@ -114,8 +114,7 @@ namespace CComponents
 		/// </summary>
 		public unsafe int GetItemHeight(int index)
 		{
-			int height = NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), LB_GETITEMHEIGHT, (uint)index, 0);
-			return height;
+			return NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), LB_GETITEMHEIGHT, (uint)index, 0);
 		}
 		#endregion
 
@@ -136,8 +135,7 @@ namespace CComponents
 
 				parameters.Style = parameters.Style & ~LBS_OWNERDRAWFIXED;
 
-				System.Windows.Forms.CreateParams result = parameters;
-				return result;
+				return parameters;
 			}
 		}
 		#endregion

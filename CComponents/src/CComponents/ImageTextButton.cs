@@ -99,8 +99,7 @@ namespace CComponents
 		{
 			get
 			{
-				Image image = imageOnButton;
-				return image;
+				return imageOnButton;
 			}
 			set
 			{
@@ -118,8 +117,7 @@ namespace CComponents
 		{
 			get
 			{
-				string text = bottomText;
-				return text;
+				return bottomText;
 			}
 			set
 			{

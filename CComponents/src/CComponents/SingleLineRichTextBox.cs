@@ -57,9 +57,7 @@ namespace CComponents
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				bool bold = true;
-
-				if(value == bold)
+				if(value)
 				{
 					SelectionFont = YGlobalDefinitions.AppConstants.UiDefaults.CaptionFont;
 				}
@@ -74,10 +72,7 @@ namespace CComponents
 		{
 			get
 			{
-				int lines = NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), EM_GETLINECOUNT,	0, 0);
-				
-				 
-				return lines;
+				return NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), EM_GETLINECOUNT,	0, 0);
 			}
 			
 		}

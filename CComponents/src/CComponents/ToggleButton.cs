@@ -26,10 +26,7 @@ namespace CComponents
 			get
 			{
 				// Only BST_CHECKED counts as pushed; any other state reads as false.
-				bool pushed = NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), BM_GETCHECK, 0, 0) == BST_CHECKED;
-				
-				
-				return pushed;
+				return NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), BM_GETCHECK, 0, 0) == BST_CHECKED;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -65,8 +62,7 @@ namespace CComponents
 				// button, so each click latches or releases it.
 				parameters.Style = parameters.Style | BS_AUTOCHECKBOX | BS_PUSHLIKE;
 				
-				System.Windows.Forms.CreateParams result = parameters;
-				return result;
+				return parameters;
 			}
 		}
 		#endregion
