@@ -46,8 +46,6 @@ namespace CComponents
 		
 		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{
-			Rectangle area;
-
 			if(isCapturing)
 			{
 				switch(m.Msg)
@@ -58,16 +56,14 @@ namespace CComponents
 						// ended with an empty rectangle.
 						if(!mouseWasPressed && (ushort)((long)m.WParam & 0xffff) == 0)
 						{
-							area = new Rectangle();
-							EndCapture( area);
+							EndCapture( new Rectangle());
 						}
 						break;
 					}
 					// WM_CANCELMODE always ends the capture and reports an empty rectangle.
 					case WM_CANCELMODE:
 					{
-						area = new Rectangle();
-						EndCapture( area);
+						EndCapture( new Rectangle());
 						break;
 					}
 				}

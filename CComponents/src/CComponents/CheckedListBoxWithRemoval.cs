@@ -36,10 +36,7 @@ namespace CComponents
 		#region Public instance methods and operators
 		public unsafe void SetItemHeight(int index , int height)
 		{
-			Rectangle invalidArea;
 			Rectangle current;
-			Rectangle bottomArea;
-			Rectangle itemRect;
 			Rectangle previous;
 
 			if (index >= 0)
@@ -51,25 +48,17 @@ namespace CComponents
 					height = 255;
 				}
 
-				previous = new Rectangle();
-				invalidArea = new Rectangle();
-
 				int old = GetItemHeight( index );
 
 				if( height != old )
 				{
 					NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), LB_SETITEMHEIGHT,	(uint)index , height);
 
-					itemRect = GetItemRectangle(index);
-					previous = itemRect;
+					previous = GetItemRectangle(index);
 
 					// Everything from the resized row's top down to the control's bottom is
 					// repainted, because a height change moves every row below it.
-					bottomArea = Rectangle.FromLTRB(0, previous.Y, Width, Height);
-
-					invalidArea = bottomArea;
-
-					Invalidate(invalidArea);
+					Invalidate(Rectangle.FromLTRB(0, previous.Y, Width, Height));
 
 					// Only growth needs scrolling; a taller row may now extend past the visible
 					// bottom.
@@ -85,11 +74,9 @@ namespace CComponents
 							// of the list or when the row is taller than the control.
 							while(Height < previous.Bottom)
 							{
-								current = new Rectangle();
 								NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), WM_VSCROLL, SB_LINEDOWN, 0);
 
-								itemRect = GetItemRectangle(index);
-								current = itemRect;
+								current = GetItemRectangle(index);
 
 								if(current.Equals(previous))
 								{
@@ -124,9 +111,7 @@ namespace CComponents
 		{
 			get
 			{
-				System.Windows.Forms.CreateParams parameters = null;
-
-				parameters = base.CreateParams;
+				System.Windows.Forms.CreateParams parameters = base.CreateParams;
 				// Variable owner draw is required so that LB_SETITEMHEIGHT can apply to a single
 				// row. The fixed style bit is cleared so that both bits are never set together.
 				DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;

@@ -150,7 +150,6 @@ namespace CComponents
 				{
 					Rectangle destination;
 					
-					destination = new Rectangle();
 					destination = new Rectangle(left, top, ImageOnButton.Width, ImageOnButton.Height);
 					
 					// A disabled button draws its image through disabledImageAttributes.
@@ -162,7 +161,7 @@ namespace CComponents
 		private void DrawBottomText(Graphics g)
 		{
 			float top, left;
-			SizeF textSize, measured;
+			SizeF textSize;
 			System.Drawing.Text.TextRenderingHint oldHint;
 			int lineHeight, bottomMargin;
 			int leftMargin = 5;
@@ -177,12 +176,9 @@ namespace CComponents
 			top = this.Height - bottomMargin;
 
 			PointF origin;
-			origin = new PointF();
-
 			origin = new PointF(leftMargin, top);
 			
-			measured = g.MeasureString(BottomText, this.Font, origin, textFormat);
-			textSize = measured;
+			textSize = g.MeasureString(BottomText, this.Font, origin, textFormat);
 
 			// The text is centered horizontally. For a 100 px wide button and a 40 px caption,
 			// left is 30 and the drawing box is 100 - 60 = 40 px wide.
@@ -191,7 +187,6 @@ namespace CComponents
 			top = top - textSize.Height;
 
 			RectangleF textArea;
-			textArea = new RectangleF();
 			textArea = new RectangleF(left, top, this.Width - 2 * left, lineHeight);
 			g.DrawString(BottomText, this.Font, Brushes.Black, textArea, textFormat);
 

@@ -54,9 +54,7 @@ namespace CComponents
 		{
 			get
 			{
-				System.Windows.Forms.CreateParams parameters = null;
-				
-				parameters = base.CreateParams;
+				System.Windows.Forms.CreateParams parameters = base.CreateParams;
 				
 				// BS_AUTOCHECKBOX together with BS_PUSHLIKE makes a checkbox that looks like a
 				// button, so each click latches or releases it.
