@@ -80,7 +80,7 @@ namespace CComponents
 
 		
 		#region Methods
-		public unsafe void ApplyEditOptions()
+		public unsafe void ShowVerticalScrollBar()
 		{
 			NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), 0x460, 1, 1);
 		}
