@@ -28,7 +28,7 @@ namespace CComponents
 		#region Instance Fields
 		private ItemRemovedEventHandler itemRemoved;
 		
-		protected bool isReordering = false;
+		protected bool isScrollingIntoView = false;
 		protected bool isRemovalSuppressed = false;
 		#endregion
 
@@ -64,7 +64,7 @@ namespace CComponents
 					// bottom.
 					if(old < height)
 					{
-						isReordering = true;
+						isScrollingIntoView = true;
 						try
 						{
 							NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), WM_VSCROLL, SB_ENDSCROLL, 0);
@@ -88,7 +88,7 @@ namespace CComponents
 						}
 						finally
 						{
-							isReordering = false;
+							isScrollingIntoView = false;
 						}
 					}
 				}
