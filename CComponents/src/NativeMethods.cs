@@ -18,7 +18,7 @@ internal unsafe partial class NativeMethods
 
     [DllImport("msvcrt.dll", EntryPoint = "free", CallingConvention = CallingConvention.Cdecl, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void delete(void* p0);
+    public static extern void FreeMemory(void* p0);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
@@ -198,13 +198,12 @@ internal unsafe partial class NativeMethods
 
     public static unsafe void ReleaseBlock(void* block)
     {
-        delete(block);
+        FreeMemory(block);
     }
 
     public static unsafe void* AllocateBlock(uint size)
     {
-        void* block = AllocateMemory(size);
-        return block;
+        return AllocateMemory(size);
     }
 
     public static unsafe void* SwapPointer(void* *target, void* value)
@@ -217,8 +216,7 @@ internal unsafe partial class NativeMethods
 
     public static uint GetDefaultFlag()
     {
-        int flag = 3;
-        return (uint)flag;
+        return 3;
     }
 
     public static void ThrowOnHResult(int hresult)
@@ -232,13 +230,13 @@ internal unsafe partial class NativeMethods
         }
         else
         {
-            AfxThrowOleException((int)hresult);
+            AfxThrowOleException(hresult);
         }
     }
 
-    public static unsafe ATL.LongPair* CopyPair(ATL.LongPair* target, ATL.LongPair* span)
+    public static unsafe ATL.LongPair* CopyPair(ATL.LongPair* target, ATL.LongPair* source)
     {
-        *(long*)target = *(long*)span;
+        *(long*)target = *(long*)source;
         return target;
     }
 
@@ -289,8 +287,7 @@ internal unsafe partial class NativeMethods
     public static unsafe bool IsHandleNull(ATL.BoolHolder* target)
     {
         // Only the first four bytes are tested, matching the field written by the copy above.
-        byte isNull = (*(int*)target == 0) ? (byte)1 : (byte)0;
-        return isNull != 0;
+        return *(int*)target == 0;
     }
 
     public static unsafe ATL.VariantHolder* AssignVariant(ATL.VariantHolder* target, ATL.VariantHolder* varSrc)
@@ -302,8 +299,7 @@ internal unsafe partial class NativeMethods
 
     public static unsafe int CopyVariant(ATL.VariantHolder* target, ComVariant* source)
     {
-        int hresult = VariantCopy((ComVariant*)target, source);
-        return hresult;
+        return VariantCopy((ComVariant*)target, source);
     }
 
     public static unsafe void SetVariantResult(ATL.VariantHolder* target, ComVariant* source)
@@ -318,9 +314,9 @@ internal unsafe partial class NativeMethods
         }
     }
 
-    public static unsafe FlagObject* AssignFlag(FlagObject* target, FlagObject* cp)
+    public static unsafe FlagObject* AssignFlag(FlagObject* target, FlagObject* source)
     {
-        CopyFlag((FlagObjectData*)target, (FlagObjectData*)cp);
+        CopyFlag((FlagObjectData*)target, (FlagObjectData*)source);
         return target;
     }
 
@@ -330,9 +326,9 @@ internal unsafe partial class NativeMethods
         return target;
     }
 
-    public static unsafe FlagObjectData* CopyFlag(FlagObjectData* target, FlagObjectData* cp)
+    public static unsafe FlagObjectData* CopyFlag(FlagObjectData* target, FlagObjectData* source)
     {
-        *(int*)target = *(int*)cp;
+        *(int*)target = *(int*)source;
         AddFlagReference(target);
         return target;
     }

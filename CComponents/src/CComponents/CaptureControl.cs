@@ -31,13 +31,13 @@ namespace CComponents
 		/// Captures the mouse and moves the cursor to the given point, so every mouse message comes
 		/// here until EndCapture.
 		/// </summary>
-		public unsafe void BeginCapture(Point e)
+		public unsafe void BeginCapture(Point position)
 		{
 			NativeMethods.SetCapture((WindowHandle*)Handle.ToPointer());
 
-			System.Windows.Forms.Cursor.Position = e;
+			System.Windows.Forms.Cursor.Position = position;
 			
-			kd();
+			MarkWindowUnderCursor();
 			
 			// The flag is reset so that WM_ACTIVATE can tell a click made during this capture.
 			mouseWasPressed = false;
@@ -46,8 +46,6 @@ namespace CComponents
 		
 		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{
-			Rectangle area;
-
 			if(isCapturing)
 			{
 				switch(m.Msg)
@@ -58,16 +56,14 @@ namespace CComponents
 						// ended with an empty rectangle.
 						if(!mouseWasPressed && (ushort)((long)m.WParam & 0xffff) == 0)
 						{
-							area = new Rectangle();
-							EndCapture( area);
+							EndCapture( new Rectangle());
 						}
 						break;
 					}
 					// WM_CANCELMODE always ends the capture and reports an empty rectangle.
 					case WM_CANCELMODE:
 					{
-						area = new Rectangle();
-						EndCapture( area);
+						EndCapture( new Rectangle());
 						break;
 					}
 				}
@@ -107,9 +103,9 @@ namespace CComponents
 
 			// A window that was recorded gets repainted when the capture ends, and the stored
 			// handle is then cleared.
-			if( (IntPtr) capturedWindow != new IntPtr(0))
+			if( capturedWindow != new IntPtr(0))
 			{
-				RefreshWindow((WindowHandle*)((IntPtr)capturedWindow).ToPointer());
+				RefreshWindow((WindowHandle*)capturedWindow.ToPointer());
 			}
 
 			capturedWindow = new IntPtr(0);
@@ -121,24 +117,24 @@ namespace CComponents
 		}
 		
 		
-		protected unsafe void RefreshWindow(WindowHandle* e)
+		protected unsafe void RefreshWindow(WindowHandle* window)
 		{
-			if( e == null) return;
+			if( window == null) return;
 
 			// The window is invalidated, updated, then fully redrawn including its frame and all
 			// child windows.
-			NativeMethods.InvalidateRect( e, null, 1);
+			NativeMethods.InvalidateRect( window, null, 1);
 
-			NativeMethods.UpdateWindow( e);
+			NativeMethods.UpdateWindow( window);
 
-			NativeMethods.RedrawWindow(e, null, null, RDW_INVALIDATE | RDW_ALLCHILDREN | RDW_UPDATENOW | RDW_FRAME);
+			NativeMethods.RedrawWindow(window, null, null, RDW_INVALIDATE | RDW_ALLCHILDREN | RDW_UPDATENOW | RDW_FRAME);
 		}
 
 		[method: MethodImpl(MethodImplOptions.Synchronized)]
-		protected void raise_CaptureSet(object i1, CaptureEventArgs i2)
+		protected void raise_CaptureSet(object sender, CaptureEventArgs e)
 		{
 			if( captureSet != null)
-			captureSet(i1, i2);
+			captureSet(sender, e);
 		}
 		#endregion
 

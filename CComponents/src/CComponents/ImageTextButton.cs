@@ -99,8 +99,7 @@ namespace CComponents
 		{
 			get
 			{
-				Image image = imageOnButton;
-				return image;
+				return imageOnButton;
 			}
 			set
 			{
@@ -118,8 +117,7 @@ namespace CComponents
 		{
 			get
 			{
-				string text = bottomText;
-				return text;
+				return bottomText;
 			}
 			set
 			{
@@ -129,7 +127,7 @@ namespace CComponents
 		#endregion
 
 		#region helpers
-		private void DrawButtonImage(Graphics e)
+		private void DrawButtonImage(Graphics g)
 		{
 			int top;
 			int left;
@@ -146,45 +144,41 @@ namespace CComponents
 				
 				if (base.Enabled || YGlobalDefinitions.WindowHelper.IsReady())
 				{
-					e.DrawImage(ImageOnButton, left, top);
+					g.DrawImage(ImageOnButton, left, top);
 				}
 				else
 				{
 					Rectangle destination;
 					
-					destination = new Rectangle();
 					destination = new Rectangle(left, top, ImageOnButton.Width, ImageOnButton.Height);
 					
 					// A disabled button draws its image through disabledImageAttributes.
-					e.DrawImage(ImageOnButton, destination, 0, 0, ImageOnButton.Width, ImageOnButton.Height, GraphicsUnit.Pixel, disabledImageAttributes);
+					g.DrawImage(ImageOnButton, destination, 0, 0, ImageOnButton.Width, ImageOnButton.Height, GraphicsUnit.Pixel, disabledImageAttributes);
 				}
 			}
 		}
 
-		private void DrawBottomText(Graphics e)
+		private void DrawBottomText(Graphics g)
 		{
 			float top, left;
-			SizeF textSize, measured;
+			SizeF textSize;
 			System.Drawing.Text.TextRenderingHint oldHint;
 			int lineHeight, bottomMargin;
 			int leftMargin = 5;
 
 			bottomMargin = 3;
 			lineHeight = this.Font.Height;
-			oldHint = e.TextRenderingHint;
+			oldHint = g.TextRenderingHint;
 
-			e.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-			e.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
+			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+			g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
 
 			top = this.Height - bottomMargin;
 
 			PointF origin;
-			origin = new PointF();
-
 			origin = new PointF(leftMargin, top);
 			
-			measured = e.MeasureString(BottomText, this.Font, origin, textFormat);
-			textSize = measured;
+			textSize = g.MeasureString(BottomText, this.Font, origin, textFormat);
 
 			// The text is centered horizontally. For a 100 px wide button and a 40 px caption,
 			// left is 30 and the drawing box is 100 - 60 = 40 px wide.
@@ -193,11 +187,10 @@ namespace CComponents
 			top = top - textSize.Height;
 
 			RectangleF textArea;
-			textArea = new RectangleF();
 			textArea = new RectangleF(left, top, this.Width - 2 * left, lineHeight);
-			e.DrawString(BottomText, this.Font, Brushes.Black, textArea, textFormat);
+			g.DrawString(BottomText, this.Font, Brushes.Black, textArea, textFormat);
 
-			e.TextRenderingHint = oldHint;
+			g.TextRenderingHint = oldHint;
 		}
 
 		#endregion

@@ -57,9 +57,7 @@ namespace CComponents
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				bool bold = true;
-
-				if(value == bold)
+				if(value)
 				{
 					SelectionFont = YGlobalDefinitions.AppConstants.UiDefaults.CaptionFont;
 				}
@@ -74,10 +72,7 @@ namespace CComponents
 		{
 			get
 			{
-				int lines = NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), EM_GETLINECOUNT,	0, 0);
-				
-				 
-				return lines;
+				return NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), EM_GETLINECOUNT,	0, 0);
 			}
 			
 		}
@@ -85,7 +80,7 @@ namespace CComponents
 
 		
 		#region Methods
-		public unsafe void ApplyEditOptions()
+		public unsafe void ShowVerticalScrollBar()
 		{
 			NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), 0x460, 1, 1);
 		}
@@ -166,11 +161,11 @@ namespace CComponents
 		}
 
 		
-		protected unsafe void ForwardMessageToParent(ref System.Windows.Forms.Message e)
+		protected unsafe void ForwardMessageToParent(ref System.Windows.Forms.Message m)
 		{
 			// The message is sent with SendMessage, so the parent handles it before this call
 			// returns.
-			NativeMethods.SendMessageW((WindowHandle*)Parent.Handle.ToPointer(), (uint)e.Msg, (uint)e.WParam.ToInt64(), (int)e.LParam.ToInt64());
+			NativeMethods.SendMessageW((WindowHandle*)Parent.Handle.ToPointer(), (uint)m.Msg, (uint)m.WParam.ToInt64(), (int)m.LParam.ToInt64());
 		}
 
 		

@@ -26,10 +26,7 @@ namespace CComponents
 			get
 			{
 				// Only BST_CHECKED counts as pushed; any other state reads as false.
-				bool pushed = NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), BM_GETCHECK, 0, 0) == BST_CHECKED;
-				
-				
-				return pushed;
+				return NativeMethods.SendMessageW((WindowHandle*)Handle.ToPointer(), BM_GETCHECK, 0, 0) == BST_CHECKED;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
@@ -57,16 +54,13 @@ namespace CComponents
 		{
 			get
 			{
-				System.Windows.Forms.CreateParams parameters = null;
-				
-				parameters = base.CreateParams;
+				System.Windows.Forms.CreateParams parameters = base.CreateParams;
 				
 				// BS_AUTOCHECKBOX together with BS_PUSHLIKE makes a checkbox that looks like a
 				// button, so each click latches or releases it.
 				parameters.Style = parameters.Style | BS_AUTOCHECKBOX | BS_PUSHLIKE;
 				
-				System.Windows.Forms.CreateParams result = parameters;
-				return result;
+				return parameters;
 			}
 		}
 		#endregion
