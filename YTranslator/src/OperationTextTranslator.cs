@@ -32,8 +32,8 @@ namespace YTranslator {
 		/// <param name="oper"></param>
 		public void OnOperationAdded(object sender, OperationEventArgs oper) {
 			// The operation level doubles as the index into the history list.
-			int OpLevel = ((YSurgery.YOperationBase) oper.Operation).Depth;
-			StringData StringData = this.GetText(oper.Operation, (object[]) oper.Args);
+			int OpLevel = oper.Operation.Depth;
+			StringData StringData = this.GetText(oper.Operation, oper.Args);
 
 			TextAddEventHandler eventvar;
 			// A pre operation replaces the current text with TextUpdated; any other operation may
@@ -69,7 +69,7 @@ namespace YTranslator {
 			int privateLevel = this.History.GetFormattedLevel(Level);
 
 			// add the deleted text
-			this.TextRemoved(this, new TextAddedEventArgs(this.History.GetFormattedLevel(Level), new YGlobalDefinitions.StringData((string) null, null), null));
+			this.TextRemoved(this, new TextAddedEventArgs(this.History.GetFormattedLevel(Level), new YGlobalDefinitions.StringData(null, null), null));
 			this.History.RemoveFrom(Level);
 			// fix level counts
 			this.History.ClearSingleLevels(privateLevel);
