@@ -215,9 +215,9 @@ namespace YTranslator {
 			StringData ret;
 			// If the phrase needs a text that is empty after trimming, the whole location phrase
 			// is dropped.
-			if (text.IndexOf('%' + "text") != -1 && MyText == "" ||
-				(text.IndexOf('%' + "pre") != -1 && BeforeText == "" ||
-				(text.IndexOf('%' + "post") != -1 && AfterText == ""))) {
+			if (text.IndexOf(StringData.EscapeChar + "text") != -1 && MyText == "" ||
+				(text.IndexOf(StringData.EscapeChar + "pre") != -1 && BeforeText == "" ||
+				(text.IndexOf(StringData.EscapeChar + "post") != -1 && AfterText == ""))) {
 				ret = default(StringData);
 			} else {
 				ContextPlaceholderFormatter y2 = new ContextPlaceholderFormatter();

@@ -41,7 +41,7 @@ namespace YTranslator.YTextTranslator {
 			// Each named placeholder becomes a single '%' marker; for example "In the %pre field
 			// (followed by %post)" becomes "In the % field (followed by %)" with the list
 			// [BeforeText, AfterText].
-			return '%'.ToString();
+			return StringData.EscapeChar.ToString();
 		}
 	}
 }

@@ -36,7 +36,7 @@ namespace YTranslator.YTextTranslator {
 			if (this.arguments[argNumber] == null) { this.ParagraphList.Add(""); } else this.ParagraphList.Add(this.arguments[argNumber]);
 			// The number is dropped and the value goes to the list: "select %1 and check-mark %2"
 			// becomes "select % and check-mark %".
-			return '%'.ToString();
+			return StringData.EscapeChar.ToString();
 		}
 	}
 }
