@@ -9,34 +9,34 @@ namespace YTranslator.YTextTranslator {
 	/// </summary>
 	public class ContextPlaceholderFormatter {
 		/// the ArrayList passed as arguments to the Replace's MatchEvaluator delegate.
-		private ArrayList ParagraphList;
+		private ArrayList ArgumentList;
 		private string LastText;
 		private string BeforeText;
 		private string AfterText;
 
 		public StringData Format(string MyText, string LastText, string BeforeText, string AfterText) {
 			this.LastText = LastText; this.BeforeText = BeforeText; this.AfterText = AfterText;
-			this.ParagraphList = new ArrayList();
+			this.ArgumentList = new ArrayList();
 			RegexOptions ro = RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace;
 			// With IgnorePatternWhitespace the tab, the trailing space and the (?#...) note are
 			// ignored, so the pattern is '%' optionally followed by text, pre or post.
 			string pattern = "\\%(?:text|pre|post)?\t(?# '%' followed by 1 of the args or none..) ";
-			string MyResultText = Regex.Replace(MyText, pattern, new MatchEvaluator(this.Paragraph), ro);
+			string MyResultText = Regex.Replace(MyText, pattern, new MatchEvaluator(this.ReplacePlaceholder), ro);
 			// The list holds one entry for each named placeholder, in the order they appear in the
 			// phrase.
-			string[] convertArray = (string[]) this.ParagraphList.ToArray(typeof(string));
+			string[] convertArray = (string[]) this.ArgumentList.ToArray(typeof(string));
 			StringData ret = new StringData(MyResultText, convertArray);
 			Utilities.TruncateLongStrings(ret);
 			return ret;
 		}
-		private string Paragraph(Match match) {
+		private string ReplacePlaceholder(Match match) {
 			// A bare '%' with no name collapses to an empty string and adds nothing to the list,
 			// which keeps the list in step with the remaining markers.
 			if (match.Value.Length <= 1) return String.Empty;
 			switch (match.Value.Substring(1)) {
-				case "text": this.ParagraphList.Add(this.LastText); break;
-				case "pre": this.ParagraphList.Add(this.BeforeText); break;
-				case "post": this.ParagraphList.Add(this.AfterText); break;
+				case "text": this.ArgumentList.Add(this.LastText); break;
+				case "pre": this.ArgumentList.Add(this.BeforeText); break;
+				case "post": this.ArgumentList.Add(this.AfterText); break;
 			}
 			// Each named placeholder becomes a single '%' marker; for example "In the %pre field
 			// (followed by %post)" becomes "In the % field (followed by %)" with the list
