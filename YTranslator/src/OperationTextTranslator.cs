@@ -180,11 +180,10 @@ namespace YTranslator {
 			int MyLevelCount;
 			if (this.History.LastIndex < Level) {
 				MyLevelCount = (FirstOperation) ? 1 : 0;
-				StringData MyText = ParagraphText;
 				// A new deepest entry takes the formatted level of the current last entry rather
 				// than its own queue level.
 				Level = this.History.GetFormattedLevel(this.History.LastIndex);
-				this.History.Push(new TextEntry(MyText, Level, MyLevelCount));
+				this.History.Push(new TextEntry(ParagraphText, Level, MyLevelCount));
 			} else {
 				int FormattedLevel = this.History.GetFormattedLevel(Level);
 				MyLevelCount = this.History.GetLevelCount(Level);

@@ -27,10 +27,9 @@ namespace YTranslator.YTextTranslator {
 		}
 		private string ReplacePlaceholder(Match match) {
 			if (match.Value.Length <= 1) return String.Empty;
-			string match2 = match.Value.Substring(1);
 			// Placeholders are 1-based: "%2" reads arguments[1]. A number beyond the array length
 			// throws.
-			int argNumber = Convert.ToInt32(match2) - 1;
+			int argNumber = Convert.ToInt32(match.Value.Substring(1)) - 1;
 			// A null argument is stored as an empty string so the list always has one entry per
 			// marker.
 			if (this.arguments[argNumber] == null) { this.ArgumentList.Add(""); } else this.ArgumentList.Add(this.arguments[argNumber]);
