@@ -93,8 +93,8 @@ namespace YTranslator {
 		/// <param name="forward">true to go forwards, false to go backwards.</param>
 		/// <returns>true if there was a text to send.</returns>
 		private bool FormatLevelsBelowAndEditNow(int Level, bool forward) {
-			ArrayList ClearList = null;
-			Stack EmptyStack = null;
+			ArrayList ForwardList = null;
+			Stack BackwardStack = null;
 			ICollection DestStack;
 			StringData MyText;
 			// Groups the contiguous entries that share the formatted level of the start entry.
@@ -102,24 +102,24 @@ namespace YTranslator {
 			int i = Level;
 			// both go until we leave the list or until we reach a different level
 			if (forward) {
-				ClearList = new ArrayList(); DestStack = ClearList;
+				ForwardList = new ArrayList(); DestStack = ForwardList;
 			} else {
-				EmptyStack = new Stack(); DestStack = EmptyStack;
+				BackwardStack = new Stack(); DestStack = BackwardStack;
 			}
 			// Going backwards pushes onto a stack, so copying it out restores the original
 			// top-to-bottom order.
 			while (i >= 0 && i <= this.History.LastIndex && this.History.GetFormattedLevel(i) == TopLevel) {
 				StringData text = this.History.GetText(i);
 				if (forward) {
-					ClearList.Add(text);
+					ForwardList.Add(text);
 					i++;
-				} else {EmptyStack.Push(text); i--;}
+				} else {BackwardStack.Push(text); i--;}
 			}
 
 			// copy the collected texts into an array that can be joined.
-			StringData[] Var = new StringData[DestStack.Count];
-			DestStack.CopyTo(Var, 0);
-			MyText = this.GetSpaceCheckedText(Var); // combineAndPurgeSpaces: (strings) => completestring
+			StringData[] CollectedTexts = new StringData[DestStack.Count];
+			DestStack.CopyTo(CollectedTexts, 0);
+			MyText = this.GetSpaceCheckedText(CollectedTexts); // combineAndPurgeSpaces: (strings) => completestring
 			// Nothing is sent when all the collected texts are blank.
 			if (MyText.Text != "") {
 				if (!forward) {
