@@ -33,7 +33,7 @@ namespace YTranslator {
 		public void OnOperationAdded(object sender, OperationEventArgs oper) {
 			// The operation level doubles as the index into the history list.
 			int OpLevel = oper.Operation.Depth;
-			StringData StringData = this.GetText(oper.Operation, oper.Args);
+			StringData OpText = this.GetText(oper.Operation, oper.Args);
 
 			TextAddEventHandler eventvar;
 			// A pre operation replaces the current text with TextUpdated; any other operation may
@@ -42,11 +42,11 @@ namespace YTranslator {
 				eventvar = this.TextUpdated;
 			}
 			// we add it to the queue,
-			this.AddTextToQueue(OpLevel, StringData, (oper.ReplaceLastOperation == false));
+			this.AddTextToQueue(OpLevel, OpText, (oper.ReplaceLastOperation == false));
 			// remember the operation being handled
 			this.History.CurrentOperation = oper.Operation;
 			// stick it in the sentence and send it off
-			eventvar(this, new TextAddedEventArgs(this.History.GetFormattedLevel(OpLevel), StringData, this.History.CurrentOperation));
+			eventvar(this, new TextAddedEventArgs(this.History.GetFormattedLevel(OpLevel), OpText, this.History.CurrentOperation));
 			// the first of its level: send the text of its level again
 			if (this.History.GetLevelCount(OpLevel) == 1) this.FormatLevelsBelowAndEditNow(OpLevel, false);
 		}
@@ -66,13 +66,13 @@ namespace YTranslator {
 			// because the entry is gone afterwards.
 			int Level = this.History.LastIndex;
 			// Store the level of the deleted operation in a variable.
-			int privateLevel = this.History.GetFormattedLevel(Level);
+			int DeletedLevel = this.History.GetFormattedLevel(Level);
 
 			// add the deleted text
 			this.TextRemoved(this, new TextAddedEventArgs(this.History.GetFormattedLevel(Level), new YGlobalDefinitions.StringData(null, null), null));
 			this.History.RemoveFrom(Level);
 			// fix level counts
-			this.History.ClearSingleLevels(privateLevel);
+			this.History.ClearSingleLevels(DeletedLevel);
 		}
 
 		#region Main logic functions
@@ -200,8 +200,8 @@ namespace YTranslator {
 			// Uses the runtime type of OpType, so phrases are found through its class and that
 			// class's base types.
 			string text = PhraseCatalog.GetOperationPhrase(Op.OpType.GetType()); // use the type to determine the text to use.
-			IndexedPlaceholderFormatter y = new IndexedPlaceholderFormatter();
-			ret = y.Format(text, Args);
+			IndexedPlaceholderFormatter formatter = new IndexedPlaceholderFormatter();
+			ret = formatter.Format(text, Args);
 			Utilities.NormalizeCase(ref ret);
 			return ret;
 		}
@@ -219,8 +219,8 @@ namespace YTranslator {
 				(text.IndexOf(StringData.EscapeChar + "post") != -1 && AfterText == ""))) {
 				ret = default(StringData);
 			} else {
-				ContextPlaceholderFormatter y2 = new ContextPlaceholderFormatter();
-				ret = y2.Format(text, MyText, BeforeText, AfterText);
+				ContextPlaceholderFormatter formatter = new ContextPlaceholderFormatter();
+				ret = formatter.Format(text, MyText, BeforeText, AfterText);
 			}
 			Utilities.NormalizeCase(ref ret);
 			return ret;
