@@ -10,12 +10,12 @@ namespace YTranslator.YTextTranslator {
 	public class ContextPlaceholderFormatter {
 		/// the ArrayList passed as arguments to the Replace's MatchEvaluator delegate.
 		private ArrayList ArgumentList;
-		private string LastText;
+		private string ControlText;
 		private string BeforeText;
 		private string AfterText;
 
-		public StringData Format(string MyText, string LastText, string BeforeText, string AfterText) {
-			this.LastText = LastText; this.BeforeText = BeforeText; this.AfterText = AfterText;
+		public StringData Format(string MyText, string ControlText, string BeforeText, string AfterText) {
+			this.ControlText = ControlText; this.BeforeText = BeforeText; this.AfterText = AfterText;
 			this.ArgumentList = new ArrayList();
 			RegexOptions ro = RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace;
 			// With IgnorePatternWhitespace the tab, the trailing space and the (?#...) note are
@@ -34,7 +34,7 @@ namespace YTranslator.YTextTranslator {
 			// which keeps the list in step with the remaining markers.
 			if (match.Value.Length <= 1) return String.Empty;
 			switch (match.Value.Substring(1)) {
-				case "text": this.ArgumentList.Add(this.LastText); break;
+				case "text": this.ArgumentList.Add(this.ControlText); break;
 				case "pre": this.ArgumentList.Add(this.BeforeText); break;
 				case "post": this.ArgumentList.Add(this.AfterText); break;
 			}
