@@ -32,8 +32,8 @@ namespace YTranslator {
 		/// <param name="oper"></param>
 		public void OnOperationAdded(object sender, OperationEventArgs oper) {
 			// The operation level doubles as the index into the history list.
-			int OpLevel = ((YSurgery.YOperationBase) oper.Operation).Depth;
-			StringData StringData = this.GetText(oper.Operation, (object[]) oper.Args);
+			int OpLevel = oper.Operation.Depth;
+			StringData OpText = this.GetText(oper.Operation, oper.Args);
 
 			TextAddEventHandler eventvar;
 			// A pre operation replaces the current text with TextUpdated; any other operation may
@@ -42,11 +42,11 @@ namespace YTranslator {
 				eventvar = this.TextUpdated;
 			}
 			// we add it to the queue,
-			this.AddTextToQueue(OpLevel, StringData, (oper.ReplaceLastOperation == false));
+			this.AddTextToQueue(OpLevel, OpText, (oper.ReplaceLastOperation == false));
 			// remember the operation being handled
 			this.History.CurrentOperation = oper.Operation;
 			// stick it in the sentence and send it off
-			eventvar(this, new TextAddedEventArgs(this.History.GetFormattedLevel(OpLevel), StringData, this.History.CurrentOperation));
+			eventvar(this, new TextAddedEventArgs(this.History.GetFormattedLevel(OpLevel), OpText, this.History.CurrentOperation));
 			// the first of its level: send the text of its level again
 			if (this.History.GetLevelCount(OpLevel) == 1) this.FormatLevelsBelowAndEditNow(OpLevel, false);
 		}
@@ -66,13 +66,13 @@ namespace YTranslator {
 			// because the entry is gone afterwards.
 			int Level = this.History.LastIndex;
 			// Store the level of the deleted operation in a variable.
-			int privateLevel = this.History.GetFormattedLevel(Level);
+			int DeletedLevel = this.History.GetFormattedLevel(Level);
 
 			// add the deleted text
-			this.TextRemoved(this, new TextAddedEventArgs(this.History.GetFormattedLevel(Level), new YGlobalDefinitions.StringData((string) null, null), null));
+			this.TextRemoved(this, new TextAddedEventArgs(this.History.GetFormattedLevel(Level), new YGlobalDefinitions.StringData(null, null), null));
 			this.History.RemoveFrom(Level);
 			// fix level counts
-			this.History.ClearSingleLevels(privateLevel);
+			this.History.ClearSingleLevels(DeletedLevel);
 		}
 
 		#region Main logic functions
@@ -93,8 +93,8 @@ namespace YTranslator {
 		/// <param name="forward">true to go forwards, false to go backwards.</param>
 		/// <returns>true if there was a text to send.</returns>
 		private bool FormatLevelsBelowAndEditNow(int Level, bool forward) {
-			ArrayList ClearList = null;
-			Stack EmptyStack = null;
+			ArrayList ForwardList = null;
+			Stack BackwardStack = null;
 			ICollection DestStack;
 			StringData MyText;
 			// Groups the contiguous entries that share the formatted level of the start entry.
@@ -102,24 +102,24 @@ namespace YTranslator {
 			int i = Level;
 			// both go until we leave the list or until we reach a different level
 			if (forward) {
-				ClearList = new ArrayList(); DestStack = ClearList;
+				ForwardList = new ArrayList(); DestStack = ForwardList;
 			} else {
-				EmptyStack = new Stack(); DestStack = EmptyStack;
+				BackwardStack = new Stack(); DestStack = BackwardStack;
 			}
 			// Going backwards pushes onto a stack, so copying it out restores the original
 			// top-to-bottom order.
 			while (i >= 0 && i <= this.History.LastIndex && this.History.GetFormattedLevel(i) == TopLevel) {
 				StringData text = this.History.GetText(i);
 				if (forward) {
-					ClearList.Add(text);
+					ForwardList.Add(text);
 					i++;
-				} else {EmptyStack.Push(text); i--;}
+				} else {BackwardStack.Push(text); i--;}
 			}
 
 			// copy the collected texts into an array that can be joined.
-			StringData[] Var = new StringData[DestStack.Count];
-			DestStack.CopyTo(Var, 0);
-			MyText = this.GetSpaceCheckedText(Var); // combineAndPurgeSpaces: (strings) => completestring
+			StringData[] CollectedTexts = new StringData[DestStack.Count];
+			DestStack.CopyTo(CollectedTexts, 0);
+			MyText = this.GetSpaceCheckedText(CollectedTexts); // combineAndPurgeSpaces: (strings) => completestring
 			// Nothing is sent when all the collected texts are blank.
 			if (MyText.Text != "") {
 				if (!forward) {
@@ -180,11 +180,10 @@ namespace YTranslator {
 			int MyLevelCount;
 			if (this.History.LastIndex < Level) {
 				MyLevelCount = (FirstOperation) ? 1 : 0;
-				StringData MyText = ParagraphText;
 				// A new deepest entry takes the formatted level of the current last entry rather
 				// than its own queue level.
 				Level = this.History.GetFormattedLevel(this.History.LastIndex);
-				this.History.Push(new TextEntry(MyText, Level, MyLevelCount));
+				this.History.Push(new TextEntry(ParagraphText, Level, MyLevelCount));
 			} else {
 				int FormattedLevel = this.History.GetFormattedLevel(Level);
 				MyLevelCount = this.History.GetLevelCount(Level);
@@ -201,8 +200,8 @@ namespace YTranslator {
 			// Uses the runtime type of OpType, so phrases are found through its class and that
 			// class's base types.
 			string text = PhraseCatalog.GetOperationPhrase(Op.OpType.GetType()); // use the type to determine the text to use.
-			IndexedPlaceholderFormatter y = new IndexedPlaceholderFormatter();
-			ret = y.Format(text, Args);
+			IndexedPlaceholderFormatter formatter = new IndexedPlaceholderFormatter();
+			ret = formatter.Format(text, Args);
 			Utilities.NormalizeCase(ref ret);
 			return ret;
 		}
@@ -215,13 +214,13 @@ namespace YTranslator {
 			StringData ret;
 			// If the phrase needs a text that is empty after trimming, the whole location phrase
 			// is dropped.
-			if (text.IndexOf('%' + "text") != -1 && MyText == "" ||
-				(text.IndexOf('%' + "pre") != -1 && BeforeText == "" ||
-				(text.IndexOf('%' + "post") != -1 && AfterText == ""))) {
+			if (text.IndexOf(StringData.EscapeChar + "text") != -1 && MyText == "" ||
+				(text.IndexOf(StringData.EscapeChar + "pre") != -1 && BeforeText == "" ||
+				(text.IndexOf(StringData.EscapeChar + "post") != -1 && AfterText == ""))) {
 				ret = default(StringData);
 			} else {
-				ContextPlaceholderFormatter y2 = new ContextPlaceholderFormatter();
-				ret = y2.Format(text, MyText, BeforeText, AfterText);
+				ContextPlaceholderFormatter formatter = new ContextPlaceholderFormatter();
+				ret = formatter.Format(text, MyText, BeforeText, AfterText);
 			}
 			Utilities.NormalizeCase(ref ret);
 			return ret;
