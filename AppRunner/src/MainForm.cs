@@ -370,7 +370,7 @@ namespace AppRunner
             this.OpenMenuItem.Index = 1;
             this.OpenMenuItem.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
             this.OpenMenuItem.Text = "&Open...";
-            this.OpenMenuItem.Click += new System.EventHandler(this.menuItem6_Click);
+            this.OpenMenuItem.Click += new System.EventHandler(this.miOpen_Click);
             // 
             // FileSeparatorTop
             // 
@@ -392,7 +392,7 @@ namespace AppRunner
             // 
             this.ExitMenuItem.Index = 5;
             this.ExitMenuItem.Text = "E&xit";
-            this.ExitMenuItem.Click += new System.EventHandler(this.menuItem8_Click);
+            this.ExitMenuItem.Click += new System.EventHandler(this.miExit_Click);
             // 
             // SelectionMenu
             // 
@@ -447,7 +447,7 @@ namespace AppRunner
             this.GenerateHtmlMenuItem.Index = 0;
             this.GenerateHtmlMenuItem.Shortcut = System.Windows.Forms.Shortcut.CtrlH;
             this.GenerateHtmlMenuItem.Text = "&Generate Html";
-            this.GenerateHtmlMenuItem.Click += new System.EventHandler(this.miTut4_Click);
+            this.GenerateHtmlMenuItem.Click += new System.EventHandler(this.miGenerateHtml_Click);
             // 
             // OptionsMenuItem
             // 
@@ -795,12 +795,12 @@ namespace AppRunner
             if (p != null) p.Dispose();
         }
         #endregion miTut2
-        private void menuItem8_Click(object sender, System.EventArgs e)
+        private void miExit_Click(object sender, System.EventArgs e)
         {
             Close();
         }
 
-        private void menuItem6_Click(object sender, System.EventArgs e)
+        private void miOpen_Click(object sender, System.EventArgs e)
         {
             Open(true);
         }
@@ -940,7 +940,7 @@ namespace AppRunner
                 a.Dispose();
             }
         }
-        private void miTut4_Click(object sender, System.EventArgs e)
+        private void miGenerateHtml_Click(object sender, System.EventArgs e)
         {
             GetHtml();
         }
