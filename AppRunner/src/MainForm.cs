@@ -44,14 +44,14 @@ namespace AppRunner
         protected System.Windows.Forms.Label FastLabel;
         protected AppRunner.TutFileDialog FileChooser;
         protected System.Windows.Forms.ToolTip ToolTips;
-        protected System.Windows.Forms.MenuItem ToolMenu;
+        protected System.Windows.Forms.MenuItem TutMenu;
         protected System.Windows.Forms.MenuItem AboutMenuItem;
         private string sFilePath = null;
         private string sTitlePostfox;
         private bool bRegistered;
         private int iVer;
         private System.Windows.Forms.MenuItem miRestoreTips;
-        private System.Windows.Forms.MenuItem miSeparator10;
+        private System.Windows.Forms.MenuItem miToolsSeparator;
         protected System.Windows.Forms.Label PlaySpeedLabel;
         private static AppRunner.MainForm _UIApp;
         #endregion
@@ -304,9 +304,9 @@ namespace AppRunner
             this.ToolsMenu = new AppRunner.AppMenuItem();
             this.GenerateHtmlMenuItem = new AppRunner.AppMenuItem();
             this.OptionsMenuItem = new AppRunner.AppMenuItem();
-            this.miSeparator10 = new System.Windows.Forms.MenuItem();
+            this.miToolsSeparator = new System.Windows.Forms.MenuItem();
             this.miRestoreTips = new System.Windows.Forms.MenuItem();
-            this.ToolMenu = new System.Windows.Forms.MenuItem();
+            this.TutMenu = new System.Windows.Forms.MenuItem();
             this.AboutMenuItem = new System.Windows.Forms.MenuItem();
             this.ListContextMenu = new System.Windows.Forms.ContextMenu();
             this.SpeedTrackBar = new System.Windows.Forms.TrackBar();
@@ -342,7 +342,7 @@ namespace AppRunner
             this.SelectionMenu,
             this.ItemMenu,
             this.ToolsMenu,
-            this.ToolMenu});
+            this.TutMenu});
             this.AppMenu.MenuVisible = true;
             // 
             // FileMenu
@@ -437,7 +437,7 @@ namespace AppRunner
             this.ToolsMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.GenerateHtmlMenuItem,
             this.OptionsMenuItem,
-            this.miSeparator10,
+            this.miToolsSeparator,
             this.miRestoreTips});
             this.ToolsMenu.Text = "&Tools";
             this.ToolsMenu.Popup += new System.EventHandler(this.miRecord_Popup);
@@ -456,10 +456,10 @@ namespace AppRunner
             this.OptionsMenuItem.Text = "&Options...";
             this.OptionsMenuItem.Click += new System.EventHandler(this.miRecordOptionsDlg_Click);
             // 
-            // miSeparator10
+            // miToolsSeparator
             // 
-            this.miSeparator10.Index = 2;
-            this.miSeparator10.Text = "-";
+            this.miToolsSeparator.Index = 2;
+            this.miToolsSeparator.Text = "-";
             // 
             // miRestoreTips
             // 
@@ -467,12 +467,12 @@ namespace AppRunner
             this.miRestoreTips.Text = "&Restore Tips";
             this.miRestoreTips.Click += new System.EventHandler(this.miRestoreTips_Click);
             // 
-            // ToolMenu
+            // TutMenu
             // 
-            this.ToolMenu.Index = 4;
-            this.ToolMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.TutMenu.Index = 4;
+            this.TutMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.AboutMenuItem});
-            this.ToolMenu.Text = "T&ut";
+            this.TutMenu.Text = "T&ut";
             // 
             // AboutMenuItem
             // 
