@@ -581,8 +581,8 @@ namespace AppRunner
             this.Location = new System.Drawing.Point(0, 0);
             this.Menu = this.AppMenu;
             this.Name = "UIAppBar";
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
-            this.SizeChanged += new System.EventHandler(this.Form1_Resize);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.MainForm_Closing);
+            this.SizeChanged += new System.EventHandler(this.MainForm_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.SpeedTrackBar)).EndInit();
             this.ResumeLayout(false);
 
@@ -715,7 +715,7 @@ namespace AppRunner
         /// Playback is stopped even when the close is then cancelled. Any exception from the dirty
         /// check or the speed save is swallowed so it cannot block closing.
         /// </summary>
-        private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             Stop();
             try
@@ -743,7 +743,7 @@ namespace AppRunner
             Launcher.ExitIfNoWindow();
         }
 
-        private void Form1_Resize(object sender, System.EventArgs e)
+        private void MainForm_Resize(object sender, System.EventArgs e)
         {
             ResizeListBox();            
         }
