@@ -161,7 +161,7 @@ namespace AppRunner
         protected override void OnDragDrop(DragEventArgs e)
         {
             base.OnDragDrop(e);
-            string FilePath=_OnDragDrop(e.Data);
+            string FilePath=GetDroppedFilePath(e.Data);
             if (FilePath!="")
             {
                 OpenFile(FilePath, true);
@@ -171,7 +171,7 @@ namespace AppRunner
         protected override void OnDragEnter(DragEventArgs e)
         {
             base.OnDragEnter(e);
-            if (_OnDragDrop(e.Data) !="")
+            if (GetDroppedFilePath(e.Data) !="")
             {
                 e.Effect=DragDropEffects.Copy;
             }
@@ -187,7 +187,7 @@ namespace AppRunner
         /// are ignored, and any exception while reading the data is treated as no file. OnDragEnter
         /// and OnDragDrop share this, so a drop is accepted exactly when it can be opened.
         /// </summary>
-        private string _OnDragDrop(IDataObject data)
+        private string GetDroppedFilePath(IDataObject data)
         {
             string FilePath="";
             try
