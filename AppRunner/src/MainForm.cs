@@ -1049,7 +1049,7 @@ namespace AppRunner
             }
             else
             {
-                bool bEnable = Playlist.HowManyChecked(iParam, chstate);
+                bool bEnable = Playlist.IsAnyChecked(iParam, chstate);
                 btnPlay.Enabled =  bEnable;
             }
         }

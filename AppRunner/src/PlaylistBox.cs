@@ -62,7 +62,7 @@ namespace AppRunner
 		/// Whether any item is checked once the item at index takes newState (index -1: as the
 		/// list stands).
 		/// </summary>
-		public bool HowManyChecked(int index, CheckState newState)
+		public bool IsAnyChecked(int index, CheckState newState)
 		{
 			int count = CheckedIndices.Count;
 			if (index >= 0 && GetItemChecked(index) != (newState != CheckState.Unchecked))
