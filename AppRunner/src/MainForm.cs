@@ -1040,7 +1040,7 @@ namespace AppRunner
         /// While playback is running, Play stays disabled whatever is checked. RefreshCheckButton
         /// passes -1 with Unchecked when no single item is changing.
         /// </summary>
-        protected void UpdateCheckButton(int iParam, CheckState chstate)
+        protected void UpdateCheckButton(int iIndex, CheckState chstate)
         {
             if (YSurgery.PlaybackState.IsRunning)
             {
@@ -1049,8 +1049,7 @@ namespace AppRunner
             }
             else
             {
-                bool bEnable = Playlist.IsAnyChecked(iParam, chstate);
-                btnPlay.Enabled =  bEnable;
+                btnPlay.Enabled = Playlist.IsAnyChecked(iIndex, chstate);
             }
         }
     }
