@@ -30,7 +30,7 @@ namespace AppRunner {
 		/// </summary>
 		public OptionsForm() {
 			InitializeComponent();
-			DoCtrlLoop(this);
+			HookEnableApplyLoop(this);
 			RestoreOptionsLoop(this);
 		}
 
@@ -178,12 +178,12 @@ namespace AppRunner {
 		/// Recursion stops at an options page, so pages nested inside another page are never
 		/// hooked.
 		/// </summary>
-		private void DoCtrlLoop(Control controlContainer) {
+		private void HookEnableApplyLoop(Control controlContainer) {
 			foreach(Control c in controlContainer.Controls) {
 				if(c is IOptionsPage)
-					((IOptionsPage)c).EnableApply += new EventHandler(this.ControlEvent);
+					((IOptionsPage)c).EnableApply += new EventHandler(this.Page_EnableApply);
 				else
-					DoCtrlLoop(c);
+					HookEnableApplyLoop(c);
 			}
 		}
 
@@ -223,7 +223,7 @@ namespace AppRunner {
 			SaveOptionsLoop(this);
 		}
 
-		private void ControlEvent(object sender, EventArgs e) {
+		private void Page_EnableApply(object sender, EventArgs e) {
 			btnApply.Enabled = true;
 		}
 	}
