@@ -28,7 +28,7 @@ namespace AppRunner {
 		private System.ComponentModel.Container components = null;
 
 		public RecordingControl() {
-			InitializeComponent1();
+			InitializeComponent();
 		}
 
 		/// <summary> 
@@ -43,7 +43,7 @@ namespace AppRunner {
 			base.Dispose( disposing );
 		}
 
-		private void InitializeComponent1() {
+		private void InitializeComponent() {
 			this.grpDynamic = new System.Windows.Forms.GroupBox();
 			this.lbHighlightExtra = new System.Windows.Forms.Label();
 			this.chkToolbarHighlight = new System.Windows.Forms.CheckBox();
