@@ -20,7 +20,7 @@ namespace AppRunner
 			
 			// Any failure writing this registry value is swallowed, so startup continues either
 			// way.
-			UseMe();
+			DisablePerformanceCounters();
 			// Runs before any window is created and blocks until the precompile step exits.
 			NGenAssemblies();
 			
@@ -68,7 +68,7 @@ namespace AppRunner
 			MessageBox.Show(s, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
 		
-		private static void UseMe() 
+		private static void DisablePerformanceCounters() 
 		{
 			try
 			{
