@@ -16,7 +16,7 @@ namespace AppRunner
 		[STAThread]
 		static void Main() 
 		{
-			MainForm ba = null;		
+			MainForm mainForm = null;		
 			
 			// Any failure writing this registry value is swallowed, so startup continues either
 			// way.
@@ -36,18 +36,18 @@ namespace AppRunner
 			Application.ThreadException +=
 				new ThreadExceptionEventHandler(OnThreadException);
 			
-			string[] s = Environment.GetCommandLineArgs();
+			string[] args = Environment.GetCommandLineArgs();
 			
-			ba = new MainWindow();
+			mainForm = new MainWindow();
 			
 			// Index 0 is the executable path, so index 1 is the first user argument. The file is
 			// opened before Application.Run, so it is loaded when the window first appears.
-			if (s.Length > 1)
+			if (args.Length > 1)
 			{
-				ba.OpenFile(s[1], true);
+				mainForm.OpenFile(args[1], true);
 			}
 			
-			Application.Run(ba);
+			Application.Run(mainForm);
 		}
 		
 		public static void ExitIfNoWindow() 
