@@ -63,9 +63,7 @@ namespace AppRunner
 		{
 			GC.Collect();
 			
-			string s = t.Exception.Message;
-			
-			MessageBox.Show(s, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			MessageBox.Show(t.Exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
 		
 		private static void DisablePerformanceCounters() 
