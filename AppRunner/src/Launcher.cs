@@ -71,9 +71,9 @@ namespace AppRunner
 			try
 			{
 				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-					"SYSTEM\\CurrentControlSet\\Services\\PerfProc\\Performance",
+					AppConstants.PerfCountersRegistryPath,
 					true))
-					key.SetValue("Disable Performance Counters",0);
+					key.SetValue(AppConstants.DisablePerfCountersValue,0);
 			}	
 			catch (Exception) {}
 		}
@@ -93,7 +93,7 @@ namespace AppRunner
                 ProcessStartInfo info = new ProcessStartInfo();
                 info.WorkingDirectory = sCurrentDllDir;
                 info.ErrorDialog      = true;
-                info.FileName         = Path.Combine(sCurrentDllDir, "TutNGen.exe");
+                info.FileName         = Path.Combine(sCurrentDllDir, AppConstants.GeneratorInfo.GeneratorExeName);
                 info.Arguments        = "\"" + sCurrentDllDir + "\"";
 
                 Process NGenMyPlayApp = Process.Start(info);
