@@ -147,14 +147,14 @@ namespace AppRunner
 
 			for (int n = 0; n < items.Length; n++)
 			{
-				bool bTemporary = false;
+				bool bHasChildren = false;
 
 				// current item
 				li = items[n];
 				// An item counts as a parent when the next item is deeper; a parent gets a break
 				// before it and a fresh line-height scan.
 				if ( (n<(items.Length-1)) && (items[n+1].Level>li.Level) )
-					bTemporary = true;
+					bHasChildren = true;
 
 				// add additional <OL> as needed
 				for (int i = iPrevLevel; i < li.Level; i ++)
@@ -178,7 +178,7 @@ namespace AppRunner
 				{
 					// A break goes before an item that returns to a shallower level or that starts
 					// a child list. The first item is skipped because nothing comes before it.
-					if (iPrevLevel > li.Level || bTemporary)
+					if (iPrevLevel > li.Level || bHasChildren)
 					{
 						// this is a cosmetic change to make the html
 						// more bulding block like
@@ -196,7 +196,7 @@ namespace AppRunner
 
 				// The height is worked out again only at the start of a run of same-level items or
 				// at a parent. Other items reuse the last value.
-				if (bFirstItem || bTemporary)
+				if (bFirstItem || bHasChildren)
 				{
 					// get the maximum height of current level;
 					iLineHeight = mGetMaxHeight(items, n);
