@@ -243,7 +243,7 @@ namespace AppRunner
 			// different level ends the run, including a deeper child.
 			while (li.Level == iLevel)
 			{
-				foreach(object o in (object[])li.Data.Arguments)
+				foreach(object o in li.Data.Arguments)
 				{
 					int iTmp = mGetMaxHeight(o);
 					if (iMax < iTmp)
@@ -292,7 +292,7 @@ namespace AppRunner
 
 			// Flag strings are interleaved with the items: one goes before each item and one comes
 			// after the last. iFlagIndex is advanced by reference on each call.
-			foreach (object obj in (object[])ali.Data.Arguments)
+			foreach (object obj in ali.Data.Arguments)
 			{
 				sTmpImgContext = ali.Data.ReadSegment(ref iFlagIndex);
 				htmlWriter.Write(sTmpImgContext);
@@ -347,8 +347,8 @@ namespace AppRunner
 				int iTvspace;
 				// Centers a small image in the line. A 44 px line with a 40 px image gives vspace
 				// 2. Larger images use a fixed 7.
-				if (((Image)(Bitmap)obj).Height < 50)
-					iTvspace = (iLineHeight - ((Image)(Bitmap)obj).Height) / 2;
+				if (((Bitmap)obj).Height < 50)
+					iTvspace = (iLineHeight - ((Bitmap)obj).Height) / 2;
 				else
 					iTvspace = 7;
 
