@@ -375,9 +375,7 @@ namespace AppRunner
 
 			// Only the file name is returned, so src is relative. It resolves because the page and
 			// the images are both written to the temp folder.
-			sRetName = Path.GetFileName(sRetName);
-
-			return sRetName;
+			return Path.GetFileName(sRetName);
 		}
 
 		#endregion
