@@ -210,7 +210,7 @@ namespace AppRunner
 				// if line height is 0 then we assume that there are no
 				// images on this level.. we put 20 for spacing
 				if (iLineHeight <=0)
-					iLineHeight = 20;
+					iLineHeight = YGlobalDefinitions.AppConstants.ItemSpacing;
 
 				htmlWriter.Write(" Style=\"");
 				htmlWriter.WriteStyleAttribute("line-height", iLineHeight.ToString() + "px");
@@ -478,7 +478,7 @@ namespace AppRunner
 				try
 				{
 					// 35 second timeout should be reasonable
-					p.WaitForInputIdle(35000);
+					p.WaitForInputIdle(YGlobalDefinitions.AppConstants.ResponseTimeoutMs);
 				}
 				catch (Exception ex)
 				{
