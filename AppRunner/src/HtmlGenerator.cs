@@ -383,7 +383,7 @@ namespace AppRunner
 	}
 	#endregion
 
-	#region InvokeUtility class
+	#region ProgramRunner class
 
 	public abstract class ProgramRunner
 	{
