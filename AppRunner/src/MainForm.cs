@@ -898,9 +898,8 @@ namespace AppRunner
         /// </summary>
         private void SetCheckMark(bool bValue)
         {            
-            CheckedListBox chkListBox1=(CheckedListBox)Playlist;
-            for (int iIndex= 0; iIndex < chkListBox1.Items.Count; iIndex++) {
-                chkListBox1.SetItemChecked(iIndex, !bValue);
+            for (int iIndex= 0; iIndex < Playlist.Items.Count; iIndex++) {
+                Playlist.SetItemChecked(iIndex, !bValue);
             }
         }
 
