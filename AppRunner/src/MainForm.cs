@@ -842,8 +842,8 @@ namespace AppRunner
             try
             {
                 DataBox db;
-                DataBoxSerializer ets = new DataBoxSerializer();
-                db = ets.Load(FilePath);
+                DataBoxSerializer serializer = new DataBoxSerializer();
+                db = serializer.Load(FilePath);
                 Playlist.OpenDataFile(db.Data, bOpenOrImport);
                 this.FilePath = FilePath;
                 if (bOpenOrImport)
@@ -928,15 +928,15 @@ namespace AppRunner
 
         private void miRecordOptionsDlg_Click(object sender, System.EventArgs e)
         {
-            OptionsForm a;
-            a = new OptionsForm();
+            OptionsForm dlg;
+            dlg = new OptionsForm();
             try
             {
-                base.ShowChildDialog(a);
+                base.ShowChildDialog(dlg);
             }
             finally
             {
-                a.Dispose();
+                dlg.Dispose();
             }
         }
         private void miGenerateHtml_Click(object sender, System.EventArgs e)
@@ -949,18 +949,18 @@ namespace AppRunner
         }
         public System.Windows.Forms.DialogResult ShowProperties()
         {
-            DialogResult re = DialogResult.Cancel;
+            DialogResult result = DialogResult.Cancel;
             int iIndex = Playlist.SelectedIndex;
             // With no selection, nothing opens and Cancel is returned.
             if (iIndex == -1) {
-                return re;
+                return result;
             }
 
-            ItemPropertiesDialog a = new ItemPropertiesDialog(this.Playlist, Playlist.GetActiveItemAtIndex(iIndex));
-	        re=base.ShowChildDialog(a);
-	        a.Dispose();
+            ItemPropertiesDialog dlg = new ItemPropertiesDialog(this.Playlist, Playlist.GetActiveItemAtIndex(iIndex));
+	        result=base.ShowChildDialog(dlg);
+	        dlg.Dispose();
             RefreshCheckButton();
-            return re;
+            return result;
         }
         /// <summary>
         /// Buttons are refreshed even if playback throws.
