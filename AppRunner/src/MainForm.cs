@@ -56,7 +56,7 @@ namespace AppRunner
         private static AppRunner.MainForm _UIApp;
         #endregion
         #region Properties
-        protected virtual string TITLE { get { return "Tut Player"; } }
+        protected virtual string TITLE { get { return AppConstants.PlayerTitle; } }
         protected virtual Int32 LIST_LEFT_DEFAULT { get { return 144; } }
         /// <summary>
         /// Converts the designer-unit list offset to the current scale: base width ×
@@ -1032,7 +1032,7 @@ namespace AppRunner
         /// </summary>
         private void miRestoreTips_Click(object sender, EventArgs e)
         {
-            AppSettingsStore.RemoveValue("Tips");
+            AppSettingsStore.RemoveValue(AppConstants.UiDefaults.TipMessages.TipsSection);
             TipDialog.ResetShownTips();
         }
         /// <summary>
