@@ -182,8 +182,7 @@ namespace AppRunner
 		protected override void OnLoad(EventArgs e)
 		{
 			//===== Set the rights reserved
-			string appname = "Tut";
-			lbName.Text = appname + " © by Sample Studio";
+			lbName.Text = AppConstants.ShortAppName + " © by Sample Studio";
 
 			//===== SetVersion
 			lbVersion.Text += (Assembly.GetExecutingAssembly().GetName().Version);
@@ -204,8 +203,8 @@ namespace AppRunner
 			picLogo.Image = YGlobalDefinitions.YResources.AppResources.AppLargeIconBitmap;
 
 			//--- Add the event to the links
-			lnkEmail.Links[0].LinkData = "mailto:contact@product.example";
-			lnkHomePage.Links[0].LinkData = "http://www.product.example";
+			lnkEmail.Links[0].LinkData = AppConstants.ContactMailUrl;
+			lnkHomePage.Links[0].LinkData = AppConstants.WebsiteUrl;
 
 			foreach(Control c in grpEmpty.Controls)
 				if(c is LinkLabel)
