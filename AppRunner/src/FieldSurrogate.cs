@@ -21,8 +21,8 @@ namespace AppRunner
 			if(!type.IsArray && !type.IsEnum)
 			{
 				Assembly asm = Assembly.GetAssembly(type);
-				object o = asm.GetCustomAttributes(typeof(YAssembySerializable), false);
-				if(o != null && ((Object[])o).Length > 0)
+				object[] attributes = asm.GetCustomAttributes(typeof(YAssembySerializable), false);
+				if(attributes != null && attributes.Length > 0)
 					return m_surrogate;
 			}
 
