@@ -197,14 +197,14 @@ namespace AppRunner
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad (e);
-			Region();
+			SetCircleRegion();
 	
 			//==== Set the logo
 			this.pcbLogo.Image = YGlobalDefinitions.YResources.AppResources.AppLargeIconBitmap;
 		}
 
 		//====== Create circle (not so easy)
-		private void Region() 
+		private void SetCircleRegion() 
 		{
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(0,0,lblTip.Width,  lblTip.Width);
