@@ -9,7 +9,7 @@ using System.Collections.Specialized;
 namespace AppRunner 
 {
 	/// <summary>
-	/// Summary description for Form1.
+	/// Shows a tip once per session, unless the user asked not to see it again.
 	/// </summary>
 	public class TipDialog : FormBase
 	{
