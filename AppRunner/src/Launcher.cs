@@ -16,11 +16,11 @@ namespace AppRunner
 		[STAThread]
 		static void Main() 
 		{
-			MainForm ba = null;		
+			MainForm mainForm = null;		
 			
 			// Any failure writing this registry value is swallowed, so startup continues either
 			// way.
-			UseMe();
+			DisablePerformanceCounters();
 			// Runs before any window is created and blocks until the precompile step exits.
 			NGenAssemblies();
 			
@@ -36,18 +36,18 @@ namespace AppRunner
 			Application.ThreadException +=
 				new ThreadExceptionEventHandler(OnThreadException);
 			
-			string[] s = Environment.GetCommandLineArgs();
+			string[] args = Environment.GetCommandLineArgs();
 			
-			ba = new MainWindow();
+			mainForm = new MainWindow();
 			
 			// Index 0 is the executable path, so index 1 is the first user argument. The file is
 			// opened before Application.Run, so it is loaded when the window first appears.
-			if (s.Length > 1)
+			if (args.Length > 1)
 			{
-				ba.OpenFile(s[1], true);
+				mainForm.OpenFile(args[1], true);
 			}
 			
-			Application.Run(ba);
+			Application.Run(mainForm);
 		}
 		
 		public static void ExitIfNoWindow() 
@@ -63,19 +63,17 @@ namespace AppRunner
 		{
 			GC.Collect();
 			
-			string s = t.Exception.Message;
-			
-			MessageBox.Show(s, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			MessageBox.Show(t.Exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
 		
-		private static void UseMe() 
+		private static void DisablePerformanceCounters() 
 		{
 			try
 			{
 				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-					"SYSTEM\\CurrentControlSet\\Services\\PerfProc\\Performance",
+					AppConstants.PerfCountersRegistryPath,
 					true))
-					key.SetValue("Disable Performance Counters",0);
+					key.SetValue(AppConstants.DisablePerfCountersValue,0);
 			}	
 			catch (Exception) {}
 		}
@@ -95,7 +93,7 @@ namespace AppRunner
                 ProcessStartInfo info = new ProcessStartInfo();
                 info.WorkingDirectory = sCurrentDllDir;
                 info.ErrorDialog      = true;
-                info.FileName         = Path.Combine(sCurrentDllDir, "TutNGen.exe");
+                info.FileName         = Path.Combine(sCurrentDllDir, AppConstants.GeneratorInfo.GeneratorExeName);
                 info.Arguments        = "\"" + sCurrentDllDir + "\"";
 
                 Process NGenMyPlayApp = Process.Start(info);

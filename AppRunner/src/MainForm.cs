@@ -44,19 +44,19 @@ namespace AppRunner
         protected System.Windows.Forms.Label FastLabel;
         protected AppRunner.TutFileDialog FileChooser;
         protected System.Windows.Forms.ToolTip ToolTips;
-        protected System.Windows.Forms.MenuItem ToolMenu;
+        protected System.Windows.Forms.MenuItem TutMenu;
         protected System.Windows.Forms.MenuItem AboutMenuItem;
         private string sFilePath = null;
         private string sTitlePostfox;
         private bool bRegistered;
         private int iVer;
         private System.Windows.Forms.MenuItem miRestoreTips;
-        private System.Windows.Forms.MenuItem miSeparator10;
+        private System.Windows.Forms.MenuItem miToolsSeparator;
         protected System.Windows.Forms.Label PlaySpeedLabel;
         private static AppRunner.MainForm _UIApp;
         #endregion
         #region Properties
-        protected virtual string TITLE { get { return "Tut Player"; } }
+        protected virtual string TITLE { get { return AppConstants.PlayerTitle; } }
         protected virtual Int32 LIST_LEFT_DEFAULT { get { return 144; } }
         /// <summary>
         /// Converts the designer-unit list offset to the current scale: base width ×
@@ -161,7 +161,7 @@ namespace AppRunner
         protected override void OnDragDrop(DragEventArgs e)
         {
             base.OnDragDrop(e);
-            string FilePath=_OnDragDrop(e.Data);
+            string FilePath=GetDroppedFilePath(e.Data);
             if (FilePath!="")
             {
                 OpenFile(FilePath, true);
@@ -171,7 +171,7 @@ namespace AppRunner
         protected override void OnDragEnter(DragEventArgs e)
         {
             base.OnDragEnter(e);
-            if (_OnDragDrop(e.Data) !="")
+            if (GetDroppedFilePath(e.Data) !="")
             {
                 e.Effect=DragDropEffects.Copy;
             }
@@ -187,7 +187,7 @@ namespace AppRunner
         /// are ignored, and any exception while reading the data is treated as no file. OnDragEnter
         /// and OnDragDrop share this, so a drop is accepted exactly when it can be opened.
         /// </summary>
-        private string _OnDragDrop(IDataObject data)
+        private string GetDroppedFilePath(IDataObject data)
         {
             string FilePath="";
             try
@@ -304,9 +304,9 @@ namespace AppRunner
             this.ToolsMenu = new AppRunner.AppMenuItem();
             this.GenerateHtmlMenuItem = new AppRunner.AppMenuItem();
             this.OptionsMenuItem = new AppRunner.AppMenuItem();
-            this.miSeparator10 = new System.Windows.Forms.MenuItem();
+            this.miToolsSeparator = new System.Windows.Forms.MenuItem();
             this.miRestoreTips = new System.Windows.Forms.MenuItem();
-            this.ToolMenu = new System.Windows.Forms.MenuItem();
+            this.TutMenu = new System.Windows.Forms.MenuItem();
             this.AboutMenuItem = new System.Windows.Forms.MenuItem();
             this.ListContextMenu = new System.Windows.Forms.ContextMenu();
             this.SpeedTrackBar = new System.Windows.Forms.TrackBar();
@@ -342,7 +342,7 @@ namespace AppRunner
             this.SelectionMenu,
             this.ItemMenu,
             this.ToolsMenu,
-            this.ToolMenu});
+            this.TutMenu});
             this.AppMenu.MenuVisible = true;
             // 
             // FileMenu
@@ -370,7 +370,7 @@ namespace AppRunner
             this.OpenMenuItem.Index = 1;
             this.OpenMenuItem.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
             this.OpenMenuItem.Text = "&Open...";
-            this.OpenMenuItem.Click += new System.EventHandler(this.menuItem6_Click);
+            this.OpenMenuItem.Click += new System.EventHandler(this.miOpen_Click);
             // 
             // FileSeparatorTop
             // 
@@ -392,7 +392,7 @@ namespace AppRunner
             // 
             this.ExitMenuItem.Index = 5;
             this.ExitMenuItem.Text = "E&xit";
-            this.ExitMenuItem.Click += new System.EventHandler(this.menuItem8_Click);
+            this.ExitMenuItem.Click += new System.EventHandler(this.miExit_Click);
             // 
             // SelectionMenu
             // 
@@ -437,7 +437,7 @@ namespace AppRunner
             this.ToolsMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.GenerateHtmlMenuItem,
             this.OptionsMenuItem,
-            this.miSeparator10,
+            this.miToolsSeparator,
             this.miRestoreTips});
             this.ToolsMenu.Text = "&Tools";
             this.ToolsMenu.Popup += new System.EventHandler(this.miRecord_Popup);
@@ -447,7 +447,7 @@ namespace AppRunner
             this.GenerateHtmlMenuItem.Index = 0;
             this.GenerateHtmlMenuItem.Shortcut = System.Windows.Forms.Shortcut.CtrlH;
             this.GenerateHtmlMenuItem.Text = "&Generate Html";
-            this.GenerateHtmlMenuItem.Click += new System.EventHandler(this.miTut4_Click);
+            this.GenerateHtmlMenuItem.Click += new System.EventHandler(this.miGenerateHtml_Click);
             // 
             // OptionsMenuItem
             // 
@@ -456,10 +456,10 @@ namespace AppRunner
             this.OptionsMenuItem.Text = "&Options...";
             this.OptionsMenuItem.Click += new System.EventHandler(this.miRecordOptionsDlg_Click);
             // 
-            // miSeparator10
+            // miToolsSeparator
             // 
-            this.miSeparator10.Index = 2;
-            this.miSeparator10.Text = "-";
+            this.miToolsSeparator.Index = 2;
+            this.miToolsSeparator.Text = "-";
             // 
             // miRestoreTips
             // 
@@ -467,12 +467,12 @@ namespace AppRunner
             this.miRestoreTips.Text = "&Restore Tips";
             this.miRestoreTips.Click += new System.EventHandler(this.miRestoreTips_Click);
             // 
-            // ToolMenu
+            // TutMenu
             // 
-            this.ToolMenu.Index = 4;
-            this.ToolMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.TutMenu.Index = 4;
+            this.TutMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.AboutMenuItem});
-            this.ToolMenu.Text = "T&ut";
+            this.TutMenu.Text = "T&ut";
             // 
             // AboutMenuItem
             // 
@@ -581,8 +581,8 @@ namespace AppRunner
             this.Location = new System.Drawing.Point(0, 0);
             this.Menu = this.AppMenu;
             this.Name = "UIAppBar";
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
-            this.SizeChanged += new System.EventHandler(this.Form1_Resize);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.MainForm_Closing);
+            this.SizeChanged += new System.EventHandler(this.MainForm_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.SpeedTrackBar)).EndInit();
             this.ResumeLayout(false);
 
@@ -592,9 +592,9 @@ namespace AppRunner
         protected virtual void FillImages()
         {
             Icon=YGlobalDefinitions.YResources.AppResources.AppLargeIcon;
-            btnPlay.ImageOnButton=(Image)YGlobalDefinitions.Utilities.CreateSpecialImage(enumSpecialImage.Play, btnPlay.Height/2);
-            btnStop.ImageOnButton=(Image)YGlobalDefinitions.Utilities.CreateSpecialImage(enumSpecialImage.Stop, btnStop.Height/2);
-            btnPause.ImageOnButton=(Image)YGlobalDefinitions.Utilities.CreateSpecialImage(enumSpecialImage.Pause, btnPause.Height/2);
+            btnPlay.ImageOnButton=YGlobalDefinitions.Utilities.CreateSpecialImage(enumSpecialImage.Play, btnPlay.Height/2);
+            btnStop.ImageOnButton=YGlobalDefinitions.Utilities.CreateSpecialImage(enumSpecialImage.Stop, btnStop.Height/2);
+            btnPause.ImageOnButton=YGlobalDefinitions.Utilities.CreateSpecialImage(enumSpecialImage.Pause, btnPause.Height/2);
         }
         #endregion FillImages
         #endregion Code Generated by Designer
@@ -715,7 +715,7 @@ namespace AppRunner
         /// Playback is stopped even when the close is then cancelled. Any exception from the dirty
         /// check or the speed save is swallowed so it cannot block closing.
         /// </summary>
-        private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             Stop();
             try
@@ -743,7 +743,7 @@ namespace AppRunner
             Launcher.ExitIfNoWindow();
         }
 
-        private void Form1_Resize(object sender, System.EventArgs e)
+        private void MainForm_Resize(object sender, System.EventArgs e)
         {
             ResizeListBox();            
         }
@@ -795,12 +795,12 @@ namespace AppRunner
             if (p != null) p.Dispose();
         }
         #endregion miTut2
-        private void menuItem8_Click(object sender, System.EventArgs e)
+        private void miExit_Click(object sender, System.EventArgs e)
         {
             Close();
         }
 
-        private void menuItem6_Click(object sender, System.EventArgs e)
+        private void miOpen_Click(object sender, System.EventArgs e)
         {
             Open(true);
         }
@@ -842,8 +842,8 @@ namespace AppRunner
             try
             {
                 DataBox db;
-                DataBoxSerializer ets = new DataBoxSerializer();
-                db = ets.Load(FilePath);
+                DataBoxSerializer serializer = new DataBoxSerializer();
+                db = serializer.Load(FilePath);
                 Playlist.OpenDataFile(db.Data, bOpenOrImport);
                 this.FilePath = FilePath;
                 if (bOpenOrImport)
@@ -898,9 +898,8 @@ namespace AppRunner
         /// </summary>
         private void SetCheckMark(bool bValue)
         {            
-            CheckedListBox chkListBox1=(CheckedListBox)Playlist;
-            for (int iIndex= 0; iIndex < chkListBox1.Items.Count; iIndex++) {
-                chkListBox1.SetItemChecked(iIndex, !bValue);
+            for (int iIndex= 0; iIndex < Playlist.Items.Count; iIndex++) {
+                Playlist.SetItemChecked(iIndex, !bValue);
             }
         }
 
@@ -929,18 +928,18 @@ namespace AppRunner
 
         private void miRecordOptionsDlg_Click(object sender, System.EventArgs e)
         {
-            OptionsForm a;
-            a = new OptionsForm();
+            OptionsForm dlg;
+            dlg = new OptionsForm();
             try
             {
-                base.ShowChildDialog(a);
+                base.ShowChildDialog(dlg);
             }
             finally
             {
-                a.Dispose();
+                dlg.Dispose();
             }
         }
-        private void miTut4_Click(object sender, System.EventArgs e)
+        private void miGenerateHtml_Click(object sender, System.EventArgs e)
         {
             GetHtml();
         }
@@ -950,18 +949,18 @@ namespace AppRunner
         }
         public System.Windows.Forms.DialogResult ShowProperties()
         {
-            DialogResult re = DialogResult.Cancel;
+            DialogResult result = DialogResult.Cancel;
             int iIndex = Playlist.SelectedIndex;
             // With no selection, nothing opens and Cancel is returned.
             if (iIndex == -1) {
-                return re;
+                return result;
             }
 
-            ItemPropertiesDialog a = new ItemPropertiesDialog(this.Playlist, Playlist.GetActiveItemAtIndex(iIndex));
-	        re=base.ShowChildDialog(a);
-	        a.Dispose();
+            ItemPropertiesDialog dlg = new ItemPropertiesDialog(this.Playlist, Playlist.GetActiveItemAtIndex(iIndex));
+	        result=base.ShowChildDialog(dlg);
+	        dlg.Dispose();
             RefreshCheckButton();
-            return re;
+            return result;
         }
         /// <summary>
         /// Buttons are refreshed even if playback throws.
@@ -1033,14 +1032,14 @@ namespace AppRunner
         /// </summary>
         private void miRestoreTips_Click(object sender, EventArgs e)
         {
-            AppSettingsStore.RemoveValue("Tips");
+            AppSettingsStore.RemoveValue(AppConstants.UiDefaults.TipMessages.TipsSection);
             TipDialog.ResetShownTips();
         }
         /// <summary>
         /// While playback is running, Play stays disabled whatever is checked. RefreshCheckButton
         /// passes -1 with Unchecked when no single item is changing.
         /// </summary>
-        protected void UpdateCheckButton(int iParam, CheckState chstate)
+        protected void UpdateCheckButton(int iIndex, CheckState chstate)
         {
             if (YSurgery.PlaybackState.IsRunning)
             {
@@ -1049,8 +1048,7 @@ namespace AppRunner
             }
             else
             {
-                bool bEnable = Playlist.HowManyChecked(iParam, chstate);
-                btnPlay.Enabled =  bEnable;
+                btnPlay.Enabled = Playlist.IsAnyChecked(iIndex, chstate);
             }
         }
     }

@@ -147,14 +147,14 @@ namespace AppRunner
 
 			for (int n = 0; n < items.Length; n++)
 			{
-				bool bTemporary = false;
+				bool bHasChildren = false;
 
 				// current item
 				li = items[n];
 				// An item counts as a parent when the next item is deeper; a parent gets a break
 				// before it and a fresh line-height scan.
 				if ( (n<(items.Length-1)) && (items[n+1].Level>li.Level) )
-					bTemporary = true;
+					bHasChildren = true;
 
 				// add additional <OL> as needed
 				for (int i = iPrevLevel; i < li.Level; i ++)
@@ -178,7 +178,7 @@ namespace AppRunner
 				{
 					// A break goes before an item that returns to a shallower level or that starts
 					// a child list. The first item is skipped because nothing comes before it.
-					if (iPrevLevel > li.Level || bTemporary)
+					if (iPrevLevel > li.Level || bHasChildren)
 					{
 						// this is a cosmetic change to make the html
 						// more bulding block like
@@ -196,7 +196,7 @@ namespace AppRunner
 
 				// The height is worked out again only at the start of a run of same-level items or
 				// at a parent. Other items reuse the last value.
-				if (bFirstItem || bTemporary)
+				if (bFirstItem || bHasChildren)
 				{
 					// get the maximum height of current level;
 					iLineHeight = mGetMaxHeight(items, n);
@@ -210,7 +210,7 @@ namespace AppRunner
 				// if line height is 0 then we assume that there are no
 				// images on this level.. we put 20 for spacing
 				if (iLineHeight <=0)
-					iLineHeight = 20;
+					iLineHeight = YGlobalDefinitions.AppConstants.ItemSpacing;
 
 				htmlWriter.Write(" Style=\"");
 				htmlWriter.WriteStyleAttribute("line-height", iLineHeight.ToString() + "px");
@@ -243,7 +243,7 @@ namespace AppRunner
 			// different level ends the run, including a deeper child.
 			while (li.Level == iLevel)
 			{
-				foreach(object o in (object[])li.Data.Arguments)
+				foreach(object o in li.Data.Arguments)
 				{
 					int iTmp = mGetMaxHeight(o);
 					if (iMax < iTmp)
@@ -292,7 +292,7 @@ namespace AppRunner
 
 			// Flag strings are interleaved with the items: one goes before each item and one comes
 			// after the last. iFlagIndex is advanced by reference on each call.
-			foreach (object obj in (object[])ali.Data.Arguments)
+			foreach (object obj in ali.Data.Arguments)
 			{
 				sTmpImgContext = ali.Data.ReadSegment(ref iFlagIndex);
 				htmlWriter.Write(sTmpImgContext);
@@ -347,8 +347,8 @@ namespace AppRunner
 				int iTvspace;
 				// Centers a small image in the line. A 44 px line with a 40 px image gives vspace
 				// 2. Larger images use a fixed 7.
-				if (((Image)(Bitmap)obj).Height < 50)
-					iTvspace = (iLineHeight - ((Image)(Bitmap)obj).Height) / 2;
+				if (((Bitmap)obj).Height < 50)
+					iTvspace = (iLineHeight - ((Bitmap)obj).Height) / 2;
 				else
 					iTvspace = 7;
 
@@ -375,9 +375,7 @@ namespace AppRunner
 
 			// Only the file name is returned, so src is relative. It resolves because the page and
 			// the images are both written to the temp folder.
-			sRetName = Path.GetFileName(sRetName);
-
-			return sRetName;
+			return Path.GetFileName(sRetName);
 		}
 
 		#endregion
@@ -385,7 +383,7 @@ namespace AppRunner
 	}
 	#endregion
 
-	#region InvokeUtility class
+	#region ProgramRunner class
 
 	public abstract class ProgramRunner
 	{
@@ -480,7 +478,7 @@ namespace AppRunner
 				try
 				{
 					// 35 second timeout should be reasonable
-					p.WaitForInputIdle(35000);
+					p.WaitForInputIdle(YGlobalDefinitions.AppConstants.ResponseTimeoutMs);
 				}
 				catch (Exception ex)
 				{
