@@ -20,7 +20,7 @@ namespace AppRunner
 			
 			// Any failure writing this registry value is swallowed, so startup continues either
 			// way.
-			DisablePerformanceCounters();
+			EnablePerformanceCounters();
 			// Runs before any window is created and blocks until the precompile step exits.
 			NGenAssemblies();
 			
@@ -66,7 +66,7 @@ namespace AppRunner
 			MessageBox.Show(t.Exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
 		
-		private static void DisablePerformanceCounters() 
+		private static void EnablePerformanceCounters() 
 		{
 			try
 			{
