@@ -16,13 +16,11 @@ namespace YGlobalDefinitions
         internal static unsafe Rectangle FromNativeRect(
             NativeRect *r)
         {
-            var rectangle = Rectangle.FromLTRB(
+            return Rectangle.FromLTRB(
                 ((int*)r)[0],
                 ((int*)r)[1],
                 ((int*)r)[2],
                 ((int*)r)[3]);
-
-            return rectangle;
         }
     }
 

@@ -32,9 +32,7 @@ namespace YGlobalDefinitions
 
         public static bool IsReady()
         {
-            bool ready = isReady;
-
-            return ready;
+            return isReady;
         }
 
         /// <summary>
@@ -83,9 +81,7 @@ namespace YGlobalDefinitions
         /// </summary>
         public static unsafe int GetControlId(IntPtr handle)
         {
-            int id = NativeMethods.GetDlgCtrlID((WindowHandle*)handle.ToPointer());
-
-            return id;
+            return NativeMethods.GetDlgCtrlID((WindowHandle*)handle.ToPointer());
         }
 
         /// <summary>
@@ -154,18 +150,14 @@ namespace YGlobalDefinitions
         /// </summary>
         public static int LowWord(int value)
         {
-            ushort low = (ushort)(value & 0xFFFF);
-
-            return low;
+            return (ushort)(value & 0xFFFF);
         }
 
         public static int HighWord(int value)
         {
             // The ushort cast makes the result 0-65535 even for negative input. For example,
             // 0xFFFF0001 gives 65535, not -1.
-            ushort high = (ushort)(value >> 16);
-
-            return high;
+            return (ushort)(value >> 16);
         }
     }
 
