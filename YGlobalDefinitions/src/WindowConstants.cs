@@ -195,9 +195,9 @@ namespace YGlobalDefinitions
             /// </summary>
             public static unsafe bool IsButtonChecked(IntPtr handle, uint flags)
             {
-                uint style = (uint)NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), 0xF0u, 0u, 0);
+                uint checkState = (uint)NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), 0xF0u, 0u, 0);
 
-                return (style & flags) == flags;
+                return (checkState & flags) == flags;
             }
         }
 
