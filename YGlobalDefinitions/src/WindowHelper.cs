@@ -20,7 +20,7 @@ namespace YGlobalDefinitions
 
         private const int LOGPIXELSY = 90;
 
-        private static bool isReady;
+        private static bool isThemed;
 
         /// <summary>
         /// Runs Initialize exactly once, before the first use of any static member.
@@ -30,18 +30,18 @@ namespace YGlobalDefinitions
             Initialize();
         }
 
-        public static bool IsReady()
+        public static bool IsThemed()
         {
-            return isReady;
+            return isThemed;
         }
 
         /// <summary>
-        /// The window is ready for themed drawing when visual styles are on for this program and
+        /// Themed drawing is on when visual styles are on for this program and
         /// active on the desktop.
         /// </summary>
         private static void Initialize()
         {
-            isReady = NativeMethods.IsAppThemed() && NativeMethods.IsThemeActive();
+            isThemed = NativeMethods.IsAppThemed() && NativeMethods.IsThemeActive();
         }
 
         /// <summary>

@@ -144,7 +144,7 @@ namespace CComponents
 				left = this.Width / 2 - ImageOnButton.Width / 2;
 
 				
-				if (base.Enabled || YGlobalDefinitions.WindowHelper.IsReady())
+				if (base.Enabled || YGlobalDefinitions.WindowHelper.IsThemed())
 				{
 					e.DrawImage(ImageOnButton, left, top);
 				}
