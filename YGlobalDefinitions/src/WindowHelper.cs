@@ -88,7 +88,7 @@ namespace YGlobalDefinitions
         /// Returns a screen-compatible GDI bitmap holding a copy of the image, or IntPtr.Zero if no
         /// screen context is available. The caller owns the handle and frees it with DeleteObject.
         /// </summary>
-        public static unsafe IntPtr CaptureControlBitmap(Bitmap bitmap)
+        public static unsafe IntPtr CreateScreenCompatibleBitmap(Bitmap bitmap)
         {
             // A null window gives the whole screen's context, which must be released with
             // ReleaseDC.
