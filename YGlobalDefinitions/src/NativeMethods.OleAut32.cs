@@ -16,21 +16,21 @@ internal partial class NativeMethods
     [DllImport("Oleaut32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe uint SysStringByteLen(
-        ushort* p0);
+        ushort* bstr);
 
     /// <summary>
-    /// Copies p1 bytes unconverted and appends a terminator. The result is freed with
+    /// Copies length bytes unconverted and appends a terminator. The result is freed with
     /// SysFreeString.
     /// </summary>
     [DllImport("Oleaut32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe ushort* SysAllocStringByteLen(
-        sbyte* p0,
-        uint p1);
+        sbyte* source,
+        uint length);
 
     [DllImport("Oleaut32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int VariantCopy(VariantStruct *p0, VariantStruct *p1);
+    public static unsafe extern int VariantCopy(VariantStruct *destination, VariantStruct *source);
 
     #endregion
 }

@@ -18,42 +18,42 @@ internal partial class NativeMethods
     /// </summary>
     [DllImport("Kernel32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int FreeLibrary(ModuleHandle *p0);
+    public static unsafe extern int FreeLibrary(ModuleHandle *hModule);
 
     /// <summary>
     /// The W entry point takes a null-terminated UTF-16 path, hence the ushort pointer.
     /// </summary>
     [DllImport("Kernel32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern ModuleHandle *LoadLibraryW(ushort *p0);
+    public static unsafe extern ModuleHandle *LoadLibraryW(ushort *fileName);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int GetDlgCtrlID(WindowHandle *p0);
+    public static unsafe extern int GetDlgCtrlID(WindowHandle *hWnd);
 
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int DeleteObject( void* p0);
+    public static unsafe extern int DeleteObject( void* gdiObject);
 
     /// <summary>
-    /// p2 is a count of UTF-16 characters, not bytes, and the string need not be null-terminated.
+    /// length is a count of UTF-16 characters, not bytes, and the string need not be null-terminated.
     /// </summary>
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static unsafe extern int GetTextExtentPoint32W(
-        DeviceContext *p0,
-        ushort *p1,
-        int p2,
-        SizeNative *p3);
+        DeviceContext *hdc,
+        ushort *text,
+        int length,
+        SizeNative *size);
 
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static unsafe extern int TextOutW(
-        DeviceContext *p0,
-        int p1,
-        int p2,
-        ushort *p3,
-        int p4);
+        DeviceContext *hdc,
+        int x,
+        int y,
+        ushort *text,
+        int length);
 
     /// <summary>
     /// Returns the object that was selected before, which is what a caller must select back to
@@ -61,48 +61,48 @@ internal partial class NativeMethods
     /// </summary>
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern void *SelectObject(DeviceContext *p0, void *p1);
+    public static unsafe extern void *SelectObject(DeviceContext *hdc, void *gdiObject);
 
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern uint SetTextColor(DeviceContext *p0, uint p1);
+    public static unsafe extern uint SetTextColor(DeviceContext *hdc, uint color);
 
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int SetBkMode(DeviceContext *p0, int p1);
+    public static unsafe extern int SetBkMode(DeviceContext *hdc, int mode);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int SendMessageW(WindowHandle *p0, uint p1, uint p2, int p3);
+    public static unsafe extern int SendMessageW(WindowHandle *hWnd, uint msg, uint wParam, int lParam);
 
     [DllImport("Shell32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int SHGetMalloc(ShellMalloc **p0);
+    public static unsafe extern int SHGetMalloc(ShellMalloc **shellMalloc);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int DestroyIcon(IconHandle *p0);
+    public static unsafe extern int DestroyIcon(IconHandle *hIcon);
 
     /// <summary>
-    /// p3 must be the byte size of ShFileInfo, or the call cannot fill the structure.
+    /// fileInfoSize must be the byte size of ShFileInfo, or the call cannot fill the structure.
     /// </summary>
     [DllImport("Shell32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static unsafe extern uint SHGetFileInfoW(
-        ushort *p0,
-        uint p1,
-        ShFileInfo *p2,
-        uint p3,
-        uint p4);
+        ushort *path,
+        uint fileAttributes,
+        ShFileInfo *fileInfo,
+        uint fileInfoSize,
+        uint flags);
 
     [DllImport("Shell32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static unsafe extern int SHGetFolderLocation(
-        WindowHandle *p0,
-        int p1,
-        void *p2,
-        uint p3,
-        ItemIdList **p4);
+        WindowHandle *hWndOwner,
+        int folder,
+        void *token,
+        uint reserved,
+        ItemIdList **idList);
 
     /// <summary>
     /// ReleaseDC pairs only with GetDC, and DeleteDC only with CreateCompatibleDC. Mixing the two
@@ -110,63 +110,63 @@ internal partial class NativeMethods
     /// </summary>
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int ReleaseDC(WindowHandle *p0, DeviceContext *p1);
+    public static unsafe extern int ReleaseDC(WindowHandle *hWnd, DeviceContext *hdc);
 
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int DeleteDC(DeviceContext *p0);
+    public static unsafe extern int DeleteDC(DeviceContext *hdc);
 
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern BitmapHandle *CreateCompatibleBitmap(DeviceContext *p0, int p1, int p2);
+    public static unsafe extern BitmapHandle *CreateCompatibleBitmap(DeviceContext *hdc, int width, int height);
 
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern DeviceContext *CreateCompatibleDC(DeviceContext *p0);
+    public static unsafe extern DeviceContext *CreateCompatibleDC(DeviceContext *hdc);
 
     [DllImport("Gdi32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int GetDeviceCaps(DeviceContext *p0, int p1);
+    public static unsafe extern int GetDeviceCaps(DeviceContext *hdc, int index);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern DeviceContext *GetDC(WindowHandle *p0);
+    public static unsafe extern DeviceContext *GetDC(WindowHandle *hWnd);
 
     /// <summary>
-    /// p3 counts points in the buffer, so a rectangle passed as two corners counts as 2.
+    /// pointCount counts points in the buffer, so a rectangle passed as two corners counts as 2.
     /// </summary>
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static unsafe extern int MapWindowPoints(
-        WindowHandle *p0,
-        WindowHandle *p1,
-        PointBuffer *p2,
-        uint p3);
+        WindowHandle *hWndFrom,
+        WindowHandle *hWndTo,
+        PointBuffer *points,
+        uint pointCount);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern WindowHandle *GetAncestor(WindowHandle *p0, uint p1);
+    public static unsafe extern WindowHandle *GetAncestor(WindowHandle *hWnd, uint flags);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int GetWindowRect(WindowHandle *p0, NativeRect *p1);
+    public static unsafe extern int GetWindowRect(WindowHandle *hWnd, NativeRect *rect);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int GetWindowLongW(WindowHandle *p0, int p1);
+    public static unsafe extern int GetWindowLongW(WindowHandle *hWnd, int index);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int GetClientRect(WindowHandle *p0, NativeRect *p1);
+    public static unsafe extern int GetClientRect(WindowHandle *hWnd, NativeRect *rect);
 
     [DllImport("User32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static unsafe extern int SetRect(
-        NativeRect *p0,
-        int p1,
-        int p2,
-        int p3,
-        int p4);
+        NativeRect *rect,
+        int left,
+        int top,
+        int right,
+        int bottom);
 
     /// <summary>
     /// The size field inside OsVersionInfo must be set before the call, or it fails.
@@ -174,11 +174,11 @@ internal partial class NativeMethods
     [DllImport("Kernel32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static unsafe extern int GetVersionExW(
-        OsVersionInfo *p0);
+        OsVersionInfo *versionInfo);
 
     [DllImport("Kernel32.dll")]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern int InterlockedExchange(int *p0, int p1);
+    public static unsafe extern int InterlockedExchange(int *target, int value);
 
     #endregion
 
@@ -189,16 +189,16 @@ internal partial class NativeMethods
     public static extern uint GetACP();
 
     /// <summary>
-    /// p3 is the buffer length in characters. Passing 0 returns the needed length instead of
+    /// bufferLength counts characters, not bytes. Passing 0 returns the needed length instead of
     /// writing.
     /// </summary>
     [DllImport("Kernel32.dll")]
     [SuppressUnmanagedCodeSecurity]
     public static unsafe extern int GetLocaleInfoA(
-        uint p0,
-        uint p1,
-        sbyte *p2,
-        int p3);
+        uint locale,
+        uint infoType,
+        sbyte *buffer,
+        int bufferLength);
 
     [DllImport("Kernel32.dll")]
     [SuppressUnmanagedCodeSecurity]
