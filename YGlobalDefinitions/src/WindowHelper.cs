@@ -20,7 +20,7 @@ namespace YGlobalDefinitions
 
         private const int LOGPIXELSY = 90;
 
-        private static bool isReady;
+        private static bool isThemed;
 
         /// <summary>
         /// Runs Initialize exactly once, before the first use of any static member.
@@ -30,20 +30,18 @@ namespace YGlobalDefinitions
             Initialize();
         }
 
-        public static bool IsReady()
+        public static bool IsThemed()
         {
-            bool ready = isReady;
-
-            return ready;
+            return isThemed;
         }
 
         /// <summary>
-        /// The window is ready for themed drawing when visual styles are on for this program and
+        /// Themed drawing is on when visual styles are on for this program and
         /// active on the desktop.
         /// </summary>
         private static void Initialize()
         {
-            isReady = NativeMethods.IsAppThemed() && NativeMethods.IsThemeActive();
+            isThemed = NativeMethods.IsAppThemed() && NativeMethods.IsThemeActive();
         }
 
         /// <summary>
@@ -83,16 +81,14 @@ namespace YGlobalDefinitions
         /// </summary>
         public static unsafe int GetControlId(IntPtr handle)
         {
-            int id = NativeMethods.GetDlgCtrlID((WindowHandle*)handle.ToPointer());
-
-            return id;
+            return NativeMethods.GetDlgCtrlID((WindowHandle*)handle.ToPointer());
         }
 
         /// <summary>
         /// Returns a screen-compatible GDI bitmap holding a copy of the image, or IntPtr.Zero if no
         /// screen context is available. The caller owns the handle and frees it with DeleteObject.
         /// </summary>
-        public static unsafe IntPtr CaptureControlBitmap(Bitmap bitmap)
+        public static unsafe IntPtr CreateScreenCompatibleBitmap(Bitmap bitmap)
         {
             // A null window gives the whole screen's context, which must be released with
             // ReleaseDC.
@@ -154,18 +150,14 @@ namespace YGlobalDefinitions
         /// </summary>
         public static int LowWord(int value)
         {
-            ushort low = (ushort)(value & 0xFFFF);
-
-            return low;
+            return (ushort)(value & 0xFFFF);
         }
 
         public static int HighWord(int value)
         {
             // The ushort cast makes the result 0-65535 even for negative input. For example,
             // 0xFFFF0001 gives 65535, not -1.
-            ushort high = (ushort)(value >> 16);
-
-            return high;
+            return (ushort)(value >> 16);
         }
     }
 

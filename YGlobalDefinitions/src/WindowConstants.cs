@@ -16,13 +16,11 @@ namespace YGlobalDefinitions
         internal static unsafe Rectangle FromNativeRect(
             NativeRect *r)
         {
-            var rectangle = Rectangle.FromLTRB(
+            return Rectangle.FromLTRB(
                 ((int*)r)[0],
                 ((int*)r)[1],
                 ((int*)r)[2],
                 ((int*)r)[3]);
-
-            return rectangle;
         }
     }
 
@@ -197,9 +195,9 @@ namespace YGlobalDefinitions
             /// </summary>
             public static unsafe bool IsButtonChecked(IntPtr handle, uint flags)
             {
-                uint style = (uint)NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), 0xF0u, 0u, 0);
+                uint checkState = (uint)NativeMethods.SendMessageW((WindowHandle*)handle.ToPointer(), 0xF0u, 0u, 0);
 
-                return (style & flags) == flags;
+                return (checkState & flags) == flags;
             }
         }
 
