@@ -148,7 +148,7 @@ namespace YGlobalDefinitions
 				// With FORMAT_MESSAGE_ALLOCATE_BUFFER, the buffer argument receives the address of
 				// a system-allocated string instead of the string itself, so ptrbuf only needs
 				// room for one pointer.
-				uint num = FORMAT_MESSAGE_FROM_SYSTEM | FORMAT_MESSAGE_ALLOCATE_BUFFER;
+				uint flags = FORMAT_MESSAGE_FROM_SYSTEM | FORMAT_MESSAGE_ALLOCATE_BUFFER;
 				System.IntPtr ptrbuf = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(IntPtr)));
 				uint length;
 				System.IntPtr winmem;
@@ -157,7 +157,7 @@ namespace YGlobalDefinitions
 				// The message id is the stored Win32 code, language 0 lets the system pick the
 				// language, and the return value is the character count without the terminating
 				// null.
-				length = FormatMessage(num, System.IntPtr.Zero, this.lastError, 0, ptrbuf, 0, System.IntPtr.Zero);
+				length = FormatMessage(flags, System.IntPtr.Zero, this.lastError, 0, ptrbuf, 0, System.IntPtr.Zero);
 				// A failed lookup (0) writes no address into ptrbuf; the report then gives the code.
 				if (length == 0)
 				{
