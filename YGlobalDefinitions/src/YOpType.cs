@@ -39,20 +39,20 @@ namespace YGlobalDefinitions
         /// <summary>
         /// Получает булевское значение, обозначающее, что оператор нужно заменять
         /// </summary>
-        /// <param name="e">Храним здесь последний оператор, он уже есть.</param>
-        /// <returns>True , если нужно заменить е на это значене</returns>
-        public bool CanReplaceOp(YOpType e)
+        /// <param name="LastOp">Храним здесь последний оператор, он уже есть.</param>
+        /// <returns>True , если нужно заменить LastOp на это значене</returns>
+        public bool CanReplaceOp(YOpType LastOp)
         {
-            // The block is read from the stored operator e, not from the new one.
-            if (e.PreventOpReplace)
+            // The block is read from the stored operator LastOp, not from the new one.
+            if (LastOp.PreventOpReplace)
                 return false;
             // IsInstanceOfType also accepts subclasses, so a stored operator of a derived kind is
             // replaced too.
-            if (this.ReplaceLastIdent && this.GetType().IsInstanceOfType(e))
+            if (this.ReplaceLastIdent && this.GetType().IsInstanceOfType(LastOp))
             {
                 return true;
             }
-            return p_ReplaceLastDiffOp(e);
+            return p_ReplaceLastDiffOp(LastOp);
         }
 
 
