@@ -301,8 +301,7 @@ namespace YGlobalDefinitions
 
         public static string Identity(string ctx)
         {
-            string retVal=ctx;
-            return retVal;
+            return ctx;
         }
 
         /// <summary>
@@ -325,8 +324,7 @@ namespace YGlobalDefinitions
                 if ( szImgCaption.Length > maxStatusLen) {
 
                     int halfLen=maxStatusLen / 2;
-                    string captionFirstHalf=szImgCaption.Substring(0, halfLen);
-                    string finalCaption=captionFirstHalf;
+                    string finalCaption=szImgCaption.Substring(0, halfLen);
                     finalCaption+=AppConstants.EllipsisText;
                     finalCaption+=szImgCaption.Substring(szImgCaption.Length - halfLen);
                     pStrd.Arguments[i]=finalCaption;

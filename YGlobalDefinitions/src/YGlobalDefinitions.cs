@@ -216,8 +216,7 @@ namespace YGlobalDefinitions
 			{
 				try
 				{
-					int result = Convert.ToInt32 (text);
-					return result;
+					return Convert.ToInt32 (text);
 				}
 				catch (Exception)
 				{
