@@ -534,7 +534,7 @@ namespace YGlobalDefinitions
             if (b1.Height != b2.Height || b1.Width != b2.Width) return false;
 
             Color pixel1, pixel2;
-            int dif=100;
+            int dif=AppConstants.SimilarityThreshold;
             for (int i=0;i<b1.Width; i++) 
             {
                 for (int j=0;j<b1.Height; j++) 
