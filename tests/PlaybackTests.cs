@@ -58,11 +58,11 @@ public class PlaybackTests
         var slider = (YTrackBar)Wrap(0x7f0305, "msctls_trackbar32", dialog);
         return new[]
         {
-            Step(() => { YWinBase.cp.Arm(apply); apply.MsgClicked(enumButtonCheckState.UnChecked); }),
-            Step(() => { YWinBase.cp.Arm(remember); remember.MsgSetCheck(enumButtonCheckState.Checked); }),
-            Step(() => { YWinBase.cp.Arm(combo); combo.ExecOperation(new ComboBox_Select(), new YPlayComboSel { SelectedIndex = 2 }, "Three"); }),
-            Step(() => { YWinBase.cp.Arm(tabs); tabs.CaptureSelectionImage(new Rectangle(0, 0, 40, 20)); }),
-            Step(() => { YWinBase.cp.Arm(slider); slider.SendTrackBarScroll(10, 7, false); }),
+            Step(() => { YWinBase.Guard.Arm(apply); apply.MsgClicked(enumButtonCheckState.UnChecked); }),
+            Step(() => { YWinBase.Guard.Arm(remember); remember.MsgSetCheck(enumButtonCheckState.Checked); }),
+            Step(() => { YWinBase.Guard.Arm(combo); combo.ExecOperation(new ComboBox_Select(), new YPlayComboSel { SelectedIndex = 2 }, "Three"); }),
+            Step(() => { YWinBase.Guard.Arm(tabs); tabs.CaptureSelectionImage(new Rectangle(0, 0, 40, 20)); }),
+            Step(() => { YWinBase.Guard.Arm(slider); slider.SendTrackBarScroll(10, 7, false); }),
         };
     }
 
@@ -119,7 +119,7 @@ public class PlaybackTests
         Globals.Initialize();
         YWinBase dialog = Wrap(0x7f0300, "#32770", null);
         YWinBase gone = Wrap(0x7f03ff, "Button", dialog);
-        ActiveListItem missing = Step(() => { YWinBase.cp.Arm(gone); gone.ExecOperation(new PushButton_Click(), "Gone"); });
+        ActiveListItem missing = Step(() => { YWinBase.Guard.Arm(gone); gone.ExecOperation(new PushButton_Click(), "Gone"); });
         string log = Environment.GetEnvironmentVariable("TUT_DESKTOP_LOG");
         int searchesBefore = File.ReadAllLines(log).Count(line => line.StartsWith("FindWindow"));
         int searchesAtTheBox = 0;
@@ -224,9 +224,9 @@ public class PlaybackTests
         YWinBase dialog = Wrap(0x7f0300, "#32770", null);
         var small = (YButton)Wrap(0x7f0306, "Button", dialog);
         YWinBase colours = Wrap(0x7f0308, "ListBox", dialog);
-        ActiveListItem select = Step(() => { YWinBase.cp.Arm(colours); colours.ExecOperation(new ListBox_Select(), new YPlayListBoxSel { Items = new SortedList { { 0, "Red" }, { 2, "Blue" } } }, "Red"); });
-        ActiveListItem radio = Step(() => { YWinBase.cp.Arm(small); small.MsgSetCheck(enumButtonCheckState.Checked); });
-        ActiveListItem clear = Step(() => { YWinBase.cp.Arm(colours); colours.ExecOperation(new ListBox_Clear(), new YPlayListBoxSel()); });
+        ActiveListItem select = Step(() => { YWinBase.Guard.Arm(colours); colours.ExecOperation(new ListBox_Select(), new YPlayListBoxSel { Items = new SortedList { { 0, "Red" }, { 2, "Blue" } } }, "Red"); });
+        ActiveListItem radio = Step(() => { YWinBase.Guard.Arm(small); small.MsgSetCheck(enumButtonCheckState.Checked); });
+        ActiveListItem clear = Step(() => { YWinBase.Guard.Arm(colours); colours.ExecOperation(new ListBox_Clear(), new YPlayListBoxSel()); });
 
         string[] log = PlayAndLog(select, radio);
         Assert.Equal(new[] { 1, 0, 1 }, new[] { 0, 1, 2 }.Select(item => Ask(0x7f0308, 0x187, item))); // LB_GETSEL
@@ -244,7 +244,7 @@ public class PlaybackTests
         Globals.Initialize();
         YWinBase dialog = Wrap(0x7f0300, "#32770", null);
         var notes = (YWindow)Wrap(0x7f0309, "Edit", dialog);
-        ActiveListItem key = Step(() => { YWinBase.cp.Arm(notes); notes.MsgKeyDown(Keys.X); notes.MsgKeyUp(Keys.X); });
+        ActiveListItem key = Step(() => { YWinBase.Guard.Arm(notes); notes.MsgKeyDown(Keys.X); notes.MsgKeyUp(Keys.X); });
 
         string[] log = PlayAndLog(key);
 
@@ -259,7 +259,7 @@ public class PlaybackTests
     {
         Globals.Initialize();
         var goodbye = (YWindow)Wrap(0x7f0400, "#32770", null);
-        ActiveListItem close = Step(() => { YWinBase.cp.Arm(goodbye); goodbye.RequestClose(); });
+        ActiveListItem close = Step(() => { YWinBase.Guard.Arm(goodbye); goodbye.RequestClose(); });
         ActiveListItem check = RecordTheTargetSteps()[1];
         SendMessageW((IntPtr)0x7f0302, 0xF1, IntPtr.Zero, IntPtr.Zero); // BM_SETCHECK 0
         using (Player player = Load(close))

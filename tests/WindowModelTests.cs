@@ -29,7 +29,7 @@ public static class SampleDialog
     public static void Arm(YWinBase window)
     {
         Thread.Sleep(2);
-        YWinBase.cp.Arm(window);
+        YWinBase.Guard.Arm(window);
     }
 }
 

@@ -115,11 +115,11 @@ namespace YSurgery
 		private void SetSimulated(YWinBase win)
 		{
 			// An operation counts as real only when the repeat-click check accepts the window;
-			// that also sets the lock on cp.
-			if (YWinBase.cp.IsRepeatClick(win))
+			// that also sets the lock on Guard.
+			if (YWinBase.Guard.IsRepeatClick(win))
 			{
 				IsSimulated = false;
-				YWinBase.cp.IsLocked = true;
+				YWinBase.Guard.IsLocked = true;
 			}
 			else
 			{
@@ -324,7 +324,7 @@ namespace YSurgery
 			}
 			// Dropped actions still own their event data and disposable arguments, so these are
 			// disposed here.
-			if (Globals.isSuppressed || Globals.IsPaused || !YWinBase.cp.IsRepeatClick(win))
+			if (Globals.isSuppressed || Globals.IsPaused || !YWinBase.Guard.IsRepeatClick(win))
 			{
 				if (eventData != null)
 				{

@@ -28,7 +28,7 @@ namespace YSurgery {
 		public static readonly RecorderStateMachine FSM = new RecorderStateMachine();
 		public static readonly DesktopState YDesktop = new DesktopState();
 		/// <summary>armed by the recorder's caller on a real user action; see WindowGuard.</summary>
-		public static readonly WindowGuard cp = new WindowGuard();
+		public static readonly WindowGuard Guard = new WindowGuard();
 		/// <summary>set while a press started a selection, so its release is not a click.</summary>
 		public static bool IsOnCheckSelRegionMode;
 		/// <summary>set each time an operation is accepted for recording.</summary>
