@@ -623,16 +623,16 @@ namespace YSurgery {
 		/// Static handlers are shared by every YWinStyles instance; a struct cannot hold
 		/// per-instance subscribers here.
 		/// </summary>
-		private static StyleChangedHandler g__NormalStleChgCB;
-		private static StyleChangedHandler g__ExtStyleChgCB;
+		private static StyleChangedHandler m_NormalStyleChanged;
+		private static StyleChangedHandler m_ExtendedStyleChanged;
 
 		public static event StyleChangedHandler NormalStyleChanged {
-			add { g__NormalStleChgCB += value; }
-			remove { g__NormalStleChgCB -= value; }
+			add { m_NormalStyleChanged += value; }
+			remove { m_NormalStyleChanged -= value; }
 		}
 		public static event StyleChangedHandler ExtendedStyleChanged {
-			add { g__ExtStyleChgCB += value; }
-			remove { g__ExtStyleChgCB -= value; }
+			add { m_ExtendedStyleChanged += value; }
+			remove { m_ExtendedStyleChanged -= value; }
 		}
 
 		#endregion Data Members
@@ -653,10 +653,10 @@ namespace YSurgery {
 				m_NormalStyle = value;
 				// Raised only on an actual change; the sender is looked up by owner handle and may
 				// be null if it is not registered.
-				if ((m_NormalStyle != OldStyle) && (g__NormalStleChgCB != null)) {
+				if ((m_NormalStyle != OldStyle) && (m_NormalStyleChanged != null)) {
 					// event on assignment.
 					YWinBase sender = YWinBase.GetYWindow(m_OwnerID);
-					g__NormalStleChgCB((YWinBase)sender, OldStyle);
+					m_NormalStyleChanged((YWinBase)sender, OldStyle);
 				}
 			}
 		}
@@ -666,10 +666,10 @@ namespace YSurgery {
 			set {
 				uint OldStyle = m_ExtendedStyle;
 				m_ExtendedStyle = value;
-				if ((m_ExtendedStyle != OldStyle) && (g__ExtStyleChgCB != null)) {
+				if ((m_ExtendedStyle != OldStyle) && (m_ExtendedStyleChanged != null)) {
 					// event on assignment.
 					YWinBase sender = YWinBase.GetYWindow(m_OwnerID);
-					g__ExtStyleChgCB((YWinBase)sender, OldStyle);
+					m_ExtendedStyleChanged((YWinBase)sender, OldStyle);
 				}
 			}
 		}
