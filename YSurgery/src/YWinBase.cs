@@ -656,7 +656,7 @@ namespace YSurgery {
 				if ((m_NormalStyle != OldStyle) && (m_NormalStyleChanged != null)) {
 					// event on assignment.
 					YWinBase sender = YWinBase.GetYWindow(m_OwnerID);
-					m_NormalStyleChanged((YWinBase)sender, OldStyle);
+					m_NormalStyleChanged(sender, OldStyle);
 				}
 			}
 		}
@@ -669,7 +669,7 @@ namespace YSurgery {
 				if ((m_ExtendedStyle != OldStyle) && (m_ExtendedStyleChanged != null)) {
 					// event on assignment.
 					YWinBase sender = YWinBase.GetYWindow(m_OwnerID);
-					m_ExtendedStyleChanged((YWinBase)sender, OldStyle);
+					m_ExtendedStyleChanged(sender, OldStyle);
 				}
 			}
 		}

@@ -40,7 +40,7 @@ namespace YSurgery.YWindows
 		public static void DisposeProcessWindows(YGlobalDefinitions.ProcessData YProcess)
 		{
 			foreach(YWinBase Win in Globals.RootWindow)
-				if((object)Win.OwnerProcess == (object)YProcess)
+				if(Win.OwnerProcess == YProcess)
 					Win.Dispose();
 		}
 
@@ -247,7 +247,7 @@ namespace YSurgery.YWindows
 			if(HasCaption == false)
 			{
 				if(!IsMainWindow) return;
-				if(YWinBase.FSM.CurrentWindow != (YWinBase)this) return;
+				if(YWinBase.FSM.CurrentWindow != this) return;
 			}
 			this.ExecOperation(new YGlobalDefinitions.YOpTypes.Window_Close(), new object[0]);
 		}
