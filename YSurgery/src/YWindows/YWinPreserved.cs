@@ -292,37 +292,37 @@ namespace YSurgery.YWindows
 
       public override void ChangePlace(YGlobalDefinitions.enumWinPlacement Placement, YWinBase NextWin)
       {
-            ThrowXMessageBoxAndExit();
+            ReportNotRestored();
          
       }
 
       public override bool IsChild(YWinBase child)
       {
-            ThrowXMessageBoxAndExit();
+            ReportNotRestored();
             return false;
          
       }
 
       override protected bool IsWindowNonBlocked(YWinBase MyParent, YWinBase BlockingWin)
       {
-            ThrowXMessageBoxAndExit();
+            ReportNotRestored();
             return false;
          
       }
 
       public override void Transform(Type DestWinType)
       {
-            ThrowXMessageBoxAndExit();
+            ReportNotRestored();
          
       }
 
       public override void TransformSubWindows(string TargetClassName, Type DestType)
       {
-            ThrowXMessageBoxAndExit();
+            ReportNotRestored();
          
       }
       #endregion
-      void ThrowXMessageBoxAndExit()
+      void ReportNotRestored()
       {
          YWinPreservedMemberHasntBeenRestoredSuccessfullyException X;
          X = new YWinPreservedMemberHasntBeenRestoredSuccessfullyException();
