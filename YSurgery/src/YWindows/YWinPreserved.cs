@@ -324,8 +324,7 @@ namespace YSurgery.YWindows
       #endregion
       void ReportNotRestored()
       {
-         YWinPreservedMemberHasntBeenRestoredSuccessfullyException X;
-         X = new YWinPreservedMemberHasntBeenRestoredSuccessfullyException();
+         new YWinPreservedMemberHasntBeenRestoredSuccessfullyException();
       }
    }
 }
