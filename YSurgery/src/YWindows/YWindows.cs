@@ -209,20 +209,20 @@ namespace YSurgery.YWindows
 		public virtual void MsgLDClick(Point MousePos, bool bIsConsideredHitTest)
 		{
 			if(bIsConsideredHitTest || Globals.IsDebugMode)
-				this.do_MsgLDClick(MousePos, new YGlobalDefinitions.YOpTypes.Mouse_LDClick());
+				this.RecordDoubleClick(MousePos, new YGlobalDefinitions.YOpTypes.Mouse_LDClick());
 		}
 
 		public void HandleRightDoubleClick(Point MousePos)
 		{
-			do_MsgLDClick(MousePos, new YGlobalDefinitions.YOpTypes.Mouse_RDClick());
+			RecordDoubleClick(MousePos, new YGlobalDefinitions.YOpTypes.Mouse_RDClick());
 		}
 
 		public void HandleMiddleDoubleClick(Point MousePos)
 		{
-			do_MsgLDClick(MousePos, new YGlobalDefinitions.YOpTypes.Mouse_MDClick());
+			RecordDoubleClick(MousePos, new YGlobalDefinitions.YOpTypes.Mouse_MDClick());
 		}
 
-		private void do_MsgLDClick(Point MousePos, YGlobalDefinitions.YOpTypes.OpInput Op)
+		private void RecordDoubleClick(Point MousePos, YGlobalDefinitions.YOpTypes.OpInput Op)
 		{
 			// Clearing the press window stops the release that follows the double click from also
 			// being recorded as a click, except in design mode.
