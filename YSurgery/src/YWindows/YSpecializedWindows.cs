@@ -151,7 +151,7 @@ namespace YSurgery.YWindows
             // The client image is disposed as soon as the crop exists. Only the extracted bitmap
             // is passed on.
             clone.Dispose();
-            this.TabCtrl_TabSelChanged_2(extraction);
+            this.RecordTabSelection(extraction);
         }
 
 
@@ -160,7 +160,7 @@ namespace YSurgery.YWindows
         /// tab image is then disposed), and otherwise records that image with the image variant of
         /// the op type.
         /// </summary>
-        private void TabCtrl_TabSelChanged_2(Bitmap realTap)
+        private void RecordTabSelection(Bitmap tabImage)
         {
             var text = this.SelectionText;
             var index = this.SelectedTabIndex;
@@ -177,11 +177,11 @@ namespace YSurgery.YWindows
                 {
                     textOrImage = text;
                     opType = new Tab_Select();
-                    realTap.Dispose();
+                    tabImage.Dispose();
                 }
                 else
                 {
-                    textOrImage = realTap;
+                    textOrImage = tabImage;
                     opType = new Tab_Select_Image();
                 }
 
