@@ -308,11 +308,11 @@ namespace YSurgery.YWindows
         /// Runs before the next operation is added. It unsubscribes itself and stops the highlight
         /// after the first foreign window, so it acts once per highlight.
         /// </summary>
-        private void YOp_IsAdding(object sender, BeforeOpAddEventArgs e0)
+        private void YOp_IsAdding(object sender, BeforeOpAddEventArgs e)
         {
             // Operations on the toolbar itself leave the handler subscribed and the highlight in
             // place.
-            if (this == e0.Win)
+            if (this == e.Win)
                 return;
 
             YOperationCollection.BeforeOperationAdd -= this.YOp_IsAdding;
@@ -325,7 +325,7 @@ namespace YSurgery.YWindows
             bool bFound = false;
             foreach (YWinBase win in m_ChangedWins)
             {
-                if (win.ID == e0.Win.ID)
+                if (win.ID == e.Win.ID)
                 {
                     bFound = true; break;
                 }
@@ -337,9 +337,9 @@ namespace YSurgery.YWindows
         }
 
 
-        private void m_ChangedWins_Add(YWinBase arg0)
+        private void AddChangedWindow(YWinBase win)
         {
-            m_ChangedWins.Add(arg0);
+            m_ChangedWins.Add(win);
         }
 
 
@@ -404,7 +404,7 @@ namespace YSurgery.YWindows
             if (!this.m_IsHighlighting)
             {
                 YOperationCollection.BeforeOperationAdd += this.YOp_IsAdding;
-                OnWinChanged += this.m_ChangedWins_Add;
+                OnWinChanged += this.AddChangedWindow;
             }
             this.m_IsHighlighting = true;
             // Each highlight starts with an empty list of changed windows.
@@ -419,7 +419,7 @@ namespace YSurgery.YWindows
         {
             if (this.m_IsHighlighting)
             {
-                OnWinChanged -= this.m_ChangedWins_Add;
+                OnWinChanged -= this.AddChangedWindow;
                 this.m_IsHighlighting = false;
             }
         }
