@@ -488,14 +488,14 @@ namespace YSurgery {
 	
 	public class WindowEnumerator: IEnumerator {
 		
-		private YWinBase[] temp;
+		private YWinBase[] windows;
 		/// <summary>
 		/// Starts before the first element; reading Current before MoveNext throws.
 		/// </summary>
-		private int count=-1;
+		private int position=-1;
 
 		public WindowEnumerator(WindowCollection col) {
-			temp = col.ToArray();
+			windows = col.ToArray();
 		}
 
 	
@@ -503,20 +503,20 @@ namespace YSurgery {
 
 		public object Current {
 			get {
-				return temp[count];
+				return windows[position];
 			}
 		}
 
 		public bool MoveNext() {
-			if (count < temp.Length - 1) {
-				count++;
+			if (position < windows.Length - 1) {
+				position++;
 				return true;
 			}
 			return false;
 		}
 
 		public void Reset() {
-			count = -1;
+			position = -1;
 		}
 
 	
