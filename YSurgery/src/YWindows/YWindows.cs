@@ -558,20 +558,20 @@ namespace YSurgery.YWindows
 			// Collects each subtype marked with YWinSubTypeAttribute, together with the styles
 			// that define it.
 			Type[] DefinedTypes = YGlobalDefinitions.Utilities.FindSubclassesInCallingAssembly(typeof(YButton));
-			System.Collections.ArrayList ar = new System.Collections.ArrayList();
+			System.Collections.ArrayList FoundTypes = new System.Collections.ArrayList();
 
-			foreach(Type x in DefinedTypes)
+			foreach(Type SubType in DefinedTypes)
 			{
-				YWinSubTypeAttribute y = (YWinSubTypeAttribute)YGlobalDefinitions.Utilities.GetCustomAttribute(x, typeof(YWinSubTypeAttribute));
-				if(y!=null)
+				YWinSubTypeAttribute SubTypeAttr = (YWinSubTypeAttribute)YGlobalDefinitions.Utilities.GetCustomAttribute(SubType, typeof(YWinSubTypeAttribute));
+				if(SubTypeAttr!=null)
 				{
-					YGlobalDefinitions.YWinTypeData a;
-					a.DefiningNormalStyles = y.DefiningNormalStyles;
-					a.MyType = x;
-					ar.Add(a);
+					YGlobalDefinitions.YWinTypeData TypeData;
+					TypeData.DefiningNormalStyles = SubTypeAttr.DefiningNormalStyles;
+					TypeData.MyType = SubType;
+					FoundTypes.Add(TypeData);
 				}
 			}
-			YButton.ButtonTypes = (YGlobalDefinitions.YWinTypeData[])ar.ToArray(typeof(YGlobalDefinitions.YWinTypeData));
+			YButton.ButtonTypes = (YGlobalDefinitions.YWinTypeData[])FoundTypes.ToArray(typeof(YGlobalDefinitions.YWinTypeData));
 		}
 
 		#endregion
