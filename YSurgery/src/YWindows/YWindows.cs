@@ -596,10 +596,10 @@ namespace YSurgery.YWindows
 		{
 			get
 			{
-				YGlobalDefinitions.enumHorizontalAlign x = YGlobalDefinitions.enumHorizontalAlign.Left;
+				YGlobalDefinitions.enumHorizontalAlign Align = YGlobalDefinitions.enumHorizontalAlign.Left;
 				if(Style.HasNormalStyle((uint)BS.BS_LEFTTEXT)^IsRightToLeft == true)
-					x = YGlobalDefinitions.enumHorizontalAlign.Right;
-				return x;
+					Align = YGlobalDefinitions.enumHorizontalAlign.Right;
+				return Align;
 			}
 		}
 		#endregion
