@@ -18,7 +18,7 @@ namespace YSurgery
         #region Public members
         public static WindowCollection RootWindow;
         public static YOperationCollection Operations;
-        public static WindowRegistry Recorder;
+        public static WindowRegistry Registry;
         #endregion
 
         #region Delegates
@@ -91,7 +91,7 @@ namespace YSurgery
         {
             RootWindow = new WindowCollection(null);
             Operations = new YOperationCollection(null, null);
-            Recorder = new WindowRegistry();
+            Registry = new WindowRegistry();
 
             // The event starts signalled unless a pause was already requested.
             m_ManualResetEvent = new System.Threading.ManualResetEvent(!m_bPaused);
@@ -109,8 +109,8 @@ namespace YSurgery
         {
             IsPaused = false;
 
-            if (Recorder != null)
-                Recorder.Dispose();
+            if (Registry != null)
+                Registry.Dispose();
 
 
             if (m_eShutdown != null)

@@ -83,7 +83,7 @@ namespace YSurgery {
 		#region Finding wrappers
 		/// <summary>the current wrapper of a handle, or null.</summary>
 		public static YWinBase GetYWindow(WindowID wID) {
-			return Globals.Recorder == null ? null : Globals.Recorder.Find(wID);
+			return Globals.Registry == null ? null : Globals.Registry.Find(wID);
 		}
 
 		public static WindowID GetWinID(YWinBase win) {
