@@ -17,9 +17,9 @@ namespace YSurgery.YWindows
     public class YStatic : YSpecializedWindow
     {
         /// <summary>
-        /// The SS_* values are compared through Style.Is. They are not single-bit flags: SS_ICON,
-        /// SS_BITMAP and SS_ENHMETAFILE share bits with each other and with SS_OWNERDRAW and
-        /// SS_USERITEM.
+        /// The SS_* values are compared through Style.HasNormalStyle. They are not single-bit
+        /// flags: SS_ICON, SS_BITMAP and SS_ENHMETAFILE share bits with each other and with
+        /// SS_OWNERDRAW and SS_USERITEM.
         /// </summary>
         private const uint SS_ICON = 0x3;
         private const uint SS_USERITEM = 0xA;
