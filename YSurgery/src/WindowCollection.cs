@@ -689,8 +689,7 @@ namespace YSurgery {
 	
 		public bool MatchesLowBits(uint WinStyle) {
 			// the low four bits of the style equal this one
-			uint t = (this.NormalStyle & 0xF);
-			return (WinStyle == t);
+			return (WinStyle == (this.NormalStyle & 0xF));
 		}
 
 		public void AddNormalStyle(uint MyStyle2Add) {
