@@ -793,28 +793,28 @@ namespace YSurgery.YWindows
         public override void MsgMouseDown(Point MousePos)
         {
             base.MsgMouseDown(MousePos);
-            this.Buddy_TextChanged();
+            this.UpdateBuddyWin();
         }
 
         public override void MsgMouseLUp(Point MousePos, bool bIsConsideredHitTest)
         {
             base.MsgMouseLUp(MousePos, bIsConsideredHitTest);
-            this.Buddy_TextChanged();
+            this.UpdateBuddyWin();
         }
 
         public override void MsgKeyDown(Keys key)
         {
             base.MsgKeyDown(key);
-            this.Buddy_TextChanged();
+            this.UpdateBuddyWin();
         }
 
         public override void MsgKeyUp(Keys key)
         {
             base.MsgKeyUp(key);
-            this.Buddy_TextChanged();
+            this.UpdateBuddyWin();
         }
 
-        void Buddy_TextChanged()
+        void UpdateBuddyWin()
         {
             YWinBase.YDesktop.BuddyWin = SpinTargetGetter(this);
         }
