@@ -463,7 +463,7 @@ namespace YSurgery.YWindows
         /// Removes the last op when it is a click on this same toolbar with the given command ID.
         /// It acts only while recording is allowed.
         /// </summary>
-        private void ToolBar_RemoveHighlightOp(uint commandID)
+        private void ToolBar_RemoveClickOp(uint commandID)
         {
             YOperation lastOp = Globals.Operations.LastOperation;
             if (lastOp == null)
