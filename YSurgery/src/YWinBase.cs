@@ -1,727 +1,533 @@
 using System;
-using System.Collections;
-using System.Windows.Forms;
+using System.Drawing;
+using System.Text;
 using YGlobalDefinitions;
+using YSurgery.Proximity;
 using YSurgery.YWindows;
 
-
 namespace YSurgery {
-	#region YWinBase
 	/// <summary>
-	/// window wrapper
+	/// The wrapper of one native window, the base of every Y* window. A live wrapper registers
+	/// itself by its handle and joins its parent's YWindows; it reads the window's text, size and
+	/// place through the Windows API. A YWinPreserved is the same wrapper detached from the live
+	/// window, keeping what an operation needs.
 	/// </summary>
-	public abstract class WindowFactory {
+	[Serializable]
+	public abstract class YWinBase : IDisposable {
+		public delegate void YOwinAddEventHandler(YWinBase winB);
+		public delegate void YOwinRemoveEventHandler(YWinBase winB);
+		public delegate void WinChangedHandler(YWinBase win);
 
-		#region YWinSpecialization
+		/// <summary>raised when a live wrapper is created, and when it leaves for good.</summary>
+		public static event YOwinAddEventHandler WinAdded;
+		public static event YOwinRemoveEventHandler WinRemoved;
+		/// <summary>raised when the look of a window changes.</summary>
+		public static event WinChangedHandler OnWinChanged;
 
-		/// <summary>
-		/// Create a windows...with a specific type..
-		/// </summary>
-		/// <param name="wID">window handle</param>
-		/// <param name="Accessor">the window/control to specilize, it's ADO ptr is copied, it's only a wrapper</param>
-		/// <param name="wPlacement">Place of new win in (ref to accessor?) YWindows list</param>
-		/// <param name="ClassName">ClassName of native Control. If non-standard (==inside a given type) then generic YWindow is returned</param>
-		/// <returns>A generic YWindow or Specialized</returns>
-		public static YWinBase CreateWindow(WindowID wID, string ClassName, YWinBase Accessor, enumWinPlacement wPlacement, YGlobalDefinitions.ProcessData MyProcData) {
+		/// <summary>the recorder's state: the current window and the time of the last operation.</summary>
+		public static readonly RecorderStateMachine FSM = new RecorderStateMachine();
+		public static readonly DesktopState YDesktop = new DesktopState();
+		/// <summary>armed by the recorder's caller on a real user action; see WindowGuard.</summary>
+		public static readonly WindowGuard Guard = new WindowGuard();
+		/// <summary>set while a press started a selection, so its release is not a click.</summary>
+		public static bool IsOnCheckSelRegionMode;
+		/// <summary>set each time an operation is accepted for recording.</summary>
+		public static bool WasOperationRecorded;
+		/// <summary>whether tab controls count as shown, so their pages are searched for labels.</summary>
+		public static bool TreatTabPageSelections = true;
 
-			// create class codes hash table.
-			if (YWinInit.ClassCodes == null) {
-				// Built once on first use; the codes follow the switch cases below and are not
-				// read here.
-				Hashtable tmp = new Hashtable(34,(float)0.5);
-				tmp.Add("button",0); //btn
-				tmp.Add("edit",1);
-				tmp.Add("static",2); //group box, picture
-				tmp.Add("combobox",3); //combo
-				tmp.Add("comboboxex32",4);
-				tmp.Add("listbox",5); //list
-				tmp.Add("syslistview32",6); //list
-				tmp.Add("sysheader32",7); //header
-				tmp.Add("scrollbar",8);
-				tmp.Add("systreeview32",9); //tree
-				tmp.Add("systabcontrol32",10); //tab
-				tmp.Add("toolbarwindow32",11); //toolbar
-				tmp.Add("msctls_trackbar32",12);
-				tmp.Add("msctls_updown32",13);
-				tmp.Add("traynotifywnd",14);
-				tmp.Add("shell_traywnd",15);
-				YWinInit.ClassCodes = tmp;
-			}
-			
-			// Class names are matched case-insensitively; the original casing is still stored on
-			// the result and used for the fallback YWindow.
-			string ClassNameLower = ClassName.ToLower();
+		public WindowID ID;
+		public string ClassName;
+		public ProcessData OwnerProcess;
+		[NonSerialized]
+		public WindowCollection YWindows;
+		public readonly long CreateTickTime;
+		protected YWinStyles m_Style;
+		private WindowID m_ParentID;
+		private YWinBase m_Parent, m_Owner, m_NextWindow, m_PreviousWindow;
+		/// <summary>a top window's label search, kept until its windows change (see WindowCollection).</summary>
+		[NonSerialized]
+		internal TopWinData TopData = new TopWinData();
 
-			// checkign destroy function of old window (if active...)
-			YWinBase info = YWinBase.GetYWindow(wID);
-			WindowCollection YWindowsPreserve = null;
-			if (info != null) {
-				// destroying..
-				YWindowsPreserve = info.YWindows;
-				info.Dispose(true);	// this should be the destroy function
-			}
-
-			// operate like an switch of offsets... finally we got the type of the class!
-			bool SpecializedWindow = false;
-
-			YWinBase oRes;
-
-			// Rich edit classes come in several names, so they are tested before the exact-name
-			// switch.
-			if (YSurgery.YWindows.YRichEdit.IsRichEditClassName(ClassNameLower) == true) {
-				// Constructors register the wrapper themselves; the result is fetched by handle
-				// afterwards rather than taken from new.
-				new YRichEdit(wID, Accessor);
-			} else {
-				switch (ClassNameLower) {
-					case "button":
-						new YButton(wID, Accessor);
-						break;
-					case "edit":
-						new YEdit(wID, Accessor);
-						break;
-					case "static":
-						new YStatic(wID, Accessor);
-						break;
-					case "combobox":
-						new YComboBox(wID, Accessor);
-						break;
-					case "comboboxex32":
-						new YComboBoxEx(wID, Accessor);
-						break;
-					case "listbox":
-						new YListBox(wID, Accessor);
-						break;
-					case "syslistview32":
-						new YListView(wID, Accessor);
-						break;
-					case "sysheader32":
-						new YHeader(wID, Accessor);
-						break;
-					case "scrollbar":
-						new YScrollBar(wID, Accessor);
-						break;
-					case "systreeview32":
-						new YTreeView(wID, Accessor);
-						break;
-					case "systabcontrol32":
-						new YTabControl(wID, Accessor);
-						break;
-					case "toolbarwindow32":
-						new YToolBar(wID, Accessor);
-						break;
-					case "msctls_trackbar32":
-						new YTrackBar(wID, Accessor);
-						break;
-					case "msctls_updown32":
-						new YUpDown(wID, Accessor);
-						break;
-					case "traynotifywnd":
-						new YSysTray(wID, Accessor);
-						break;
-					case "shell_traywnd":
-						new YSysStartBar(wID, Accessor);
-						break;
-					default:
-						{
-							// unstandard class names... maybe i forgot one, mayb is'nt ont of the standard ones.
-							Type PostSpecialization = (Type)MyProcData.WinClassNamesTypes[ClassName];
-
-							if (PostSpecialization != null) {
-								oRes = YSpecializedWindow.CreateWindow(PostSpecialization, wID, Accessor);
-
-								if (oRes != null) {
-									SpecializedWindow = true;
-								}
-							}
-
-							// If no registered type exists or its creation returns null, fall back
-							// to the generic wrapper.
-							if (SpecializedWindow == false) {
-								// use Classname - that's important for button or OK button!, recorder will record differently!
-								new YWindow(wID, Accessor, ClassName); //specific
-							}
-						}
-						break;
-				}
-			}
-
-			oRes = YWinBase.GetYWindow( wID );
-			// A null here means no constructor registered this handle, for example when the handle
-			// is zero.
-			Utilities.AssertCondition( oRes != null, "created YWin is null - chk id==0!!!");
-
-			// change the new win's name...
-			oRes.ClassName = ClassName;
-			oRes.OwnerProcess = MyProcData;
-
-			// change the placement of it's accessor - which contains it.
-			oRes.ChangePlace(wPlacement, null);
-
-			// The prev winbase windows (children of the refreshed window) get the new window as parent.
-			if (YWindowsPreserve != null) {
-				// If the new wrapper built no child list, the old list is reused whole; otherwise
-				// each old child is appended with Top placement.
-				if (oRes.YWindows == null) {
-					oRes.YWindows = YWindowsPreserve;
-				} else {
-					foreach (YWinBase element in YWindowsPreserve) {
-						oRes.YWindows.Add(element, enumWinPlacement.Top, null);
-					}
-				}
-			}
-
-			return oRes;
-		}
-		
-
-
-		#endregion YWinSpecialization
-	
-	}
-
-
-
-	#endregion YWinBase
-
-
-	/// <summary>
-	/// represents a collection of YWinBase objects. enables also to refind a window on the fly, based on its handle!!!
-	/// does not enable duplicates using same window!!! based on the Parent pointer - and i don't bother changing the dupliactor to his match.
-	/// </summary>
-	public class WindowCollection: IEnumerable {
-
-		#region Data Members
-		/// <summary>
-		/// first window in list. It's NextWindow is always null. first opened.
-		/// </summary>
-		public YWinBase FirstWindow;
-
-		/// <summary>
-		/// last window in list. It's PrevoiusWindow is always null. last opened.
-		/// </summary>
-		public YWinBase LastWindow;
-
-		/// <summary>
-		/// an owner for GetWindow functions.
-		/// </summary>
-		private WindowID MyOwner;
-
-		/// <summary>
-		/// no need for iteration in count.
-		/// </summary>
-		public int Count = 0;
-
-		#endregion Data Members
-
-		// Constructors
-		public WindowCollection(YWinBase MyOwner) {
-			// Only the handle is stored, so Owner always resolves to whichever wrapper is current
-			// for that handle after a refresh.
-			this.MyOwner = YWinBase.GetWinID(MyOwner);
+		static YWinBase() {
+			YWinStyles.NormalStyleChanged += delegate(YWinBase sender, uint OldStyle) {
+				if (sender != null) sender.OnNormalStyleChange(OldStyle);
+			};
 		}
 
-
-		#region Window Methods
 		/// <summary>
-		/// get YWin owner object. thread throue...
+		/// A detached wrapper (YWinPreserved): its details are filled in by TransformSelf.
 		/// </summary>
-		public YWinBase Owner {
-			get {
-				return YWinBase.GetYWindow( MyOwner );
-			}
+		protected YWinBase() {
+			YWindows = new WindowCollection(this);
 		}
-	
+
 		/// <summary>
-		/// returns the total nummber of windows (counts all comming from children windows)
+		/// Wraps the live window: it joins the end of its parent's list (or Globals.RootWindow) and
+		/// registers itself, taking the handle over from any wrapper it replaces.
 		/// </summary>
-		public int TotalCount {
-			get {
-				int total = 0;
-				foreach (YWinBase win in this) {
-					// Recursive: each child's own list is counted; a child with no list adds none.
-					if (win.YWindows != null) total += win.YWindows.TotalCount;
-				}
-				total += Count;
-				return total;
-			}
+		protected YWinBase(WindowID ID, YWinBase parent, string className) {
+			this.ID = ID;
+			m_Parent = parent;
+			m_ParentID = GetWinID(parent);
+			ClassName = className;
+			CreateTickTime = Utilities.CurrentTimeMillis();
+			m_Style = new YWinStyles((uint)NativeMethods.GetWindowLongW(ID.Handle, NativeMethods.GWL_STYLE),
+				(uint)NativeMethods.GetWindowLongW(ID.Handle, NativeMethods.GWL_EXSTYLE), ID);
+			if (parent != null) OwnerProcess = parent.OwnerProcess;
+			YWindows = new WindowCollection(this);
+			if (Siblings != null) Siblings.Add(this, enumWinPlacement.Top, null);
+			if (WinAdded != null) WinAdded(this);
+		}
+
+		#region Finding wrappers
+		/// <summary>the current wrapper of a handle, or null.</summary>
+		public static YWinBase GetYWindow(WindowID wID) {
+			return Globals.Registry == null ? null : Globals.Registry.Find(wID);
+		}
+
+		public static WindowID GetWinID(YWinBase win) {
+			return win == null ? new WindowID() : win.ID;
+		}
+
+		/// <summary>the list this window stands in: its parent's children, or the top windows.</summary>
+		private WindowCollection Siblings {
+			get { return Parent != null ? Parent.YWindows : Globals.RootWindow; }
 		}
 		#endregion
-		
 
-		#region IEnumerable Members
-
+		#region Relations
 		/// <summary>
-		/// returns the enumerator - only readonly...
+		/// Live wrappers are equal only to themselves; a preserved window equals the window it was
+		/// taken from, by handle.
 		/// </summary>
-		/// <returns></returns>
-		public IEnumerator GetEnumerator() {
-			// The enumerator snapshots the list through ToArray, so iteration is unaffected by
-			// later Add or Remove calls.
-			lock (this) {
-				return new WindowEnumerator(this);		//for each
-			}
-		}
-		
-		/// <summary>
-		/// a thread safe copy of the list, from the first window to the last.
-		/// </summary>
-		/// <returns></returns>
-		public YWinBase[] ToArray() {
-			ArrayList myTemp = new ArrayList(Count);
-			lock (this) {
-				// The walk goes from FirstWindow through PreviousWindow, so first to last means
-				// oldest to newest.
-				for (YWinBase window=this.FirstWindow;window!=null;window=window.PreviousWindow) {
-					myTemp.Add(window);
-				}
-			}
-
-			// that's an array copied from a thread safe loop... and i maintain the sorting (only in children)
-			return (YWinBase[])myTemp.ToArray(typeof(YWinBase));
-		}
-		
-		
-		#endregion IEnumerable Members
-
-	
-		public void Add(YWinBase Wnew, enumWinPlacement WinPlacement, YWinBase OpenerWinB) {
-  
-			lock (this) {
-				DropTextAssociations();
-				// increase count
-				Count++;
-      
-				// add this window
-				Wnew.PreviousWindow = null;
-				Wnew.NextWindow = null;
-
-				// The first window becomes both head and tail, and no placement is applied.
-				if (Count == 1) {
-					FirstWindow = Wnew;
-					LastWindow = Wnew;
-					return;
-				}
-
-				// A new window is linked at the LastWindow end before Reposition moves it to the
-				// requested place.
-				Wnew.NextWindow = LastWindow;
-				LastWindow.PreviousWindow = Wnew;
-				LastWindow = Wnew;
-				Reposition(Wnew, WinPlacement, OpenerWinB);
-			}
-		}
-		
-		/// <summary>
-		/// Links run backwards: NextWindow points toward FirstWindow and PreviousWindow toward
-		/// LastWindow.
-		/// </summary>
-		public void Reposition(YWinBase Wnew, enumWinPlacement WinPlacement, YWinBase OpenerWinB) {
-			// this header is changed - the handle has changed owner = owner is presenting a new window!!!
-			if ((FirstWindow.ID == Wnew.ID) && (Wnew != FirstWindow)) {
-				FirstWindow = Wnew;
-			}
-			// check case it's the last window of it's kind...
-			if ((LastWindow.ID == Wnew.ID) && (Wnew != LastWindow)) {
-				LastWindow = Wnew;
-			}
-      
-			lock (this) {
-				if (Count <= 1) {
-					return;
-				}
-							
-				// none present, insert
-				switch (WinPlacement) {
-					case enumWinPlacement.Bottom: //last
-						// With no opener, the window moves to the FirstWindow end; with an opener,
-						// it is placed directly on the LastWindow side of it.
-						if (OpenerWinB == null) {
-							if (FirstWindow != Wnew) {
-							// concat links
-								Cut(Wnew);
-
-								// new LINKS
-								FirstWindow.NextWindow = Wnew;
-								Wnew.PreviousWindow = FirstWindow;
-								Wnew.NextWindow = null;	//!
-							}
-						} else {
-							// Already adjacent to the opener; relinking would be a no-op.
-							if (Wnew.NextWindow != OpenerWinB) {
-							// concat links
-								Cut(Wnew);
-
-								// new LINKS
-								Wnew.PreviousWindow = OpenerWinB.PreviousWindow;
-								OpenerWinB.PreviousWindow = Wnew; //but should also be...
-								if (Wnew.PreviousWindow != null) {
-									Wnew.PreviousWindow.NextWindow = Wnew;
-								}
-								Wnew.NextWindow = OpenerWinB;
-							}
-						}
-						break;
-
-					case enumWinPlacement.Top: //first
-						// Moves the window to the LastWindow end.
-						if (LastWindow != Wnew) {
-							// concat links
-							Cut(Wnew);
-
-							// new LINKS
-							Wnew.NextWindow = LastWindow;
-							LastWindow.PreviousWindow = Wnew;
-							Wnew.PreviousWindow = null;	//!
-						}
-						break;
-
-					// Despite the name, this case behaves the same as Bottom with no opener.
-					case enumWinPlacement.Normal:	//leave be
-						if (FirstWindow != Wnew) {
-							// concat links
-							Cut(Wnew);
-
-							// new LINKS
-							FirstWindow.NextWindow = Wnew;
-							Wnew.PreviousWindow = FirstWindow;
-							Wnew.NextWindow = null;	//!
-						}
-						break;
-
-					default:
-						new YGlobalDefinitions.DebugAssert();
-						break;
-
-				} //switch
-				
-				// must set head and tail marks
-				if (Wnew.PreviousWindow == null) {
-					LastWindow = Wnew;
-				}
-
-				if (Wnew.NextWindow == null) {
-					FirstWindow = Wnew;
-				}
-
-			} //lock
-
+		public static bool operator ==(YWinBase win1, YWinBase win2) {
+			if (ReferenceEquals(win1, win2)) return true;
+			if ((object)win1 == null || (object)win2 == null) return false;
+			return (win1 is YWinPreserved || win2 is YWinPreserved) && win1.ID == win2.ID;
 		}
 
-
-		/// <summary>
-		/// concat links
-		/// </summary>
-		/// <param name="Wnew"></param>
-		private void Cut(YWinBase Wnew) {
-			// Unlinks only the neighbours and the ends; Wnew keeps its own stale links until the
-			// caller overwrites them.
-			if (Wnew.PreviousWindow != null) {
-				Wnew.PreviousWindow.NextWindow = Wnew.NextWindow; //prev may == null
-			}
-			if (Wnew.NextWindow != null) {
-				Wnew.NextWindow.PreviousWindow  = Wnew.PreviousWindow; //next may == null
-			}
-
-			// If the tail is removed, its NextWindow neighbour becomes the tail; if the head is
-			// removed, its PreviousWindow neighbour becomes the head.
-			if (Wnew == LastWindow) {
-				LastWindow = Wnew.NextWindow;
-			}
-
-			if (Wnew == FirstWindow) {
-				FirstWindow = Wnew.PreviousWindow;
-			}
+		public static bool operator !=(YWinBase win1, YWinBase win2) {
+			return !(win1 == win2);
 		}
 
-		/// <summary>
-		/// dispose and remove Window from list including all children...
-		/// </summary>
-		/// <param name="Wnew"></param>
-		public void Remove(YWinBase Wnew) {
-			// The window is unlinked before HideOrDispose, so the list never holds a disposed
-			// entry.
-			lock(this) {
-				// remove it from the list.
-				RemoveWithoutDispose(Wnew);
-				
-				// this is the real diff from remove and dispose
-				Wnew.HideOrDispose();
-			}
-		}
-
-		/// <summary>
-		/// remove Window from list including all children...
-		/// </summary>
-		/// <param name="Wnew"></param>
-		internal void RemoveWithoutDispose(YWinBase Wnew) {
-			lock(this) {
-				// cuts links
-				Cut(Wnew);
-
-				Wnew.NextWindow = null;
-				Wnew.PreviousWindow = null;
-	  
-				// devide count
-				Count--;
-				DropTextAssociations();
-			}
-		}
-
-		/// <summary>
-		/// the owner's top window builds its label search again once its windows change.
-		/// </summary>
-		private void DropTextAssociations() {
-			if (Owner != null) Owner.TopLevelParent.TopData.TextAssociations = null;
-		}
-
-		public void DisposeAll() {
-			lock(this) {
-				// Each window's Dispose takes it out of the list and lowers Count; enumeration runs
-				// on a snapshot, so disposing while iterating is allowed.
-				foreach (YWinBase element in this) {
-					element.Dispose();
-				}
-			}
-		}
-	}
-	
-	public class WindowEnumerator: IEnumerator {
-		
-		private YWinBase[] temp;
-		/// <summary>
-		/// Starts before the first element; reading Current before MoveNext throws.
-		/// </summary>
-		private int count=-1;
-
-		public WindowEnumerator(WindowCollection col) {
-			temp = col.ToArray();
-		}
-
-	
-		#region IEnumerator Members
-
-		public object Current {
+		/// <summary>resolved by handle, so it is whichever wrapper is current for the parent.</summary>
+		public virtual YWinBase Parent {
 			get {
-				return temp[count];
+				YWinBase current = m_ParentID.IsEmpty() ? null : GetYWindow(m_ParentID);
+				return current ?? m_Parent;
+			}
+			set { m_Parent = value; m_ParentID = GetWinID(value); }
+		}
+
+		/// <summary>the wrapper of the window's owner (GW_OWNER), else the one set.</summary>
+		public virtual YWinBase Owner {
+			get { return GetYWindow(WindowID.FromHandle(NativeMethods.GetWindow(ID.Handle, NativeMethods.GW_OWNER))) ?? m_Owner; }
+			set { m_Owner = value; }
+		}
+
+		public virtual YWinBase NextWindow {
+			get { return m_NextWindow; }
+			set { m_NextWindow = value; }
+		}
+
+		public virtual YWinBase PreviousWindow {
+			get { return m_PreviousWindow; }
+			set { m_PreviousWindow = value; }
+		}
+
+		/// <summary>the top-level window this window belongs to (itself when it has no parent).</summary>
+		public YWinBase TopLevelParent {
+			get {
+				YWinBase top = this;
+				while (top.Parent != null) top = top.Parent;
+				return top;
 			}
 		}
 
-		public bool MoveNext() {
-			if (count < temp.Length - 1) {
-				count++;
-				return true;
+		/// <summary>the number of windows above this one.</summary>
+		public int Level {
+			get {
+				int level = 0;
+				for (YWinBase win = Parent; win != null; win = win.Parent) level++;
+				return level;
 			}
+		}
+
+		/// <summary>the window whose operations group this window's operations: the proximity
+		/// container that borders it (a group box), else its parent.</summary>
+		public virtual YWinBase UIContainer {
+			get {
+				if (Parent == null) return null;
+				return TextAssociations.FindAdjacentWindow(this) ?? Parent;
+			}
+		}
+
+		/// <summary>whether child is this window or lies anywhere below it.</summary>
+		public virtual bool IsChild(YWinBase child) {
+			for (YWinBase win = child; win != null; win = win.Parent)
+				if (win.ID == ID) return true;
 			return false;
 		}
 
-		public void Reset() {
-			count = -1;
+		public bool IsDescendantOf(YWinBase win) {
+			return win.IsChild(this);
 		}
 
-	
+		/// <summary>whether one of the two windows contains the other.</summary>
+		public bool IsRelatedTo(YWinBase win) {
+			return IsChild(win) || win.IsChild(this);
+		}
+
+		/// <summary>a window blocks this one unless it is the parent or lies inside it.</summary>
+		protected virtual bool IsWindowNonBlocked(YWinBase MyParent, YWinBase BlockingWin) {
+			return BlockingWin == null || MyParent.IsChild(BlockingWin);
+		}
+
+		/// <summary>a composite control (a combo box) whose parts are not recorded on their own.</summary>
+		public virtual bool HasIgnoredControls {
+			get { return false; }
+		}
+
+		/// <summary>a part of a composite control.</summary>
+		public bool IsLogicalChild {
+			get { return Parent != null && Parent.HasIgnoredControls; }
+		}
+
+		/// <summary>whether this window is a part of target: a child, or a window of an excluded
+		/// class (its drop-down list) in the same process.</summary>
+		public bool IsIgnoredControlRelated(YWinBase target) {
+			if (target.IsChild(this)) return true;
+			foreach (string excluded in AppConstants.ExcludedClassNames)
+				if (string.Compare(excluded, ClassName, true) == 0)
+					return OwnerProcess == target.OwnerProcess;
+			return false;
+		}
+
+		public bool IsMainWindow {
+			get { return Parent == null && Owner == null; }
+		}
+		#endregion
+
+		#region The live window
+		public virtual string Text {
+			get { return WindowText; }
+			set { NativeMethods.SetWindowTextW(ID.Handle, value); }
+		}
+
+		/// <summary>the window's own text, with the '&amp;' of its hotkey.</summary>
+		private string WindowText {
+			get {
+				StringBuilder text = new StringBuilder(1024);
+				NativeMethods.GetWindowTextW(ID.Handle, text, text.Capacity);
+				return text.ToString();
+			}
+		}
+
+		public virtual string TypeName {
+			get { return AppConstants.WindowClassNames.GenericWindowClass; }
+		}
+
+		/// <summary>read from the window each time, so a change raises NormalStyleChanged.</summary>
+		public virtual YWinStyles Style {
+			get {
+				m_Style.NormalStyle = (uint)NativeMethods.GetWindowLongW(ID.Handle, NativeMethods.GWL_STYLE);
+				m_Style.ExtendedStyle = (uint)NativeMethods.GetWindowLongW(ID.Handle, NativeMethods.GWL_EXSTYLE);
+				return m_Style;
+			}
+		}
+
+		public virtual int GetControlID {
+			get { return NativeMethods.GetDlgCtrlID(ID.Handle); }
+		}
+
+		/// <summary>the window's top-left corner on the screen.</summary>
+		public virtual Point Position {
+			get {
+				NativeMethods.RECT rect;
+				NativeMethods.GetWindowRect(ID.Handle, out rect);
+				return new Point(rect.Left, rect.Top);
+			}
+		}
+
+		public virtual Size TotalSize {
+			get {
+				NativeMethods.RECT rect;
+				NativeMethods.GetWindowRect(ID.Handle, out rect);
+				return new Size(rect.Right - rect.Left, rect.Bottom - rect.Top);
+			}
+		}
+
+		/// <summary>the client area's top-left corner within the window.</summary>
+		public virtual Point ClientPosition {
+			get {
+				NativeMethods.POINT origin = new NativeMethods.POINT();
+				NativeMethods.ClientToScreen(ID.Handle, ref origin);
+				Point position = Position;
+				return new Point(origin.X - position.X, origin.Y - position.Y);
+			}
+		}
+
+		public virtual Size ClientSize {
+			get {
+				NativeMethods.RECT rect;
+				NativeMethods.GetClientRect(ID.Handle, out rect);
+				return new Size(rect.Right - rect.Left, rect.Bottom - rect.Top);
+			}
+		}
+
+		/// <summary>the window's rectangle on the screen.</summary>
+		public Rectangle Bounds {
+			get { return new Rectangle(Position, TotalSize); }
+		}
+
+		public int Left { get { return Bounds.Left; } }
+		public int Right { get { return Bounds.Right; } }
+		public int Top { get { return Bounds.Top; } }
+		public int Bottom { get { return Bounds.Bottom; } }
+		public int Width { get { return Bounds.Width; } }
+		public int Height { get { return Bounds.Height; } }
+		public int ClientWidth { get { return ClientSize.Width; } }
+		public int ClientHeight { get { return ClientSize.Height; } }
+
+		public bool IsVisible {
+			get { return Style.HasNormalStyle(WindowConstants.WindowStyles.Visible); }
+		}
+
+		public bool HasCaption {
+			get { return Style.HasNormalStyle(WindowConstants.WindowStyles.Caption); }
+		}
+
+		/// <summary>laid out from right to left (WS_EX_LAYOUTRTL).</summary>
+		public bool IsRightToLeft {
+			get { return Style.HasExtendedStyle(0x400000); }
+		}
+
+		/// <summary>its text is aligned to the right (WS_EX_RIGHT).</summary>
+		public bool IsRightAligned {
+			get { return Style.HasExtendedStyle(0x1000); }
+		}
+
+		/// <summary>a window's text is shown when it has a title bar.</summary>
+		public virtual bool IsTextShown {
+			get { return HasCaption; }
+		}
+
+		public virtual bool IsMostlyShown {
+			get { return IsVisible; }
+		}
+
+		/// <summary>hidden windows' children are not searched for labels.</summary>
+		public bool AllowToBeSearchInner {
+			get { return IsVisible; }
+		}
+
+		/// <summary>the label found before the control (to its left), or "".</summary>
+		public virtual string PreText {
+			get { return FindLabel(enumProximity.PreField); }
+		}
+
+		/// <summary>the label found after the control (to its right), or "".</summary>
+		public virtual string PostText {
+			get { return FindLabel(enumProximity.PostField); }
+		}
+
+		/// <summary>the label search over the top window, built on its first question.</summary>
+		private ProximityFinder TextAssociations {
+			get {
+				TopWinData top = TopLevelParent.TopData;
+				if (top.TextAssociations == null) top.TextAssociations = new ProximityFinder(this);
+				return top.TextAssociations;
+			}
+		}
+
+		private string FindLabel(enumProximity relationType) {
+			ProximityRelation relation = TextAssociations.FindRelation(this, relationType);
+			return relation == null ? "" : relation.Text.Text;
+		}
+		#endregion
+
+		#region Coordinates and images
+		public void ClientToScreenPos(ref Point pt) {
+			pt = Utilities.AddPoints(pt, Utilities.AddPoints(Position, ClientPosition));
+		}
+
+		/// <summary>
+		/// Converts pt from the client coordinates of from (the screen when IsScreenPoint) to the
+		/// client coordinates of to.
+		/// </summary>
+		public static Point Win_ScreenToClient(YWinBase from, YWinBase to, Point pt, bool IsScreenPoint) {
+			if (!IsScreenPoint) from.ClientToScreenPos(ref pt);
+			Point origin = Point.Empty;
+			to.ClientToScreenPos(ref origin);
+			return new Point(pt.X - origin.X, pt.Y - origin.Y);
+		}
+
+		/// <summary>the client area, in client coordinates.</summary>
+		public Rectangle ImageClipRegion {
+			get { return new Rectangle(Point.Empty, ClientSize); }
+		}
+
+		/// <summary>whether the cursor stands in the client area.</summary>
+		protected bool IsInSelectionRegion {
+			get {
+				NativeMethods.POINT cursor;
+				NativeMethods.GetCursorPos(out cursor);
+				return ImageClipRegion.Contains(Win_ScreenToClient(this, this, new Point(cursor.X, cursor.Y), true));
+			}
+		}
+
+		/// <summary>keeps a client rectangle inside the client image.</summary>
+		public void ClientImageRectCoordinates(ref Rectangle r) {
+			r.Intersect(ImageClipRegion);
+		}
+
+		/// <summary>the image of the whole window from Globals.ImageProvider; null without one.</summary>
+		public Bitmap WindowScreenShot {
+			get { return Globals.ImageProvider == null ? null : Globals.ImageProvider(this, true); }
+		}
+
+		public Bitmap ClientImage {
+			get { return Globals.ImageProvider == null ? null : Globals.ImageProvider(this, false); }
+		}
+
+		/// <summary>a wrapper keeps no images: each comes fresh from the provider and is its caller's.</summary>
+		protected void CleanImages() {
+		}
+		#endregion
+
+		#region Operations
+		public void ExecOperation(YOpType opType, YPlay eventData, params object[] args) {
+			Globals.Operations.AddOperation(this, opType, eventData, args);
+		}
+
+		public void ExecOperation(YOpType opType, params object[] args) {
+			ExecOperation(opType, null, args);
+		}
+
+		/// <summary>
+		/// The detached copy an operation keeps: type, labels, control id, place and size, under
+		/// the copy of its container; it answers to the same handle and process.
+		/// </summary>
+		public YWinPreserved TransformSelf(YWinPreserved parentClone, YWinPreserved containerClone) {
+			YSpecializedWindow specialized = this as YSpecializedWindow;
+			YWinPreserved clone = new YWinPreserved(containerClone, TypeName, PreText, PostText,
+				GetControlID, YWindows.Count, specialized == null ? null : specialized.ExtraData,
+				Position, ClientPosition, TotalSize, ClientSize);
+			clone.ID = ID;
+			clone.ClassName = ClassName;
+			clone.OwnerProcess = OwnerProcess;
+			clone.m_Style = Style;
+			clone.Text = WindowText;
+			clone.Parent = parentClone;
+			return clone;
+		}
+		#endregion
+
+		#region Changes
+		public virtual void ChangePlace(enumWinPlacement Placement, YWinBase NextWin) {
+			if (Siblings != null) Siblings.Reposition(this, Placement, NextWin);
+		}
+
+		/// <summary>
+		/// Replaces this wrapper by one of DestWinType for the same window: the new one takes the
+		/// handle, the place and the children.
+		/// </summary>
+		public virtual void Transform(Type DestWinType) {
+			YWinBase next = NextWindow;
+			Siblings.RemoveWithoutDispose(this);
+			YWinBase newWin = YSpecializedWindow.CreateWindow(DestWinType, ID, Parent);
+			newWin.ClassName = ClassName;
+			newWin.OwnerProcess = OwnerProcess;
+			newWin.YWindows = YWindows;
+			Dispose(true);
+			newWin.ChangePlace(enumWinPlacement.Bottom, next);
+		}
+
+		/// <summary>transforms every window of the class below this one.</summary>
+		public virtual void TransformSubWindows(string TargetClassName, Type DestType) {
+			foreach (YWinBase child in YWindows) {
+				child.TransformSubWindows(TargetClassName, DestType);
+				if (child.ClassName == TargetClassName && child.GetType() != DestType)
+					child.Transform(DestType);
+			}
+		}
+
+		protected virtual void OnNormalStyleChange(uint OldStyle) {
+			OnOuterVisuallityChange();
+		}
+
+		protected virtual void OnOuterVisuallityChange() {
+			if (OnWinChanged != null) OnWinChanged(this);
+		}
+		#endregion
+
+		#region Disposal
+		/// <summary>
+		/// Gives up the handle (unless a newer wrapper holds it) and, when asked, disposes the
+		/// children.
+		/// </summary>
+		internal virtual void Clean(bool cleanForDisposeObjects) {
+			if (ReferenceEquals(GetYWindow(ID), this) && WinRemoved != null) WinRemoved(this);
+			if (cleanForDisposeObjects) YWindows.DisposeAll();
+		}
+
+		/// <summary>leaves the list it stands in; the children are kept when DontDisposeRefs.</summary>
+		public virtual void Dispose(bool DontDisposeRefs) {
+			WindowCollection siblings = Siblings;
+			if (siblings != null && (siblings.FirstWindow == this || NextWindow != null || PreviousWindow != null))
+				siblings.RemoveWithoutDispose(this);
+			Clean(!DontDisposeRefs);
+		}
+
+		public void Dispose() {
+			Dispose(false);
+		}
+
+		/// <summary>called once the window has left its list.</summary>
+		public void HideOrDispose() {
+			Dispose(false);
+		}
 		#endregion
 	}
 
 	/// <summary>
-	/// registry of the created windows, found by their handle.
+	/// What the recorder knows between operations: the window the user works in, the time of the
+	/// last recorded operation, and whether the application is being designed.
 	/// </summary>
-	public class WindowRegistry: IDisposable {
-		#region Constructors
+	public class RecorderStateMachine {
+		public long LastRecordTime;
+		public YWinBase CurrentWindow;
+		public bool IsDesignMode;
 
-		public WindowRegistry() {
-			YWinBase.WinAdded += new YWinBase.YOwinAddEventHandler(Register);
-			YWinBase.WinRemoved += new YWinBase.YOwinRemoveEventHandler(Remove);
-			
-			// The comparer treats only equal handles as matches, and any other pair compares as 1.
-			Registry = new Hashtable(5000, (IHashCodeProvider)null, new WindowIdComparer());
-		}
-		#endregion Constructors
-
-		#region Data Members
-		// window handle -> window
-		private Hashtable Registry;
-		#endregion
-
-		#region IDisposable Members
-
-		public void Dispose() {
-			// Removing a newly created delegate works because delegate equality compares target
-			// and method.
-			YWinBase.WinAdded -= new YWinBase.YOwinAddEventHandler(Register);
-			YWinBase.WinRemoved -= new YWinBase.YOwinRemoveEventHandler(Remove);
-			
+		public RecorderStateMachine() {
+			YOperationCollection.OperationAdded += delegate(object sender, OperationEventArgs e) {
+				LastRecordTime = e.Operation.CreateTickTime;
+			};
 		}
 
-		#endregion
-
-		public void Register(YWinBase winB) {
-			Registry[winB.ID] = winB;
-		}
-		public YWinBase Find(WindowID wID) {
-			// A null handle always misses, so a zero handle can never be found even if it was
-			// registered.
-			if (wID.IsEmpty()) {
-				return null;
-			}
-			return (YWinBase)Registry[wID];
+		/// <summary>an application the recorder follows: one whose process it knows.</summary>
+		public bool IsKnownApplication(YWinBase win) {
+			return win.OwnerProcess != null;
 		}
 
-		public void Remove(WindowID wID) {
-			Registry.Remove(wID);
-		}
-
-		public void Remove(YWinBase winB) {
-			Remove(winB.ID);
-		}
-	
-		//clears everything from it's variables...
-		public void Clear() {
-			Registry.Clear();
-		}
-	
-		public int Count {
-			get {
-				return Registry.Count;
-			}
+		/// <summary>the window's top window becomes the current one.</summary>
+		public void RecordWindowState(YWinBase win, bool IsKeyboardInput) {
+			CurrentWindow = win.TopLevelParent;
 		}
 	}
 
+	/// <summary>
+	/// The desktop as the recorder sees it: the buddy of the last spin button, and the flag a
+	/// toolbar highlight holds while it writes its operation.
+	/// </summary>
+	public class DesktopState {
+		public YWinBase BuddyWin;
+		/// <summary>set by GetSysParams while a toolbar highlight writes its operation; no system parameters are read.</summary>
+		public bool DontGetSystemParams;
 
-	#region WindowIdComparer: IComparer
-	
-	public class WindowIdComparer: System.Collections.IComparer {
-		#region IComparer Members
-
-		public int Compare(object x, object y) {
-			// x is the winid of the list... y is the searched one (WindowID only)
-			if ((WindowID) x == (WindowID) y) {
-				return 0;
-			}
-
-			// doesn't test further...
-			return 1;
+		public void GetSysParams(YWinBase win) {
+			DontGetSystemParams = true;
 		}
-
-		#endregion
 	}
-
-	#endregion WindowIdComparer: IComparer
-
-	[Serializable()]
-	public struct YWinStyles {
-
-		public delegate void StyleChangedHandler(YWinBase sender, uint OldStyle);
-
-		#region Data Members
-		private uint m_NormalStyle;
-		private uint m_ExtendedStyle;
-		// for event invoking...
-		private WindowID m_OwnerID;
-
-		/// <summary>
-		/// Static handlers are shared by every YWinStyles instance; a struct cannot hold
-		/// per-instance subscribers here.
-		/// </summary>
-		private static StyleChangedHandler g__NormalStleChgCB;
-		private static StyleChangedHandler g__ExtStyleChgCB;
-
-		public static event StyleChangedHandler NormalStyleChanged {
-			add { g__NormalStleChgCB += value; }
-			remove { g__NormalStleChgCB -= value; }
-		}
-		public static event StyleChangedHandler ExtendedStyleChanged {
-			add { g__ExtStyleChgCB += value; }
-			remove { g__ExtStyleChgCB -= value; }
-		}
-
-		#endregion Data Members
-
-		public YWinStyles(uint MyNormalStyle, uint MyExtStyle, WindowID ownerID) {
-			// for event invoking...
-			m_OwnerID = ownerID;
-			// assign default
-			m_NormalStyle = MyNormalStyle;
-			m_ExtendedStyle = MyExtStyle;
-		}
-
-		#region Properties
-		public uint NormalStyle {
-			get { return this.m_NormalStyle; }
-			set {
-				uint OldStyle = m_NormalStyle;
-				m_NormalStyle = value;
-				// Raised only on an actual change; the sender is looked up by owner handle and may
-				// be null if it is not registered.
-				if ((m_NormalStyle != OldStyle) && (g__NormalStleChgCB != null)) {
-					// event on assignment.
-					YWinBase sender = YWinBase.GetYWindow(m_OwnerID);
-					g__NormalStleChgCB((YWinBase)sender, OldStyle);
-				}
-			}
-		}
-
-		public uint ExtendedStyle {
-			get { return this.m_ExtendedStyle; }
-			set {
-				uint OldStyle = m_ExtendedStyle;
-				m_ExtendedStyle = value;
-				if ((m_ExtendedStyle != OldStyle) && (g__ExtStyleChgCB != null)) {
-					// event on assignment.
-					YWinBase sender = YWinBase.GetYWindow(m_OwnerID);
-					g__ExtStyleChgCB((YWinBase)sender, OldStyle);
-				}
-			}
-		}
-		#endregion Properties
-
-		#region Methods
-		public bool HasNormalStyle(uint WinStyle) {
-			// the window has all bits of this style
-			return ((this.NormalStyle & WinStyle) == WinStyle);
-		}
-
-		public bool HasExtendedStyle(uint WinStyle) {
-			// the window has all bits of this style
-			return ((this.ExtendedStyle & WinStyle) == WinStyle);
-		}
-
-	
-		public bool MatchesLowBits(uint WinStyle) {
-			// the low four bits of the style equal this one
-			uint t = (this.NormalStyle & 0xF);
-			return (WinStyle == t);
-		}
-
-		public void AddNormalStyle(uint MyStyle2Add) {
-			// Goes through the property setter, so adding bits that are already set raises no
-			// event.
-			this.NormalStyle = this.NormalStyle | MyStyle2Add;
-		}
-
-		public void AddExtendedStyle(uint MyStyle2Add) {
-			this.ExtendedStyle = this.ExtendedStyle | MyStyle2Add;
-		}
-
-		public void RemoveNormalStyle(uint MyStyle2Remve) {
-			this.NormalStyle = this.NormalStyle & ~MyStyle2Remve;
-		}
-
-		public void RemoveExtendedStyle(uint MyStyle2Remve) {
-			this.ExtendedStyle = this.ExtendedStyle & ~MyStyle2Remve;
-		}
-
-		#endregion Methods
-	}
-}
-
-internal class YWinInit {
-	internal static Hashtable ClassCodes;
-}
-
-namespace YSurgery {
-	public delegate void YBeforeOpAddEventHandler(object sender, BeforeOpAddEventArgs e);
-	public delegate void YOperationAddEventHandler(object sender, OperationEventArgs e);
-	public delegate void YOperationColAddEventHandler(object sender, CollectionAddEventArgs e);
-	public delegate void YOperationRemoveEventHandler(object sender, RemoveEventArgs e);
 }

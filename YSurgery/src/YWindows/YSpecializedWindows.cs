@@ -17,9 +17,9 @@ namespace YSurgery.YWindows
     public class YStatic : YSpecializedWindow
     {
         /// <summary>
-        /// The SS_* values are compared through Style.Is. They are not single-bit flags: SS_ICON,
-        /// SS_BITMAP and SS_ENHMETAFILE share bits with each other and with SS_OWNERDRAW and
-        /// SS_USERITEM.
+        /// The SS_* values are compared through Style.HasNormalStyle. They are not single-bit
+        /// flags: SS_ICON, SS_BITMAP and SS_ENHMETAFILE share bits with each other and with
+        /// SS_OWNERDRAW and SS_USERITEM.
         /// </summary>
         private const uint SS_ICON = 0x3;
         private const uint SS_USERITEM = 0xA;
@@ -151,7 +151,7 @@ namespace YSurgery.YWindows
             // The client image is disposed as soon as the crop exists. Only the extracted bitmap
             // is passed on.
             clone.Dispose();
-            this.TabCtrl_TabSelChanged_2(extraction);
+            this.RecordTabSelection(extraction);
         }
 
 
@@ -160,7 +160,7 @@ namespace YSurgery.YWindows
         /// tab image is then disposed), and otherwise records that image with the image variant of
         /// the op type.
         /// </summary>
-        private void TabCtrl_TabSelChanged_2(Bitmap realTap)
+        private void RecordTabSelection(Bitmap tabImage)
         {
             var text = this.SelectionText;
             var index = this.SelectedTabIndex;
@@ -177,11 +177,11 @@ namespace YSurgery.YWindows
                 {
                     textOrImage = text;
                     opType = new Tab_Select();
-                    realTap.Dispose();
+                    tabImage.Dispose();
                 }
                 else
                 {
-                    textOrImage = realTap;
+                    textOrImage = tabImage;
                     opType = new Tab_Select_Image();
                 }
 
@@ -308,11 +308,11 @@ namespace YSurgery.YWindows
         /// Runs before the next operation is added. It unsubscribes itself and stops the highlight
         /// after the first foreign window, so it acts once per highlight.
         /// </summary>
-        private void YOp_IsAdding(object sender, BeforeOpAddEventArgs e0)
+        private void YOp_IsAdding(object sender, BeforeOpAddEventArgs e)
         {
             // Operations on the toolbar itself leave the handler subscribed and the highlight in
             // place.
-            if (this == e0.Win)
+            if (this == e.Win)
                 return;
 
             YOperationCollection.BeforeOperationAdd -= this.YOp_IsAdding;
@@ -325,7 +325,7 @@ namespace YSurgery.YWindows
             bool bFound = false;
             foreach (YWinBase win in m_ChangedWins)
             {
-                if (win.ID == e0.Win.ID)
+                if (win.ID == e.Win.ID)
                 {
                     bFound = true; break;
                 }
@@ -337,9 +337,9 @@ namespace YSurgery.YWindows
         }
 
 
-        private void m_ChangedWins_Add(YWinBase arg0)
+        private void AddChangedWindow(YWinBase win)
         {
-            m_ChangedWins.Add(arg0);
+            m_ChangedWins.Add(win);
         }
 
 
@@ -404,7 +404,7 @@ namespace YSurgery.YWindows
             if (!this.m_IsHighlighting)
             {
                 YOperationCollection.BeforeOperationAdd += this.YOp_IsAdding;
-                OnWinChanged += this.m_ChangedWins_Add;
+                OnWinChanged += this.AddChangedWindow;
             }
             this.m_IsHighlighting = true;
             // Each highlight starts with an empty list of changed windows.
@@ -419,7 +419,7 @@ namespace YSurgery.YWindows
         {
             if (this.m_IsHighlighting)
             {
-                OnWinChanged -= this.m_ChangedWins_Add;
+                OnWinChanged -= this.AddChangedWindow;
                 this.m_IsHighlighting = false;
             }
         }
@@ -463,7 +463,7 @@ namespace YSurgery.YWindows
         /// Removes the last op when it is a click on this same toolbar with the given command ID.
         /// It acts only while recording is allowed.
         /// </summary>
-        private void ToolBar_RemoveHighlightOp(uint commandID)
+        private void ToolBar_RemoveClickOp(uint commandID)
         {
             YOperation lastOp = Globals.Operations.LastOperation;
             if (lastOp == null)
@@ -793,28 +793,28 @@ namespace YSurgery.YWindows
         public override void MsgMouseDown(Point MousePos)
         {
             base.MsgMouseDown(MousePos);
-            this.Buddy_TextChanged();
+            this.UpdateBuddyWin();
         }
 
         public override void MsgMouseLUp(Point MousePos, bool bIsConsideredHitTest)
         {
             base.MsgMouseLUp(MousePos, bIsConsideredHitTest);
-            this.Buddy_TextChanged();
+            this.UpdateBuddyWin();
         }
 
         public override void MsgKeyDown(Keys key)
         {
             base.MsgKeyDown(key);
-            this.Buddy_TextChanged();
+            this.UpdateBuddyWin();
         }
 
         public override void MsgKeyUp(Keys key)
         {
             base.MsgKeyUp(key);
-            this.Buddy_TextChanged();
+            this.UpdateBuddyWin();
         }
 
-        void Buddy_TextChanged()
+        void UpdateBuddyWin()
         {
             YWinBase.YDesktop.BuddyWin = SpinTargetGetter(this);
         }
