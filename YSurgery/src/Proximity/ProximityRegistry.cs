@@ -44,9 +44,9 @@ namespace YSurgery.Proximity
 
 	public class ProximityPair : ProximityBase
 	{
-		private ProximityRelation m_ElementLink;
+		private ProximityRelation m_PreFieldLink;
 
-		private ProximityRelation m_SiblingLink;
+		private ProximityRelation m_PostFieldLink;
 
 		public ProximityPair(YWinBase MyUIContainer)
 			: base(MyUIContainer)
@@ -57,11 +57,11 @@ namespace YSurgery.Proximity
 		{
 			if (proximity == enumProximity.PreField)
 			{
-				m_ElementLink = relation;
+				m_PreFieldLink = relation;
 			}
 			else if (proximity == enumProximity.PostField)
 			{
-				m_SiblingLink = relation;
+				m_PostFieldLink = relation;
 			}
 			else
 			{
@@ -73,11 +73,11 @@ namespace YSurgery.Proximity
 		{
 			if (proximity == enumProximity.PreField)
 			{
-				return m_ElementLink;
+				return m_PreFieldLink;
 			}
 			if (proximity == enumProximity.PostField)
 			{
-				return m_SiblingLink;
+				return m_PostFieldLink;
 			}
 			new DebugAssert();
 			return null;
