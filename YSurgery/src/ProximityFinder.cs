@@ -41,7 +41,7 @@ namespace YSurgery
             return result;
         }
 
-        public YWinBase FindAdjacentWindow( YWinBase control )
+        public YWinBase FindContainer( YWinBase control )
         {
             return proximities.FindContainer( control );
         }

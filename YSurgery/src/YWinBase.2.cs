@@ -159,7 +159,7 @@ namespace YSurgery {
 		public virtual YWinBase UIContainer {
 			get {
 				if (Parent == null) return null;
-				return TextAssociations.FindAdjacentWindow(this) ?? Parent;
+				return TextAssociations.FindContainer(this) ?? Parent;
 			}
 		}
 
