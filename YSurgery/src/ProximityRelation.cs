@@ -148,33 +148,33 @@ namespace YSurgery
             get
             {
                 int SepBoxX;
-                int SepBoxY;
+                int SepBoxWidth;
                 if( sepY < 0 )
                 {
                     SepBoxX = Control.Left;
-                    SepBoxY = Text.Right - SepBoxX;
+                    SepBoxWidth = Text.Right - SepBoxX;
                 }
                 else
                 {
                     SepBoxX = Text.Left;
-                    SepBoxY = Control.Right - SepBoxX;
+                    SepBoxWidth = Control.Right - SepBoxX;
                 }
 
-                int SepBoxWidth;
+                int SepBoxY;
                 int SepBoxHeight;
                 if( sepX < 0 )
                 {
-                    SepBoxWidth = Control.Top;
-                    SepBoxHeight = Text.Bottom - SepBoxWidth;
+                    SepBoxY = Control.Top;
+                    SepBoxHeight = Text.Bottom - SepBoxY;
                 }
                 else
                 {
-                    SepBoxWidth = Text.Top;
-                    SepBoxHeight = Control.Bottom - SepBoxWidth;
+                    SepBoxY = Text.Top;
+                    SepBoxHeight = Control.Bottom - SepBoxY;
                 }
 
                 // The argument order to the Rectangle constructor is X, Y, Width, Height.
-                return new Rectangle( SepBoxX, SepBoxWidth, SepBoxY, SepBoxHeight );
+                return new Rectangle( SepBoxX, SepBoxY, SepBoxWidth, SepBoxHeight );
             }
         }
 
