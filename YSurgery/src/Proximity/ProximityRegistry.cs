@@ -230,8 +230,7 @@ namespace YSurgery.Proximity
 		{
 			if (!HasPair(win))
 			{
-				ProximityPair value = new ProximityPair(container);
-				m_Pairs[win] = value;
+				m_Pairs[win] = new ProximityPair(container);
 			}
 		}
 
@@ -239,8 +238,7 @@ namespace YSurgery.Proximity
 		{
 			if (!HasLists(win))
 			{
-				ProximityLinkList value = new ProximityLinkList(container);
-				m_Lists[win] = value;
+				m_Lists[win] = new ProximityLinkList(container);
 			}
 		}
 
@@ -249,8 +247,7 @@ namespace YSurgery.Proximity
 		/// </summary>
 		public void AddContainer(YWinBase win, YWinBase container)
 		{
-			ProximityBase value = new ProximityBase(container);
-			m_Containers[win] = value;
+			m_Containers[win] = new ProximityBase(container);
 		}
 	}
 }
