@@ -264,14 +264,14 @@ namespace YSurgery
 
 		public YWinPreserved PreserveWindowClone(YWinBase win)
 		{
-			YWinPreserved yWinPreserved = null;
 			YWinPreserved parentClone = null;
+			YWinPreserved containerClone = null;
 			// Top-level containers (depth 0) and the root get no parent clone; deeper ones search
 			// up the ancestors for the collection that holds the window's parent.
 			if (Depth > 0)
 			{
 				YOperationCollection yOperationCollection = Parent;
-				parentClone = yOperationCollection.WinClone;
+				containerClone = yOperationCollection.WinClone;
 				YWinBase parent = win.Parent;
 				if (parent != null)
 				{
@@ -282,16 +282,16 @@ namespace YSurgery
 						// reported as a failure, and the clone then gets no parent clone.
 						bool isValid = yOperationCollection != null && yOperationCollection.Depth >= 0;
                         Utilities.AssertCondition(isValid, "Preserve win - " + win.ID.Handle + "\n typename - " + win.TypeName + ", FAILED!");
-						if (!isValid) return win.TransformSelf(null, parentClone);
+						if (!isValid) return win.TransformSelf(null, containerClone);
 						
 					}
 					if (yOperationCollection.WinClone.ID == parent.ID)
 					{
-						yWinPreserved = yOperationCollection.WinClone;
+						parentClone = yOperationCollection.WinClone;
 					}
 				}
 			}
-			return win.TransformSelf(yWinPreserved, parentClone);
+			return win.TransformSelf(parentClone, containerClone);
 		}
 
 		public YOperationCollection FindByProcess(ProcessData process)
