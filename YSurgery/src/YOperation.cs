@@ -332,11 +332,10 @@ namespace YSurgery
 				}
 				if (args != null)
 				{
-					object[] array = args;
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < args.Length; i++)
 					{
-						object obj = array[i];
-						if (obj != null && obj is IDisposable disposable)
+						object arg = args[i];
+						if (arg != null && arg is IDisposable disposable)
 						{
 							disposable.Dispose();
 						}
