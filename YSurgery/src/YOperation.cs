@@ -366,40 +366,40 @@ namespace YSurgery
 		private void AppendOperation(YOperationCollection target, YWinBase win, YOpType opType, YPlay eventData, object[] args)
 		{
 			YWinBase yWinBase = null;
-			int num = 0;
+			int containerCount = 0;
 			System.Collections.Stack stack = new System.Collections.Stack();
 			yWinBase = win;
 			// Collects the window's containers up to the target's window; they are popped
 			// outermost-first so each new collection nests inside the one before it.
-			while (yWinBase != null && (YWinBase)target.WinClone != yWinBase)
+			while (yWinBase != null && target.WinClone != yWinBase)
 			{
 				stack.Push(yWinBase);
 				yWinBase = yWinBase.UIContainer;
-				num++;
+				containerCount++;
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < containerCount; i++)
 			{
 				yWinBase = (YWinBase)stack.Pop();
 				target.m_ArrayList.Add(new YOperationCollection(yWinBase, target));
 				target = (YOperationCollection)target.LastItem;
 			}
-			bool flag = false;
+			bool replaced = false;
 			YOperation yOperation = new YOperation(target, opType, eventData, win);
 			YOperationBase lastItem = target.LastItem;
 			// A repeat action on the same window with a compatible op type overwrites the last
-			// entry, so listeners get flag=true and can replace rather than add.
+			// entry, so listeners get ReplaceLastOperation=true and can replace rather than add.
 			if (lastItem != null && lastItem is YOperation operation && operation.WinClone.ID == yOperation.WinClone.ID && yOperation.OpType.CanReplaceOp(operation.OpType))
 			{
 				target.LastItem = yOperation;
-				flag = true;
+				replaced = true;
 			}
-			if (!flag)
+			if (!replaced)
 			{
 				target.m_ArrayList.Add(yOperation);
 			}
 			if (OperationAdded != null)
 			{
-				OperationAdded(this, new OperationEventArgs(yOperation, flag, args));
+				OperationAdded(this, new OperationEventArgs(yOperation, replaced, args));
 			}
 		}
 
@@ -410,25 +410,25 @@ namespace YSurgery
 			System.Collections.Stack stack = new System.Collections.Stack();
 			// Only the most recent branch of the tree is searched, so a container matches only
 			// while it is still the last item at each level.
-			if (Root.LastItem is YOperationCollection yOperationCollection2)
+			if (Root.LastItem is YOperationCollection lastCollection)
 			{
-				yOperationCollection = yOperationCollection2;
+				yOperationCollection = lastCollection;
 			}
 			else
 			{
 				return null;
 			}
 			YWinBase yWinBase = win;
-			int num = 0;
+			int steps = 0;
 			while (yWinBase != null)
 			{
 				// Guards against a cycle in the UIContainer chain.
-				if (num > 100000)
+				if (steps > 100000)
 				{
 					Utilities.AssertCondition(false, "UI Containers loop - stuck!");
 					return null;
 				}
-				num++;
+				steps++;
 				stack.Push(yWinBase);
 				yWinBase = yWinBase.UIContainer;
 			}
@@ -441,9 +441,9 @@ namespace YSurgery
 				{
 					result = yOperationCollection;
 				}
-				if (yOperationCollection != null && yOperationCollection.LastItem is YOperationCollection yOperationCollection3)
+				if (yOperationCollection != null && yOperationCollection.LastItem is YOperationCollection nextCollection)
 				{
-					yOperationCollection = yOperationCollection3;
+					yOperationCollection = nextCollection;
 				}
 				else
 				{
@@ -459,10 +459,10 @@ namespace YSurgery
 			{
 				// The removal event is raised only when the last operation is removed, its type
 				// allows replacement and someone listens.
-				bool flag = item == Globals.Operations.LastOperation;
-				int num = m_ArrayList.IndexOf(item);
-				m_ArrayList.RemoveAt(num);
-				if (flag && !((YOperation)item).OpType.PreventOpReplace && OperationRemoved != null)
+				bool isLastOperation = item == Globals.Operations.LastOperation;
+				int index = m_ArrayList.IndexOf(item);
+				m_ArrayList.RemoveAt(index);
+				if (isLastOperation && !((YOperation)item).OpType.PreventOpReplace && OperationRemoved != null)
 				{
 					OperationRemoved(this, new RemoveEventArgs(item.Depth));
 				}
