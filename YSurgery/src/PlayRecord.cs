@@ -38,10 +38,10 @@ namespace YSurgery {
 		
 		private System.Reflection.FieldInfo[] GetMemebers(object O) {
 			// the FlattenHierarchy|Instance is apperentialy unfit for instance...
-			System.Reflection.BindingFlags t = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
 			// Instance fields of the runtime type only; public and non-public both, because the
 			// list fields being released are usually private.
-			return O.GetType().GetFields(t);
+			return O.GetType().GetFields(flags);
 		}
 
 		private void DisposeObject(System.Reflection.FieldInfo[] fields, object O) {
