@@ -142,7 +142,7 @@ namespace YSurgery
                 }
 
                 // No means the candidate outranks the text's current first link, so it
-                // replaces that link. no means equal score with another relation type, so it is
+                // replaces that link. Equal means equal score with another relation type, so it is
                 // added alongside.
                 if( comparedToText == enumIsBetter.No ) //is better and is last one
                 {
@@ -173,7 +173,7 @@ namespace YSurgery
             if( comparison == enumIsBetter.No )
                 return true;
                 
-            // A result of no (equal score, other type) is not counted as better.
+            // A result of Equal (equal score, other type) is not counted as better.
             new DebugAssert();
             return false;
         }
@@ -240,7 +240,7 @@ namespace YSurgery
                                 relation.RelationType );
 
                             // Here the alternative control must strictly outrank the pair, and a
-                            // zero-scored alternative gives yes.
+                            // zero-scored alternative gives Yes.
                             if( enumIsBetter.No == CompareCandidates( relation, controlAlternative ) )
                             {
                                 return true; //there is a couple with better rankning

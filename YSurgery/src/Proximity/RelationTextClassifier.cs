@@ -34,7 +34,7 @@ namespace YSurgery
                     return enumProbability.No;
 
                 // Only the last non-blank character is classified. Left and right relations use
-                // separate good and bad sets, and any other relation type always gets maybe.
+                // separate good and bad sets, and any other relation type always gets Possible.
                 char lastChar = text[ text.Length - 1 ];
 
                 if( relationType == enumProximity.PreField )
