@@ -9,19 +9,19 @@ using YGlobalDefinitions;
 
 namespace YSurgery
 {
-    public class ProximityFinder //TextAssociation
+    public class ProximityFinder
     {
-        private YSurgery.Proximity.ProximityRegistry proximities; 	//Proximities
+        private YSurgery.Proximity.ProximityRegistry proximities;
 
-        private System.Collections.ArrayList texts; 	//MyTexts
-        private System.Collections.ArrayList controls; 	//MyControls
+        private System.Collections.ArrayList texts;
+        private System.Collections.ArrayList controls;
 
         private YWinBase currentAnchor;
 
         public ProximityFinder( YWinBase CurWin )  
         {
             // Associations are built for the whole tree under TopLevelParent, not only under the given window.
-            YWinBase topWindow = CurWin.TopLevelParent; //MyTopWin
+            YWinBase topWindow = CurWin.TopLevelParent;
 
             BuildAssociations( topWindow );
         }
@@ -119,7 +119,7 @@ namespace YSurgery
         /// Both comparisons are made before the conflict check. The registry changes only if no
         /// better competitor lies in the gap.
         /// </summary>
-        private void CheckControlAgainstText( YWinBase control, YWinBase text, enumProximity relationType ) //CheckCtrlsAmongsOneText
+        private void CheckControlAgainstText( YWinBase control, YWinBase text, enumProximity relationType )
         {
             bool isBetterThanPair;
             enumIsBetter comparedToText;
@@ -178,7 +178,7 @@ namespace YSurgery
             return false;
         }
 
-        private enumIsBetter CompareCandidates( ProximityRelation current, ProximityRelation candidate )  //GetComparationEnumbertter
+        private enumIsBetter CompareCandidates( ProximityRelation current, ProximityRelation candidate )
         {
             if( candidate.Score == 0 )
                 return enumIsBetter.Yes;
@@ -193,7 +193,7 @@ namespace YSurgery
         /// True when a text or control inside the enlarged gap would make a better pair with the
         /// same control or text.
         /// </summary>
-        private bool HasConflict( ProximityRelation relation ) //IsControlUnsual
+        private bool HasConflict( ProximityRelation relation )
         {
             System.Drawing.Rectangle gap = relation.GapRectangle;
             Utilities.ShrinkRectangleInPlace( ref gap ); //enlarge rect cuz the purepose is to check conflicts
@@ -259,13 +259,13 @@ namespace YSurgery
         /// vertically Close, horizontally at most Medium, and free of gap conflicts. The first
         /// sibling that passes wins.
         /// </summary>
-        private void TryToAssociateIndividually( YWinBase control, enumProximity relationType ) //TryToAssociateIndividually
+        private void TryToAssociateIndividually( YWinBase control, enumProximity relationType )
         {
             // if there is already an association continue to the next one
             if( FindRelation( control, relationType ) != null )
                 return;
 			
-            YWinBase candidateText; //MyCandidateText;
+            YWinBase candidateText;
 
             foreach( YWinBase sibling in controls )
             {

@@ -17,13 +17,13 @@ namespace YSurgery
     {
         #region Variables
 
-        // CurrentProbability: in fact rank. Value bigger -> is better connected
+        // Score: in fact rank. Value bigger -> is better connected
         // zero means failed - not to be taken at all
-        public int Score;            // CurrentProbability
+        public int Score;
 
-        public YWinBase Control;              // MyControl
-        public YWinBase Text;              // MyText
-        public enumProximity RelationType;      // MyRelationType
+        public YWinBase Control;
+        public YWinBase Text;
+        public enumProximity RelationType;
 
         public enumDistance HorizontalDistance;
         public enumDistance VerticalDistance;
@@ -31,10 +31,10 @@ namespace YSurgery
         // SepX, SepY: zero means overlapping.
         // negative values mean control is shifted 'before' text, and positive
         // means control is shifted 'after' text 
-        private int sepX;             // SepX
-        private int sepY;             // SepY
+        private int sepX;
+        private int sepY;
 
-        private enumProbability textProbability;  // ProximityRank
+        private enumProbability textProbability;
 
         #endregion
 
@@ -208,7 +208,7 @@ namespace YSurgery
         /// and the vertical class Close. For left, both must be zero or positive. These checks
         /// rely on enumDistance being ordered Close &lt; Medium &lt; Far.
         /// </summary>
-        public bool IsValidRelation() //WasSucceeded
+        public bool IsValidRelation()
         {
             bool IsControlReallyStandAlone = false;
             if( Text is YSpecializedWindow )
@@ -487,7 +487,7 @@ namespace YSurgery
         }
             
         // one is better then other
-        public enumIsBetter CompareWith( ProximityRelation other )    //IsBetterThen
+        public enumIsBetter CompareWith( ProximityRelation other )
         {
             if( Score != other.Score )
             {
@@ -511,7 +511,7 @@ namespace YSurgery
         /// gap area, then Level, then sibling order. Example: sepX 10 against 14 differ by 4, so sepY
         /// decides.
         /// </summary>
-        private bool IsFartherThan( ProximityRelation other ) //IsCurCtrlFarAsOtherTextFromITsText
+        private bool IsFartherThan( ProximityRelation other )
         {
             if( Control == other.Control && Text == other.Text )
                 return false;

@@ -22,8 +22,8 @@ namespace YSurgery
             /// Anchor is null and Bounds is empty for the top group built by the list constructor.
             /// </summary>
             public readonly YWinBase Anchor;
-            public System.Collections.ArrayList Texts; //MyTexts
-            public System.Collections.ArrayList Controls; //MyControls
+            public System.Collections.ArrayList Texts;
+            public System.Collections.ArrayList Controls;
             public System.Collections.ArrayList Others;
             public System.Drawing.Rectangle Bounds;
             public enumProximitySeperationType SeparationType;
@@ -31,7 +31,7 @@ namespace YSurgery
             /// <summary>
             /// True when any of the three lists holds a window. Null lists count as empty.
             /// </summary>
-            public bool HasMembers //HasAnyTextOrCtrl
+            public bool HasMembers
             {
                 get
                 {
@@ -61,7 +61,7 @@ namespace YSurgery
             /// Takes the given lists without copying them, so later adds through either reference
             /// are shared.
             /// </summary>
-            public ControlGroup( ArrayList MyTexts, ArrayList MyControls ) //CreateCrossTextCtrlLists
+            public ControlGroup( ArrayList MyTexts, ArrayList MyControls )
             {
                 Texts = MyTexts;
                 Controls = MyControls;
@@ -71,7 +71,7 @@ namespace YSurgery
             /// <summary>
             /// Picks the list by separation type. Any other value adds nothing.
             /// </summary>
-            public void AddMember( YWinBase window, enumProximitySeperationType separationType ) //AddToEnumSeperationtype
+            public void AddMember( YWinBase window, enumProximitySeperationType separationType )
             {
                 if( separationType == enumProximitySeperationType.Control )
                 {
@@ -95,7 +95,7 @@ namespace YSurgery
             /// ArrayList.Remove removes only the first match and does nothing when the window is
             /// absent.
             /// </summary>
-            public void RemoveMember( YWinBase window, enumProximitySeperationType separationType ) //RemoveFromEnumSeperationtype
+            public void RemoveMember( YWinBase window, enumProximitySeperationType separationType )
             {
                 if( separationType == enumProximitySeperationType.Control )
                 {
@@ -119,7 +119,7 @@ namespace YSurgery
             /// The order is Texts, then Controls, then Others. ResolveOverlaps iterates in this
             /// order.
             /// </summary>
-            public YWinBase[] GetAllWindows() //AllMemberInArray
+            public YWinBase[] GetAllWindows()
             {
                 YWinBase[] windows = new YWinBase[ Texts.Count + Controls.Count + Others.Count ];
                 for( int i = 0; i < Texts.Count + Controls.Count + Others.Count; i++ )

@@ -24,21 +24,21 @@ namespace YSurgery
         // NOTICE: THIS GUARANTEES THAT PARENT ALWAYS COMES BEFORE CHILDREN
 
         // the lists created are of the type 'ControlGroup'
-        internal  abstract class ProximityGroupBuilder // GenCtrlTextLists
+        internal  abstract class ProximityGroupBuilder
         {
 
             /// <summary>
             /// This state is static, so BuildGroups is not reentrant. Each call replaces both
             /// fields.
             /// </summary>
-            private static ControlGroup currentGroup; //CurrentCtrlTextLists
+            private static ControlGroup currentGroup;
             private static System.Collections.Specialized.HybridDictionary groupsByWindow;
 
             /// <summary>
             /// Returns the top group holding every window first. After it come only the per-window
             /// groups that received members in ResolveOverlaps.
             /// </summary>
-            public static ControlGroup[]  BuildGroups( YWinBase topWindow, int windowCount ) //CreateAllCtrlTextCouples
+            public static ControlGroup[]  BuildGroups( YWinBase topWindow, int windowCount )
             {
                 //at least I know the size now
                 groupsByWindow = new System.Collections.Specialized.HybridDictionary( windowCount );
@@ -78,7 +78,7 @@ namespace YSurgery
             private static void CollectWindows( YWinBase parent )
             {
                 // When this is false or IgnoreInnerControls is set, the whole subtree is skipped.
-                if( ! parent.AllowToBeSearchInner ) //AllowToBeSearchInner
+                if( ! parent.AllowToBeSearchInner )
                     return;
 
                 if( parent is YSpecializedWindow && ((YSpecializedWindow)parent).IgnoreInnerControls )
@@ -153,8 +153,8 @@ namespace YSurgery
                 {
                     // were are checking: is mttext a description of anyone?
 
-                    YWinBase current = windows[ index ]; //mttext
-                    separationType = ((ControlGroup)groupsByWindow[ current ]).SeparationType; //eproximityseperationtype
+                    YWinBase current = windows[ index ];
+                    separationType = ((ControlGroup)groupsByWindow[ current ]).SeparationType;
 
                     YWinBase owner = null;
 
@@ -163,7 +163,7 @@ namespace YSurgery
                     for( int otherIndex = 0; otherIndex < windows.Length; otherIndex++ )
                     { 
                         //find a control that overlap this text
-                        YWinBase sibling = windows[ otherIndex ]; //mtctlsibling
+                        YWinBase sibling = windows[ otherIndex ];
 
                         // The window itself is skipped, and so is any window that IsDescendantOf excludes.
                         if( sibling == current || sibling.IsDescendantOf( current ) )

@@ -17,11 +17,11 @@ namespace YSurgery
         // this class check the probability that the control is a 
         // description control (based on its string)
         // if it is something like Cancel, then is not ...
-        public  abstract class RelationTextClassifier // DescripProb
+        public  abstract class RelationTextClassifier
         {
             // this functions returns the probability that the specified string
             // is the description of a control, or is a part of a control sentence
-            public static enumProbability GetProbability( string text, enumProximity relationType )//CheckProbabilityString
+            public static enumProbability GetProbability( string text, enumProximity relationType )
             {
                 // Null, empty and whitespace-only text all give No, which IsValidRelation
                 // turns into a rejected pair.
