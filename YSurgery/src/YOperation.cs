@@ -264,14 +264,14 @@ namespace YSurgery
 
 		public YWinPreserved PreserveWindowClone(YWinBase win)
 		{
-			YWinPreserved yWinPreserved = null;
 			YWinPreserved parentClone = null;
+			YWinPreserved containerClone = null;
 			// Top-level containers (depth 0) and the root get no parent clone; deeper ones search
 			// up the ancestors for the collection that holds the window's parent.
 			if (Depth > 0)
 			{
 				YOperationCollection yOperationCollection = Parent;
-				parentClone = yOperationCollection.WinClone;
+				containerClone = yOperationCollection.WinClone;
 				YWinBase parent = win.Parent;
 				if (parent != null)
 				{
@@ -282,16 +282,16 @@ namespace YSurgery
 						// reported as a failure, and the clone then gets no parent clone.
 						bool isValid = yOperationCollection != null && yOperationCollection.Depth >= 0;
                         Utilities.AssertCondition(isValid, "Preserve win - " + win.ID.Handle + "\n typename - " + win.TypeName + ", FAILED!");
-						if (!isValid) return win.TransformSelf(null, parentClone);
+						if (!isValid) return win.TransformSelf(null, containerClone);
 						
 					}
 					if (yOperationCollection.WinClone.ID == parent.ID)
 					{
-						yWinPreserved = yOperationCollection.WinClone;
+						parentClone = yOperationCollection.WinClone;
 					}
 				}
 			}
-			return win.TransformSelf(yWinPreserved, parentClone);
+			return win.TransformSelf(parentClone, containerClone);
 		}
 
 		public YOperationCollection FindByProcess(ProcessData process)
@@ -332,11 +332,10 @@ namespace YSurgery
 				}
 				if (args != null)
 				{
-					object[] array = args;
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < args.Length; i++)
 					{
-						object obj = array[i];
-						if (obj != null && obj is IDisposable disposable)
+						object arg = args[i];
+						if (arg != null && arg is IDisposable disposable)
 						{
 							disposable.Dispose();
 						}
@@ -367,40 +366,40 @@ namespace YSurgery
 		private void AppendOperation(YOperationCollection target, YWinBase win, YOpType opType, YPlay eventData, object[] args)
 		{
 			YWinBase yWinBase = null;
-			int num = 0;
+			int containerCount = 0;
 			System.Collections.Stack stack = new System.Collections.Stack();
 			yWinBase = win;
 			// Collects the window's containers up to the target's window; they are popped
 			// outermost-first so each new collection nests inside the one before it.
-			while (yWinBase != null && (YWinBase)target.WinClone != yWinBase)
+			while (yWinBase != null && target.WinClone != yWinBase)
 			{
 				stack.Push(yWinBase);
 				yWinBase = yWinBase.UIContainer;
-				num++;
+				containerCount++;
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < containerCount; i++)
 			{
 				yWinBase = (YWinBase)stack.Pop();
 				target.m_ArrayList.Add(new YOperationCollection(yWinBase, target));
 				target = (YOperationCollection)target.LastItem;
 			}
-			bool flag = false;
+			bool replaced = false;
 			YOperation yOperation = new YOperation(target, opType, eventData, win);
 			YOperationBase lastItem = target.LastItem;
 			// A repeat action on the same window with a compatible op type overwrites the last
-			// entry, so listeners get flag=true and can replace rather than add.
+			// entry, so listeners get ReplaceLastOperation=true and can replace rather than add.
 			if (lastItem != null && lastItem is YOperation operation && operation.WinClone.ID == yOperation.WinClone.ID && yOperation.OpType.CanReplaceOp(operation.OpType))
 			{
 				target.LastItem = yOperation;
-				flag = true;
+				replaced = true;
 			}
-			if (!flag)
+			if (!replaced)
 			{
 				target.m_ArrayList.Add(yOperation);
 			}
 			if (OperationAdded != null)
 			{
-				OperationAdded(this, new OperationEventArgs(yOperation, flag, args));
+				OperationAdded(this, new OperationEventArgs(yOperation, replaced, args));
 			}
 		}
 
@@ -411,25 +410,25 @@ namespace YSurgery
 			System.Collections.Stack stack = new System.Collections.Stack();
 			// Only the most recent branch of the tree is searched, so a container matches only
 			// while it is still the last item at each level.
-			if (Root.LastItem is YOperationCollection yOperationCollection2)
+			if (Root.LastItem is YOperationCollection lastCollection)
 			{
-				yOperationCollection = yOperationCollection2;
+				yOperationCollection = lastCollection;
 			}
 			else
 			{
 				return null;
 			}
 			YWinBase yWinBase = win;
-			int num = 0;
+			int steps = 0;
 			while (yWinBase != null)
 			{
 				// Guards against a cycle in the UIContainer chain.
-				if (num > 100000)
+				if (steps > 100000)
 				{
 					Utilities.AssertCondition(false, "UI Containers loop - stuck!");
 					return null;
 				}
-				num++;
+				steps++;
 				stack.Push(yWinBase);
 				yWinBase = yWinBase.UIContainer;
 			}
@@ -442,9 +441,9 @@ namespace YSurgery
 				{
 					result = yOperationCollection;
 				}
-				if (yOperationCollection != null && yOperationCollection.LastItem is YOperationCollection yOperationCollection3)
+				if (yOperationCollection != null && yOperationCollection.LastItem is YOperationCollection nextCollection)
 				{
-					yOperationCollection = yOperationCollection3;
+					yOperationCollection = nextCollection;
 				}
 				else
 				{
@@ -460,10 +459,10 @@ namespace YSurgery
 			{
 				// The removal event is raised only when the last operation is removed, its type
 				// allows replacement and someone listens.
-				bool flag = item == Globals.Operations.LastOperation;
-				int num = m_ArrayList.IndexOf(item);
-				m_ArrayList.RemoveAt(num);
-				if (flag && !((YOperation)item).OpType.PreventOpReplace && OperationRemoved != null)
+				bool isLastOperation = item == Globals.Operations.LastOperation;
+				int index = m_ArrayList.IndexOf(item);
+				m_ArrayList.RemoveAt(index);
+				if (isLastOperation && !((YOperation)item).OpType.PreventOpReplace && OperationRemoved != null)
 				{
 					OperationRemoved(this, new RemoveEventArgs(item.Depth));
 				}
