@@ -6,83 +6,83 @@ internal unsafe partial class NativeMethods
 {
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint RegisterWindowMessageW(ushort* p0);
+    public static extern uint RegisterWindowMessageW(ushort* text);
 
     [DllImport("shell32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint SHAppBarMessage(uint p0, AppBarData* p1);
+    public static extern uint SHAppBarMessage(uint message, AppBarData* appBarData);
 
     [DllImport("msvcrt.dll", EntryPoint = "malloc", CallingConvention = CallingConvention.Cdecl, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void* AllocateMemory(uint p0);
+    public static extern void* AllocateMemory(uint size);
 
     [DllImport("msvcrt.dll", EntryPoint = "free", CallingConvention = CallingConvention.Cdecl, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void FreeMemory(void* p0);
+    public static extern void FreeMemory(void* block);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int SystemParametersInfoW(uint p0, uint p1, void* p2, uint p3);
+    public static extern int SystemParametersInfoW(uint action, uint param, void* value, uint winIni);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int SetWindowPlacement(WindowHandle* p0, WindowPlacement* p1);
+    public static extern int SetWindowPlacement(WindowHandle* hWnd, WindowPlacement* placement);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int GetWindowPlacement(WindowHandle* p0, WindowPlacement* p1);
+    public static extern int GetWindowPlacement(WindowHandle* hWnd, WindowPlacement* placement);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int SetWindowPos(WindowHandle* p0, WindowHandle* p1, int p2, int p3, int p4, int p5, uint p6);
+    public static extern int SetWindowPos(WindowHandle* hWnd, WindowHandle* hWndInsertAfter, int x, int y, int width, int height, uint flags);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int IsWindowVisible(WindowHandle* p0);
+    public static extern int IsWindowVisible(WindowHandle* hWnd);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int SendMessageW(WindowHandle* p0, uint p1, uint p2, int p3);
+    public static extern int SendMessageW(WindowHandle* hWnd, uint msg, uint wParam, int lParam);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern short GetAsyncKeyState(int p0);
+    public static extern short GetAsyncKeyState(int key);
 
     [DllImport("gdi32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int DeleteObject(void* p0);
+    public static extern int DeleteObject(void* gdiObject);
 
     [DllImport("ole32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int OleCreateStaticFromData(OleDataSource* p0, FormatEtc* p1, uint p2, OleFormatInfo* p3, OleAdviseSink* p4, StorageObject* p5, void* *p6);
+    public static extern int OleCreateStaticFromData(OleDataSource* dataSource, FormatEtc* interfaceId, uint renderOption, OleFormatInfo* formatInfo, OleAdviseSink* clientSite, StorageObject* storage, void* *oleObject);
 
     [DllImport("ole32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int StgCreateDocfileOnILockBytes(LockBytesObject* p0, uint p1, uint p2, StorageObject* *p3);
+    public static extern int StgCreateDocfileOnILockBytes(LockBytesObject* lockBytes, uint mode, uint reserved, StorageObject* *storage);
 
     [DllImport("ole32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int CreateILockBytesOnHGlobal(void* p0, int p1, LockBytesObject* *p2);
+    public static extern int CreateILockBytesOnHGlobal(void* hGlobal, int deleteOnRelease, LockBytesObject* *lockBytes);
 
     [DllImport("CComponents.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern ComObject* QueryInterfaceFactory(ComSignature* p0, void* p1);
+    public static extern ComObject* QueryInterfaceFactory(ComSignature* signature, void* source);
 
     [DllImport("CComponents.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void CopyFormat(ComInterfacePointer* p0, ushort p1, ClipboardTarget* p2, OleFormatInfo* p3);
+    public static extern void CopyFormat(ComInterfacePointer* target, ushort format, ClipboardTarget* clipboardTarget, OleFormatInfo* formatInfo);
 
     [DllImport("CComponents.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern ComInterfacePointer* GetInterfaceHandle(ComInterfacePointer* p0);
+    public static extern ComInterfacePointer* GetInterfaceHandle(ComInterfacePointer* source);
 
     [DllImport("kernel32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int GetVersionExW(OsVersionInfo* p0);
+    public static extern int GetVersionExW(OsVersionInfo* versionInfo);
 
     [DllImport("kernel32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int InterlockedExchange(int* p0, int p1);
+    public static extern int InterlockedExchange(int* target, int value);
 
     [DllImport("kernel32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
@@ -90,7 +90,7 @@ internal unsafe partial class NativeMethods
 
     [DllImport("kernel32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int GetLocaleInfoA(uint p0, uint p1, sbyte* p2, int p3);
+    public static extern int GetLocaleInfoA(uint locale, uint infoType, sbyte* buffer, int bufferLength);
 
     [DllImport("kernel32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
@@ -98,11 +98,11 @@ internal unsafe partial class NativeMethods
 
     [DllImport("CComponents.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern ATL.ObjectLock* CreateObjectLock(ATL.ObjectLock* p0);
+    public static extern ATL.ObjectLock* CreateObjectLock(ATL.ObjectLock* target);
 
     [DllImport("CComponents.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void AfxThrowOleException(int p0);
+    public static extern void AfxThrowOleException(int hresult);
 
     [DllImport("CComponents.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
@@ -110,15 +110,15 @@ internal unsafe partial class NativeMethods
 
     [DllImport("oleaut32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint SysStringByteLen(ushort* p0);
+    public static extern uint SysStringByteLen(ushort* bstr);
 
     [DllImport("oleaut32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern ushort* SysAllocStringByteLen(sbyte* p0, uint p1);
+    public static extern ushort* SysAllocStringByteLen(sbyte* source, uint length);
 
     [DllImport("oleaut32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int VariantCopy(ComVariant* p0, ComVariant* p1);
+    public static extern int VariantCopy(ComVariant* destination, ComVariant* source);
 
     [DllImport("kernel32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
@@ -126,11 +126,11 @@ internal unsafe partial class NativeMethods
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern WindowHandle* SetCapture(WindowHandle* p0);
+    public static extern WindowHandle* SetCapture(WindowHandle* hWnd);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint SendInput(uint p0, InputEvent* p1, int p2);
+    public static extern uint SendInput(uint inputCount, InputEvent* inputs, int inputSize);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
@@ -138,63 +138,63 @@ internal unsafe partial class NativeMethods
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int GetWindowRect(WindowHandle* p0, ScreenRect* p1);
+    public static extern int GetWindowRect(WindowHandle* hWnd, ScreenRect* rect);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint GetWindowThreadProcessId(WindowHandle* p0, uint* p1);
+    public static extern uint GetWindowThreadProcessId(WindowHandle* hWnd, uint* processId);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern WindowHandle* WindowFromPoint(ScreenPoint p0);
+    public static extern WindowHandle* WindowFromPoint(ScreenPoint point);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int GetCursorPos(ScreenPoint* p0);
+    public static extern int GetCursorPos(ScreenPoint* point);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int ReleaseDC(WindowHandle* p0, DeviceContext* p1);
+    public static extern int ReleaseDC(WindowHandle* hWnd, DeviceContext* hdc);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int InvertRect(DeviceContext* p0, ScreenRect* p1);
+    public static extern int InvertRect(DeviceContext* hdc, ScreenRect* rect);
 
     [DllImport("gdi32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int ExcludeClipRect(DeviceContext* p0, int p1, int p2, int p3, int p4);
+    public static extern int ExcludeClipRect(DeviceContext* hdc, int left, int top, int right, int bottom);
 
     [DllImport("gdi32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void* GetStockObject(int p0);
+    public static extern void* GetStockObject(int index);
 
     [DllImport("gdi32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void* SelectObject(DeviceContext* p0, void* p1);
+    public static extern void* SelectObject(DeviceContext* hdc, void* gdiObject);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int OffsetRect(ScreenRect* p0, int p1, int p2);
+    public static extern int OffsetRect(ScreenRect* rect, int dx, int dy);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int IsRectEmpty(ScreenRect* p0);
+    public static extern int IsRectEmpty(ScreenRect* rect);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern DeviceContext* GetWindowDC(WindowHandle* p0);
+    public static extern DeviceContext* GetWindowDC(WindowHandle* hWnd);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int RedrawWindow(WindowHandle* p0, ScreenRect* p1, UpdateRegion* p2, uint p3);
+    public static extern int RedrawWindow(WindowHandle* hWnd, ScreenRect* updateRect, UpdateRegion* updateRegion, uint flags);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int UpdateWindow(WindowHandle* p0);
+    public static extern int UpdateWindow(WindowHandle* hWnd);
 
     [DllImport("user32.dll", CallingConvention = CallingConvention.Winapi, ExactSpelling = true)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int InvalidateRect(WindowHandle* p0, ScreenRect* p1, int p2);
+    public static extern int InvalidateRect(WindowHandle* hWnd, ScreenRect* rect, int erase);
 
     public static unsafe void ReleaseBlock(void* block)
     {
