@@ -256,7 +256,7 @@ namespace YSurgery
 
         /// <summary>
         /// A control with no text borrows the text of a same-type sibling. The sibling must be
-        /// vertically Close, horizontally at most Medium, and free of gap conflicts. The first
+        /// horizontally Close, vertically at most Medium, and free of gap conflicts. The first
         /// sibling that passes wins.
         /// </summary>
         private void TryToAssociateIndividually( YWinBase control, enumProximity relationType )
@@ -281,12 +281,12 @@ namespace YSurgery
 
                         ProximityRelation controlsRelation = new ProximityRelation( control, sibling, relationType );
 
-                        //the controls must be really close, must not be any checkig of: SepX = 0 
+                        //the controls must be really close, must not be any checkig of: SepY = 0 
                         //because it depends on directions...
 
-                        if( controlsRelation.VerticalDistance == enumDistance.Close ) //check also direction problem here
+                        if( controlsRelation.HorizontalDistance == enumDistance.Close ) //check also direction problem here
                         {
-                            if( controlsRelation.HorizontalDistance == enumDistance.Close || controlsRelation.HorizontalDistance == enumDistance.Medium )
+                            if( controlsRelation.VerticalDistance == enumDistance.Close || controlsRelation.VerticalDistance == enumDistance.Medium )
                             {
                                 // if the control doesnt interfer with another one, do the association
                                 if( ! HasConflict( controlsRelation ) )

@@ -25,14 +25,14 @@ namespace YSurgery
         public YWinBase Text;
         public enumProximity RelationType;
 
-        public enumDistance HorizontalDistance;
         public enumDistance VerticalDistance;
+        public enumDistance HorizontalDistance;
 
         // SepX, SepY: zero means overlapping.
         // negative values mean control is shifted 'before' text, and positive
         // means control is shifted 'after' text 
-        private int sepX;
         private int sepY;
+        private int sepX;
 
         private enumProbability textProbability;
 
@@ -52,7 +52,7 @@ namespace YSurgery
             HorizontalDistance = enumDistance.Close;
             VerticalDistance = enumDistance.Close; 
 
-            // sepX is taken from the Top and Height of both windows. It is zero when the two ranges
+            // sepY is taken from the Top and Height of both windows. It is zero when the two ranges
             // overlap, negative when the text starts at or after the control, and positive when
             // the text starts before it.
             int MyTextTop = MyText.Top;
@@ -61,27 +61,27 @@ namespace YSurgery
             int MyControlTop = MyControl.Top;
             int MyControlBottom = MyControlTop + MyControl.Height;
 
-            int SepXStart = MyTextTop;
-            int SepXEnd = MyControlTop;
+            int SepYStart = MyTextTop;
+            int SepYEnd = MyControlTop;
             // Text starts at or after the control. Clamping the control's end to the text's start
-            // makes sepX at most zero. Example: text Top 100, control Top 80 Height 10 gives end 90 and
-            // sepX -10. With control Height 30 the end 110 is clamped to 100, so sepX is 0.
+            // makes sepY at most zero. Example: text Top 100, control Top 80 Height 10 gives end 90 and
+            // sepY -10. With control Height 30 the end 110 is clamped to 100, so sepY is 0.
             if( MyTextTop >= MyControlTop )
             {
-                SepXEnd = MyControlBottom;
-                if( SepXEnd >= MyTextTop )
-                    SepXEnd = MyTextTop;
+                SepYEnd = MyControlBottom;
+                if( SepYEnd >= MyTextTop )
+                    SepYEnd = MyTextTop;
             }
             else
             {
                 // Text starts before the control. Clamping the text's end to the control's start
-                // makes sepX at least zero. Example: text Top 10 Height 20 gives end 30, and control Top
-                // 50 gives sepX 20.
-                SepXStart = MyTextBottom;
-                if( SepXStart >= MyControlTop )
-                    SepXStart = MyControlTop;
+                // makes sepY at least zero. Example: text Top 10 Height 20 gives end 30, and control Top
+                // 50 gives sepY 20.
+                SepYStart = MyTextBottom;
+                if( SepYStart >= MyControlTop )
+                    SepYStart = MyControlTop;
             }
-            sepX = SepXEnd - SepXStart;
+            sepY = SepYEnd - SepYStart;
             
             ////////
 
@@ -97,9 +97,9 @@ namespace YSurgery
                 MyControlLeft = MyControl.Left;
 
                 // When the text lies beyond the control, each edge is moved by its own Width toward
-                // the other. If they cross, sepY becomes 0. Example: text 200, control 100, Width 50
-                // each gives 150 and 150, so sepY is 0. With text 300 it gives 250 against 150, so
-                // sepY is -100.
+                // the other. If they cross, sepX becomes 0. Example: text 200, control 100, Width 50
+                // each gives 150 and 150, so sepX is 0. With text 300 it gives 250 against 150, so
+                // sepX is -100.
                 if( MyTextLeft > MyControlLeft )
                 {
                     MyControlLeft += MyControl.Width;
@@ -114,7 +114,7 @@ namespace YSurgery
                 MyControlLeft = MyControl.Right;
 
                 // This is the mirror of the branch above. Here the control may only move left and
-                // the text right, and sepY becomes 0 when they cross.
+                // the text right, and sepX becomes 0 when they cross.
                 if( MyTextLeft < MyControlLeft )
                 {
                     MyControlLeft -= MyControl.Width;
@@ -127,7 +127,7 @@ namespace YSurgery
             // The sign follows the convention in the field comments. ComputeScore and
             // IsFartherThan use only the absolute value, while IsValidRelation and GapRectangle
             // depend on the sign.
-            sepY = MyControlLeft - MyTextLeft;
+            sepX = MyControlLeft - MyTextLeft;
 
             ////////
 
@@ -140,7 +140,7 @@ namespace YSurgery
         }
 
         /// <summary>
-        /// The gap box runs from the facing edges of control and text. The sign of sepY and sepX
+        /// The gap box runs from the facing edges of control and text. The sign of sepX and sepY
         /// picks which window supplies the start edge.
         /// </summary>
         public Rectangle GapRectangle
@@ -149,7 +149,7 @@ namespace YSurgery
             {
                 int SepBoxX;
                 int SepBoxWidth;
-                if( sepY < 0 )
+                if( sepX < 0 )
                 {
                     SepBoxX = Control.Left;
                     SepBoxWidth = Text.Right - SepBoxX;
@@ -162,7 +162,7 @@ namespace YSurgery
 
                 int SepBoxY;
                 int SepBoxHeight;
-                if( sepX < 0 )
+                if( sepY < 0 )
                 {
                     SepBoxY = Control.Top;
                     SepBoxHeight = Text.Bottom - SepBoxY;
@@ -179,33 +179,33 @@ namespace YSurgery
         }
 
         /// <summary>
-        /// Thresholds for sepX: 0 is Close, below 50 is Medium, otherwise Far. Thresholds for
-        /// sepY: below 50 is Close, below 150 is Medium, otherwise Far. Example: sepY -60 gives
+        /// Thresholds for sepY: 0 is Close, below 50 is Medium, otherwise Far. Thresholds for
+        /// sepX: below 50 is Close, below 150 is Medium, otherwise Far. Example: sepX -60 gives
         /// Medium, since the sign is dropped.
         /// </summary>
         private void MakeDistanceDependent()
         {
-            int AbsSepX = System.Math.Abs(sepX);
             int AbsSepY = System.Math.Abs(sepY);
+            int AbsSepX = System.Math.Abs(sepX);
 
-            if( AbsSepX == 0 )
-                HorizontalDistance = enumDistance.Close;
-            else if( AbsSepX < 50 )
-                HorizontalDistance = enumDistance.Medium;
-            else
-                HorizontalDistance = enumDistance.Far;
-
-            if( AbsSepY < 50 )
+            if( AbsSepY == 0 )
                 VerticalDistance = enumDistance.Close;
-            else if( AbsSepY < 150 )
+            else if( AbsSepY < 50 )
                 VerticalDistance = enumDistance.Medium;
             else
                 VerticalDistance = enumDistance.Far;
+
+            if( AbsSepX < 50 )
+                HorizontalDistance = enumDistance.Close;
+            else if( AbsSepX < 150 )
+                HorizontalDistance = enumDistance.Medium;
+            else
+                HorizontalDistance = enumDistance.Far;
         }
 
         /// <summary>
-        /// For right, both separations must be zero or negative, the horizontal class at most Medium
-        /// and the vertical class Close. For left, both must be zero or positive. These checks
+        /// For right, both separations must be zero or negative, the vertical class at most Medium
+        /// and the horizontal class Close. For left, both must be zero or positive. These checks
         /// rely on enumDistance being ordered Close &lt; Medium &lt; Far.
         /// </summary>
         public bool IsValidRelation()
@@ -223,30 +223,30 @@ namespace YSurgery
                 if( IsControlReallyStandAlone )
                     return false;
 
-                if( sepX > 0 )
-                    return false;
-
                 if( sepY > 0 )
                     return false;
 
-                if( HorizontalDistance > enumDistance.Medium )
+                if( sepX > 0 )
                     return false;
 
-                if( VerticalDistance > enumDistance.Close )
+                if( VerticalDistance > enumDistance.Medium )
+                    return false;
+
+                if( HorizontalDistance > enumDistance.Close )
                     return false;
             }
             else if( RelationType == enumProximity.PreField )
             {
-                // A stand-alone descriptive text may still pair on the left, but only when sepX is
+                // A stand-alone descriptive text may still pair on the left, but only when sepY is
                 // zero.
-                if( ( IsControlReallyStandAlone && HorizontalDistance != enumDistance.Close ) || 
-                    VerticalDistance == enumDistance.Far )
-                    return false;
-
-                if( sepX < 0 )
+                if( ( IsControlReallyStandAlone && VerticalDistance != enumDistance.Close ) || 
+                    HorizontalDistance == enumDistance.Far )
                     return false;
 
                 if( sepY < 0 )
+                    return false;
+
+                if( sepX < 0 )
                     return false;
             }
 
@@ -296,14 +296,14 @@ namespace YSurgery
                 return;
             }
 
-            // The table favours horizontally Medium with vertically Close (95 for good) over
-            // horizontally Close with vertically Medium (88). Any unlisted combination leaves
+            // The table favours vertically Medium with horizontally Close (95 for good) over
+            // vertically Close with horizontally Medium (88). Any unlisted combination leaves
             // Score at 0.
-            switch( HorizontalDistance ) {
+            switch( VerticalDistance ) {
 
                 case enumDistance.Close:
 
-                    switch( VerticalDistance ) {
+                    switch( HorizontalDistance ) {
                         
                         case enumDistance.Close:
 
@@ -363,7 +363,7 @@ namespace YSurgery
 
                 case enumDistance.Medium:
 
-                    switch( VerticalDistance ) {
+                    switch( HorizontalDistance ) {
                         
                         case enumDistance.Close:
 
@@ -423,7 +423,7 @@ namespace YSurgery
 
                 case enumDistance.Far:
 
-                    switch( VerticalDistance ) {
+                    switch( HorizontalDistance ) {
                         
                         case enumDistance.Close:
 
@@ -507,8 +507,8 @@ namespace YSurgery
         }
 
         /// <summary>
-        /// Gaps are compared in steps: sepX within 6 and sepY within 12 count as equal, then the
-        /// gap area, then Level, then sibling order. Example: sepX 10 against 14 differ by 4, so sepY
+        /// Gaps are compared in steps: sepY within 6 and sepX within 12 count as equal, then the
+        /// gap area, then Level, then sibling order. Example: sepY 10 against 14 differ by 4, so sepX
         /// decides.
         /// </summary>
         private bool IsFartherThan( ProximityRelation other )
@@ -516,21 +516,21 @@ namespace YSurgery
             if( Control == other.Control && Text == other.Text )
                 return false;
 
-            int myAbsSepX = System.Math.Abs( sepX );
             int myAbsSepY = System.Math.Abs( sepY );
-            int hisAbsSepX = System.Math.Abs( other.sepX );
+            int myAbsSepX = System.Math.Abs( sepX );
             int hisAbsSepY = System.Math.Abs( other.sepY );
-
-            int DiffSepX = System.Math.Abs( myAbsSepX - hisAbsSepX );
-            if( DiffSepX >= 6 )     //estimate that less then 6 is 'same'
-                return ( myAbsSepX > hisAbsSepX );
+            int hisAbsSepX = System.Math.Abs( other.sepX );
 
             int DiffSepY = System.Math.Abs( myAbsSepY - hisAbsSepY );
-            if( DiffSepY >= 12 )     //estimate that less then 12 is 'same'
+            if( DiffSepY >= 6 )     //estimate that less then 6 is 'same'
                 return ( myAbsSepY > hisAbsSepY );
 
-            int myArea = myAbsSepX * myAbsSepY;
-            int hisArea = hisAbsSepX * hisAbsSepY;
+            int DiffSepX = System.Math.Abs( myAbsSepX - hisAbsSepX );
+            if( DiffSepX >= 12 )     //estimate that less then 12 is 'same'
+                return ( myAbsSepX > hisAbsSepX );
+
+            int myArea = myAbsSepY * myAbsSepX;
+            int hisArea = hisAbsSepY * hisAbsSepX;
 
             if( myArea != hisArea )
                 return ( myArea > hisArea );
